@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class OnDeath_DestroyCollider : MonoBehaviour {
+
+	public OnDeath_DestroyCollider() {
+
+	}
+	// Use this for initialization
+	void Start () {
+
+	}
+
+	void OnDeath(){
+		Destroy(gameObject.rigidbody);
+		Collider gfx = gameObject.collider;
+		gfx.enabled = false;
+	}
+}

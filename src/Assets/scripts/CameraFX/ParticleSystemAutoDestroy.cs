@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ParticleSystemAutoDestroy : MonoBehaviour {
+
+	public ParticleSystemAutoDestroy() {
+
+	}
+	
+	void LateUpdate () {
+	    if(!particleSystem.IsAlive()){
+	        Destroy(gameObject);
+	    } 
+	}
+}
