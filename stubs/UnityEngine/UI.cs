@@ -1,0 +1,201 @@
+// Stand-in for Unity UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events): the controls keep their state;
+// a button click runs its onClick listeners; ExecuteEvents reaches the pointer handlers of a GameObject's components.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    /// <summary>Listeners added at run time, and persistent ones (wired like the inspector does) that a clone keeps.</summary>
+    public abstract class UnityEventBase
+    {
+        internal readonly List<(Object target, string method, object arg)> persistent = new List<(Object, string, object)>();
+        /// <summary>Wires a method by name on a target object, as the inspector does; clones point it at their copy of the target.</summary>
+        public void AddPersistentListener(Object target, string method, object arg = null) => persistent.Add((target, method, arg));
+        public int GetPersistentEventCount() => persistent.Count;
+        internal UnityEventBase CopyPersistent(Dictionary<Object, Object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+            foreach (var p in persistent) copy.persistent.Add((map.TryGetValue(p.target, out Object t) ? t : p.target, p.method, p.arg));
+            return copy;
+        }
+        protected void InvokePersistent(object eventArg)
+        {
+            foreach (var p in persistent.ToArray())
+            {
+                if (!p.target) continue;
+                object arg = p.arg ?? eventArg;
+                MethodInfo m = null;
+                foreach (MethodInfo x in p.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (x.Name == p.method && x.GetParameters().Length == (arg == null ? 0 : 1)) { m = x; break; }
+                if (m == null) { Debug.LogError("Missing handler " + p.method + " on " + p.target.name); continue; }
+                try { m.Invoke(p.target, arg == null ? null : new[] { arg }); }
+                catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
+            }
+        }
+    }
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction a) => listeners.Add(a);
+        public void RemoveListener(UnityAction a) => listeners.Remove(a);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke() { InvokePersistent(null); foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> a) => listeners.Add(a);
+        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke(T0 arg) { InvokePersistent(arg); foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { public bool IsActive() => isActiveAndEnabled; }
+    public class EventSystem : UIBehaviour
+    {
+        static EventSystem currentField;
+        public static EventSystem current { get => currentField ? currentField : FindObjectOfType<EventSystem>(); set => currentField = value; }
+    }
+    public class BaseEventData { public BaseEventData(EventSystem eventSystem) { } }
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+        public int clickCount = 1;
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler => (h, e) => h.OnPointerEnter((PointerEventData)e);
+        public static EventFunction<IPointerExitHandler> pointerExitHandler => (h, e) => h.OnPointerExit((PointerEventData)e);
+        public static EventFunction<IPointerClickHandler> pointerClickHandler => (h, e) => h.OnPointerClick((PointerEventData)e);
+        public static EventFunction<IPointerDownHandler> pointerDownHandler => (h, e) => h.OnPointerDown((PointerEventData)e);
+        public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, e) => h.OnPointerUp((PointerEventData)e);
+        /// <summary>Calls the handler on each active component of target that implements it; true when one did.</summary>
+        public static bool Execute<T>(GameObject target, BaseEventData data, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            bool any = false;
+            foreach (Component c in target.GetComponents<Component>())
+                if (c is T h && !(c is Behaviour b && !b.enabled)) { functor(h, data); any = true; }
+            return any;
+        }
+    }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    /// <summary>Runs the callbacks wired to each pointer event, as the inspector's Event Trigger does.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    {
+        [Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        [Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        void Run(EventTriggerType t, BaseEventData e) { foreach (Entry en in triggers) if (en.eventID == t) en.callback.Invoke(e); }
+        public void OnPointerEnter(PointerEventData e) => Run(EventTriggerType.PointerEnter, e);
+        public void OnPointerExit(PointerEventData e) => Run(EventTriggerType.PointerExit, e);
+        public void OnPointerClick(PointerEventData e) => Run(EventTriggerType.PointerClick, e);
+        public void OnPointerDown(PointerEventData e) => Run(EventTriggerType.PointerDown, e);
+        public void OnPointerUp(PointerEventData e) => Run(EventTriggerType.PointerUp, e);
+    }
+}
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour
+    {
+        public float scaleFactor = 1;
+        public RenderMode renderMode;
+        public int sortingOrder;
+    }
+    [RequireComponent(typeof(RectTransform))]
+    public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
+}
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public Material material;
+        public bool raycastTarget = true;
+        public RectTransform rectTransform => transform as RectTransform;
+        public Canvas canvas => GetComponentInParent<Canvas>();
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
+        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) => color = target;
+        public void SetAllDirty() { }
+    }
+    public class MaskableGraphic : Graphic { }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+        public Font font;
+        public TextAnchor alignment;
+        public bool supportRichText = true;
+    }
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public Sprite sprite;
+        public Sprite overrideSprite { get => sprite; set => sprite = value; }
+        public Type type;
+        public float fillAmount = 1;
+        public bool preserveAspect;
+    }
+    public class RawImage : MaskableGraphic { public Texture texture; }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
+        public bool IsInteractable() => interactable && isActiveAndEnabled;
+        public void Select() { }
+    }
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        /// <summary>A click reaches the listeners only while the button is interactable, as in Unity.</summary>
+        public void OnPointerClick(PointerEventData e) { if (IsInteractable()) onClick.Invoke(); }
+    }
+    public class Scrollbar : Selectable
+    {
+        [Serializable] public class ScrollEvent : Events.UnityEvent<float> { }
+        float valueField;
+        public float size = 0.2f;
+        public int numberOfSteps;
+        public ScrollEvent onValueChanged = new ScrollEvent();
+        public float value { get => valueField; set { float v = Mathf.Clamp01(value); if (v == valueField) return; valueField = v; onValueChanged.Invoke(v); } }
+    }
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : Events.UnityEvent<float> { }
+        public float minValue, maxValue = 1, value;
+        public SliderEvent onValueChanged = new SliderEvent();
+    }
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : Events.UnityEvent<bool> { }
+        public bool isOn;
+        public ToggleEvent onValueChanged = new ToggleEvent();
+    }
+}
