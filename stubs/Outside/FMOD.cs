@@ -68,8 +68,10 @@ public class FMOD_StudioSystem : MonoBehaviour
             return current = go.AddComponent<FMOD_StudioSystem>();
         }
     }
+    /// <summary>An instance of the event at path; an empty or malformed path is not found: an error is logged and null returned.</summary>
     public FMOD.Studio.EventInstance GetEvent(string path)
     {
+        if (string.IsNullOrEmpty(path) || !path.StartsWith("event:/")) { Debug.LogError("FMOD Error: event not found: " + path); return null; }
         var e = new FMOD.Studio.EventInstance(path);
         Played.Add(e);
         return e;
@@ -77,6 +79,7 @@ public class FMOD_StudioSystem : MonoBehaviour
     public void PlayOneShot(string path, Vector3 position)
     {
         FMOD.Studio.EventInstance e = GetEvent(path);
+        if (e == null) return;
         e.set3DAttributes(FMOD.Studio.UnityUtil.to3DAttributes(position));
         e.start();
         e.release();

@@ -38,4 +38,5 @@ public class iTween
         }
     }
     public static void Stop(GameObject target) => moves.Remove(target);
+    internal static void Reset() { moves.Clear(); hooked = false; }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
             {
                 var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
                 build?.Invoke(go);
-                if (path.Contains('/') || path.Length > 0) Resources.Register(path, go);
+                if (path.Length > 0) Resources.Register(path, go);
                 return go;
             }
             finally { assetDepth--; }
@@ -66,6 +66,7 @@ namespace UnityEngine
             Live.Clear(); behaviours.Clear(); startQueue.Clear(); doomed.Clear(); scenes.Clear(); deferred.Clear();
             Coroutines.Clear(); Resources.Clear(); Physics.Reset(); Input.Reset(); Time.Reset(); Debug.Clear(); AfterUpdate = null;
             pendingLevel = null; Application.Reset(); PlayerPrefs.Reset();
+            FMOD_StudioSystem.Played.Clear(); Cloud.Analytics.UnityAnalytics.Events.Clear(); iTween.Reset();
         }
 
         internal static void Register(GameObject go) => Live.Add(go);

@@ -7,6 +7,11 @@ public class PlayerAudioController : MonoBehaviour {
     private EventInstance oneShot2d;
 
 	void Start () {
+        Initialize();
+	}
+
+    // Finds the FMOD system; callers that play before Start has run call it first.
+    public void Initialize () {
         //find FMOD global object
         if (soundSystem == null)
         {
