@@ -260,7 +260,7 @@ namespace UnityEngine
     /// <summary>Seeded pseudo-random numbers: the same seed gives the same sequence.</summary>
     public static class Random
     {
-        static System.Random rng = new System.Random(0);
+        static System.Random rng = new System.Random();
         static int currentSeed;
         public static int seed { get => currentSeed; set { currentSeed = value; rng = new System.Random(value); } }
         public static void InitState(int s) => seed = s;

@@ -235,8 +235,8 @@ namespace UnityEngine
         public static Object[] LoadAll(string folder) => LoadAll(folder, typeof(Object));
         public static Object[] LoadAll(string folder, Type t)
         {
-            string prefix = folder.TrimEnd('/') + "/";
-            return assets.Where(a => (a.path.StartsWith(prefix) || a.path == folder.TrimEnd('/')) && As(a.obj, t) != null).Select(a => As(a.obj, t)).ToArray();
+            string prefix = folder.Trim('/') + "/";
+            return assets.Where(a => (prefix == "/" || a.path.StartsWith(prefix) || a.path == folder.TrimEnd('/')) && As(a.obj, t) != null).Select(a => As(a.obj, t)).ToArray();
         }
         public static T[] LoadAll<T>(string folder) where T : Object => LoadAll(folder, typeof(T)).Cast<T>().ToArray();
     }
