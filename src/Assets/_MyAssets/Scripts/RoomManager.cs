@@ -43,7 +43,7 @@ public class RoomManager : MonoBehaviour {
 		int roomSelector = 0;
 
 		//Set first room to quarters
-		RoomAttributes quartersAttribs = rooms [1].GetComponent<RoomAttributes> ();
+		RoomAttributes quartersAttribs = rooms [0].GetComponent<RoomAttributes> ();
 		GameObject quarters = (GameObject)Resources.Load ("Sim/RoomTypes/Quarters");
 		quartersAttribs.SetCurrentRoom (quarters.transform);
 		//Remove that index from the list
