@@ -70,7 +70,7 @@ namespace BunkerPunks.Start
                     up.Wire(sgc, "SetUpgradeSlot", slot);
                     up.Wire(sgc, "SetUpgrade", up.transform);
                     up.Wire(sgc, "SelectRoom", tile);
-                    Hover(up.gameObject, roomInfo, "OnMouseOverStart", up.transform, "OnMouseOverEnd");
+                    Hover(up.gameObject, roomInfo, "OnMouseOverUpgrade" + slot, tile, "OnMouseOverEnd");
                     if (slot == 1) { ra.upgradeBtn1 = up.transform; ra.Up1Image = Img("Up1Image", tile); ra.tierText1 = Txt("Tier1", tile); }
                     if (slot == 2) { ra.upgradeBtn2 = up.transform; ra.Up2Image = Img("Up2Image", tile); ra.tierText2 = Txt("Tier2", tile); }
                     if (slot == 3) { ra.upgradeBtn3 = up.transform; ra.Up3Image = Img("Up3Image", tile); ra.tierText3 = Txt("Tier3", tile); }
