@@ -157,6 +157,7 @@ namespace BunkerPunks.Start
             mapPanel.mapInfoPanel.gameObject.AddComponent<PanelController>();
             mapPanel.equipPanel = equip;
             mapPanel.Wired(map);
+            for (int i = 0; i <= 6; i++) Img("Floor" + i, mapPanel.mapInfoBunkerImages);
             map.gameObject.Add<MapGenerator>(g => { g.multiBunkerSprites = new[] { Art("MultiBunker") }; g.hqBunkerSprites = new[] { Art("HQBunker") }; });
             Btn("MapButton", canvas, mapPanel, "OnSelect");
         }

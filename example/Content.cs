@@ -91,6 +91,7 @@ namespace BunkerPunks.Start
             Punk("Rex", true, p => { p.pistolModifier = 10; p.speed = 13; });
             Punk("Vera", true, p => { p.rifleModifier = 10; p.speed = 14; });
             Punk("Moss", true, p => { p.shotgunModifier = 10; p.speed = 12; });
+            Punk("Nova", true, p => { p.meleeModifier = 10; p.speed = 13; });
             Punk("Ace", false, p => { p.explosiveModifier = 10; p.speed = 15; });
         }
         static void Punk(string name, bool unlocked, Action<CharacterStats> set) => Prefab("Characters/" + name, go => go.Add<CharacterStats>(p =>

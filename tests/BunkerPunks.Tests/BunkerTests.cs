@@ -97,4 +97,89 @@ public class BunkerTests : TestBase
         Assert.Equal("Quarters", info.nameText.text);
         Assert.Equal("The quarters.", info.descriptionText.text);
     }
+
+    static CharacterInfoDisplay Card(string punk) => On<SimGUIControl>("GUIControl").characterDisplayContainer
+        .Select(c => c.GetComponent<CharacterInfoDisplay>()).First(c => c.characterPrefab.name == punk);
+
+    [Fact]
+    public void B5_RoomAndUpgradeBonusesShowOnThePunkCards()
+    {
+        StartBunker();
+        string punk = On<CharacterManager>("SimGameControl").GetCharacters()[0].name;
+        int Health() => int.Parse(Card(punk).characterHealth.text);
+        RoomAttributes infirmary = Enumerable.Range(0, 3).Select(Tile).FirstOrDefault(t => t.GetRoom().name == "Infirmary");
+        if (infirmary == null)
+        {
+            int before = Health();
+            Click(Tile(3));
+            Click(On<SimGUIControl>("GUIControl").roomSelectionPanel.GetComponent<RoomPanelController>().btns.First(b => b.GetComponent<RoomButton>().GetRoomPrefab().name == "Infirmary"));
+            infirmary = Tile(3);
+            Assert.Equal(before + 1, Health());
+        }
+        int health = Health();
+        Click(infirmary.upgradeBtn1);
+        Click(On<SimGUIControl>("GUIControl").roomUpgradePanel.GetComponent<RoomPanelController>().btns[0]);
+        Assert.Equal("Medbay", infirmary.GetUpgrade1().name);
+        Assert.Equal(health + 1, Health());
+    }
+
+    [Fact]
+    public void B6_ATurnRecruitsAPunkWhenTheRollSucceeds()
+    {
+        StartBunker();
+        var recruits = On<RecruitmentManager>("SimGameControl");
+        recruits.SetRecruitmentOdds(-1000);
+        On<TurnManager>("SimGameControl").ProcessTurn();
+        Assert.Equal(3, On<CharacterManager>("SimGameControl").GetCurrentCharacterCount());
+        Assert.Equal(-998, recruits.GetRecruitmentOdds());
+
+        recruits.SetRecruitmentOdds(1000);
+        On<TurnManager>("SimGameControl").ProcessTurn();
+        var punks = On<CharacterManager>("SimGameControl").GetCharacters();
+        Assert.Equal(4, punks.Count);
+        Assert.DoesNotContain(punks, p => p.name == "Ace");
+        Assert.Equal(recruits.startingRecruitmentOdds, recruits.GetRecruitmentOdds());
+        Assert.Equal(4, PlayerPrefs.GetString("Roster").Split('|').Length);
+    }
+
+    [Fact]
+    public void B7_TheMapIsMadeFromTheSeedAndABunkerIsChosenToRaid()
+    {
+        StartBunker();
+        MapPanelController map = GameObject.Find("Canvas").transform.Find("MapPanel").GetComponent<MapPanelController>();
+        CorpBunkerAttributes[] bunkers = map.corporateBunkers.Select(b => b.GetComponent<CorpBunkerAttributes>()).ToArray();
+        Assert.False(map.gameObject.activeSelf);
+        Assert.False(bunkers[0].isLocked);
+        Assert.True(bunkers[1].isLocked);
+        Assert.Equal(3, bunkers[1].floors.Length);
+        Assert.All(bunkers, b => Assert.Equal(3, b.bunkerName.Split(' ').Length - (b.isLastBunker ? 0 : 1)));
+
+        Click(GameObject.Find("MapButton").transform);
+        Assert.True(map.gameObject.activeSelf);
+        map.OnMouseOverBunker((RectTransform)map.corporateBunkers[1]);
+        Assert.Equal("Locked", map.mapInfoPanelDescriptionText.text);
+        Click(map.corporateBunkers[1]);
+        Assert.Equal(0, PlayerPrefs.GetInt("currentBuildingTotalFloors"));
+
+        map.OnMouseOverBunker((RectTransform)map.corporateBunkers[0]);
+        Assert.Equal(bunkers[0].bunkerName, map.mapInfoPanelNameText.text);
+        Assert.Equal("Click to Raid", map.mapInfoPanelDescriptionText.text);
+        map.SetBunkerToRun(map.corporateBunkers[0]);
+        Assert.Equal(2, PlayerPrefs.GetInt("currentBuildingTotalFloors"));
+        Assert.Equal(bunkers[0].floors[1].name, PlayerPrefs.GetString("currentBuildingFloorType1"));
+        Assert.True(GameObject.Find("SelectRunnerPanel").activeSelf);
+        Assert.Empty(Debug.Errors);
+    }
+
+    [Fact]
+    public void B7_TheSameSeedMakesTheSameMap()
+    {
+        StartBunker();
+        string Names() => string.Join(",", GameObject.Find("Canvas").transform.Find("MapPanel").GetComponent<MapPanelController>().corporateBunkers
+            .Select(b => b.GetComponent<CorpBunkerAttributes>()).Select(b => b.bunkerName + b.levelSeeds[0] + b.floors[0].name));
+        string first = Names();
+        Host.LoadScene(BunkerScene.Name);
+        Host.Run(0.2f);
+        Assert.Equal(first, Names());
+    }
 }
