@@ -27,6 +27,7 @@ namespace BunkerPunks.Start
         public static void Load()
         {
             _ = FMOD_StudioSystem.instance;
+            Transform floatingNumber = Host.Prefab("GUI/FloatingNumber", go => { go.AddComponent<Text>(); go.AddComponent<FloatingTextController>(); }).transform;
             GameObject control = Go("SimGameControl");
             GameObject gui = Go("GUIControl");
             GameObject audio = Go("AudioControl");
@@ -118,7 +119,7 @@ namespace BunkerPunks.Start
             // Equip panel, epitaph, game over, tutorial
             RectTransform equip = Ui("EquipPanel", canvas);
             equip.gameObject.AddComponent<PanelController>();
-            EquipPanel(equip, canvas);
+            EquipPanel(equip, canvas, floatingNumber);
             sgc.equipPanel = equip;
             RectTransform epitaph = Ui("EpitaphPanel", canvas);
             epitaph.gameObject.AddComponent<PanelController>();
@@ -131,7 +132,7 @@ namespace BunkerPunks.Start
             tutorial.gameObject.AddComponent<PanelController>().dismissOnEsc = true;
             sgc.tutorialPanel = tutorial;
             sgc.recruitButton = Btn("RecruitButton", canvas).transform;
-            sgc.floatingNumberPrefab = Host.Prefab("GUI/FloatingNumber", go => { go.AddComponent<Text>(); go.AddComponent<FloatingTextController>(); }).transform;
+            sgc.floatingNumberPrefab = floatingNumber;
             sgc.Wired(canvas);
 
             // The world map, and the button that opens it
@@ -189,9 +190,10 @@ namespace BunkerPunks.Start
             return panel;
         }
 
-        static void EquipPanel(RectTransform equip, RectTransform canvas)
+        static void EquipPanel(RectTransform equip, RectTransform canvas, Transform floatingNumber)
         {
             var epc = equip.gameObject.AddComponent<EquipPanelController>();
+            epc.floatingNumberPrefab = (RectTransform)floatingNumber;
             epc.equipmenButtonPrefab = (RectTransform)Host.Prefab("GUI/EquipItemButton", go =>
             {
                 go.AddComponent<Image>(); go.AddComponent<Button>(); go.AddComponent<EquipPanelButtonAttributes>();

@@ -182,4 +182,55 @@ public class BunkerTests : TestBase
         Host.Run(0.2f);
         Assert.Equal(first, Names());
     }
+
+    static void PickRunner(int card)
+    {
+        Click(GameObject.Find("MapButton").transform);
+        MapPanelController map = GameObject.Find("MapPanel").GetComponent<MapPanelController>();
+        map.SetBunkerToRun(map.corporateBunkers[0]);
+        Host.Frame();
+        Click(On<SimGUIControl>("GUIControl").characterSelectDisplayContainer[card]);
+    }
+
+    [Fact]
+    public void B8_PickARunnerAndEquipArmour()
+    {
+        StartBunker();
+        PickRunner(1);
+        string runner = On<CharacterManager>("SimGameControl").GetCharacters()[1].name;
+        Assert.Equal(runner, PlayerPrefs.GetString("CurrentRunner"));
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/vo/molly_pop/select" && e.starts == 1);
+        EquipPanelController equip = On<EquipPanelController>("EquipPanel");
+        Assert.Equal(runner, equip.characterNameText.text);
+
+        RectTransform helmet = equip.buttonContainer.Cast<Transform>().Select(t => (RectTransform)t).Single();
+        Assert.Equal("Helmet", helmet.Find("NameText").GetComponent<Text>().text);
+        Click(helmet);
+        Assert.Equal("Helmet", On<EquipmentManager>("SimGameControl").GetCurrentHeadArmor().name);
+
+        UnityEngine.EventSystems.ExecuteEvents.Execute(equip.footSlot.gameObject, new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.pointerEnterHandler);
+        Host.Frame();
+        Assert.Equal("Empty", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
+        Assert.Empty(Debug.Errors);
+    }
+
+    [Fact]
+    public void B9_StartingTheRunSavesTheLoadoutAndLoadsGameplay()
+    {
+        Host.RegisterScene("Gameplay", () => new GameObject("GameplayRoot"));
+        StartBunker();
+        PickRunner(0);
+        EquipPanelController equip = On<EquipPanelController>("EquipPanel");
+        Click(equip.buttonContainer.GetChild(0));
+        Click(GameObject.Find("StartRunButton").transform);
+        Assert.Equal("Helmet", PlayerPrefs.GetString("headArmor"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isCurrentlyRunning"));
+        Assert.Equal("event:/ui/bunker/start_run", FMOD_StudioSystem.Played.Last(e => e.path.StartsWith("event:/ui/bunker")).path);
+        Assert.NotNull(GameObject.Find("FadeToBlackLayer(Clone)"));
+        Host.Run(1f);
+        Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
+        Host.Run(0.2f);
+        Assert.Equal("Gameplay", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameplayRoot"));
+    }
 }
