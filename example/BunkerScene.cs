@@ -161,6 +161,21 @@ namespace BunkerPunks.Start
             for (int i = 0; i <= 6; i++) Img("Floor" + i, mapPanel.mapInfoBunkerImages);
             map.gameObject.Add<MapGenerator>(g => { g.multiBunkerSprites = new[] { Art("MultiBunker") }; g.hqBunkerSprites = new[] { Art("HQBunker") }; });
             Btn("MapButton", canvas, mapPanel, "OnSelect");
+            Options(canvas);
+        }
+
+        /// <summary>The options: a resolution drop-down.</summary>
+        public static void Options(Transform canvas)
+        {
+            Button top = Btn("ResolutionButton", canvas);
+            Txt("Text", top.transform);
+            var dropdown = top.gameObject.AddComponent<Dropdown>();
+            dropdown.topButton = (RectTransform)top.transform;
+            dropdown.buttonContainer = Ui("ResolutionList", top.transform);
+            dropdown.buttonPrefab = (RectTransform)Host.Prefab("GUI/DropdownOption", go => { go.AddComponent<Image>(); go.AddComponent<Button>(); Txt("Text", go.transform); }).transform;
+            dropdown.buttonPrefab.sizeDelta = new Vector2(160, 30);
+            top.Wire(dropdown, "OnDropdownButton");
+            top.gameObject.AddComponent<ResolutionController>();
         }
 
         static RectTransform Card(string name, Transform parent)

@@ -233,4 +233,92 @@ public class BunkerTests : TestBase
         Assert.Equal("Gameplay", Application.loadedLevelName);
         Assert.NotNull(GameObject.Find("GameplayRoot"));
     }
+
+    /// <summary>The runner leaves on a run and the bunker scene starts again without the building completed: the runner fell.</summary>
+    static void LoseARun(string runner)
+    {
+        On<SimSaveLoad>("SimGameControl").SaveCurrentRunner(runner);
+        On<SimSaveLoad>("SimGameControl").StartNewRun();
+        Host.LoadScene(BunkerScene.Name);
+        Host.Run(0.2f);
+    }
+
+    [Fact]
+    public void B10_AFallenRunnerGetsAnEpitaphAndTheLastOneEndsTheGame()
+    {
+        Host.RegisterScene("MainMenu", () => new GameObject("MenuRoot"));
+        StartBunker();
+        Transform gameOver = On<SimGUIControl>("GUIControl").gameOverPanel;
+        Vector3 home = gameOver.position - new Vector3(2000, 0, 0);
+        string[] punks = On<CharacterManager>("SimGameControl").GetCharacters().Select(c => c.name).ToArray();
+        LoseARun(punks[0]);
+        Assert.Equal(punks[0] + " has died.", On<EpitaphPanelController>("EpitaphPanel").headerText.text);
+        Assert.Equal(2, On<CharacterManager>("SimGameControl").GetCurrentCharacterCount());
+        Assert.Equal(punks[0], On<CharacterManager>("SimGameControl").GetDeadCharacters().Single().name);
+        Assert.NotEqual(home, On<SimGUIControl>("GUIControl").gameOverPanel.position);
+
+        LoseARun(punks[1]);
+        LoseARun(punks[2]);
+        Assert.Equal(punks[2] + " has died.", On<EpitaphPanelController>("EpitaphPanel").headerText.text);
+        Assert.Equal(home, On<SimGUIControl>("GUIControl").gameOverPanel.position);
+        Click(GameObject.Find("MainMenuButton").transform);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void B11_TheBunkerOutlivesARestart()
+    {
+        StartBunker();
+        Click(Tile(3));
+        Click(On<SimGUIControl>("GUIControl").roomSelectionPanel.GetComponent<RoomPanelController>().btns.First(b => b.GetComponent<Button>().interactable));
+        Click(Tile(0).upgradeBtn1);
+        Click(On<SimGUIControl>("GUIControl").roomUpgradePanel.GetComponent<RoomPanelController>().btns[0]);
+        string[] rooms = Enumerable.Range(0, Tiles).Select(i => Tile(i).GetRoom()?.name).ToArray();
+        string punks = string.Join(",", On<CharacterManager>("SimGameControl").GetCharacters().Select(c => c.name));
+        int seed = On<SimSaveLoad>("SimGameControl").GetGameSeed();
+
+        Host.Reset();
+        PlayerPrefs.FilePath = prefsFile;
+        StartBunker();
+        Assert.Equal(rooms, Enumerable.Range(0, Tiles).Select(i => Tile(i).GetRoom()?.name).ToArray());
+        Assert.Equal("Bunks", Tile(0).GetUpgrade1().name);
+        Assert.Equal("1/3", Tile(0).tierText1.text);
+        Assert.Equal(200, Bunker.GetCreds());
+        Assert.Equal(punks, string.Join(",", On<CharacterManager>("SimGameControl").GetCharacters().Select(c => c.name)));
+        Assert.Equal(seed, On<SimSaveLoad>("SimGameControl").GetGameSeed());
+        Assert.False(GameObject.Find("Canvas").transform.Find("TutorialPanel").gameObject.activeSelf);
+        Assert.Empty(Debug.Errors);
+    }
+
+    [Fact]
+    public void B12_PanelsCloseOnEscapeAndOnAClickOutside()
+    {
+        StartBunker();
+        Assert.True(GameObject.Find("TutorialPanel").activeSelf);
+        Press(KeyCode.Escape);
+        Assert.Null(GameObject.Find("TutorialPanel"));
+
+        Click(Tile(3));
+        GameObject panel = On<SimGUIControl>("GUIControl").roomSelectionPanel.gameObject;
+        Assert.True(panel.activeSelf);
+        Input.mousePosition = new Vector3(5, 5, 0);
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        Input.SetMouseButton(0, false);
+        Assert.False(panel.activeSelf);
+    }
+
+    [Fact]
+    public void B12_TheResolutionDropDownSetsTheScreen()
+    {
+        StartBunker();
+        Transform list = GameObject.Find("ResolutionList").transform;
+        Assert.Equal(Screen.resolutions.Length, list.childCount);
+        Click(GameObject.Find("ResolutionButton").transform);
+        Transform option = list.Cast<Transform>().First(o => o.GetComponentInChildren<Text>().text == "1920 x 1080");
+        Click(option);
+        Assert.Equal(1920, Screen.width);
+        Assert.Equal("1920 x 1080", GameObject.Find("ResolutionButton").GetComponentInChildren<Text>().text);
+        Screen.SetResolution(1280, 720, false);
+    }
 }

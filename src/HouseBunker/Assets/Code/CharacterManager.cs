@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /*
@@ -35,17 +36,24 @@ public class CharacterManager : MonoBehaviour
 		}
 		else if (PlayerPrefs.GetInt("hasStartedNewRun") == 1)
 		{
-			PlayerPrefs.SetInt("hasStartedNewRun", 0);
-			if (PlayerPrefs.GetInt("isCurrentlyRunning") == 1)
-			{
-				OnRunnerDied();
-			}
-			else
-			{
-				GetComponent<TurnManager>().ProcessTurn();
-			}
+			StartCoroutine(OnRunEnded());
 		}
 		UpdateGUI();
+	}
+
+	//Once the bunker's screens have started: a runner who did not complete the building has died, a completed one is a turn
+	private IEnumerator OnRunEnded()
+	{
+		yield return null;
+		PlayerPrefs.SetInt("hasStartedNewRun", 0);
+		if (PlayerPrefs.GetInt("isCurrentlyRunning") == 1)
+		{
+			OnRunnerDied();
+		}
+		else
+		{
+			GetComponent<TurnManager>().ProcessTurn();
+		}
 	}
 
 	private List<Transform> LoadPunks(string names)
