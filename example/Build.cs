@@ -51,7 +51,7 @@ namespace BunkerPunks.Start
             {
                 object v = f.GetValue(c);
                 Type t = f.FieldType;
-                if (t == typeof(string) && string.IsNullOrEmpty((string)v) && (f.Name.EndsWith("ID") || f.Name.EndsWith("Sound")))
+                if (t == typeof(string) && string.IsNullOrEmpty((string)v) && (f.Name.EndsWith("ID") || f.Name.ToLower().Contains("sound")))
                     f.SetValue(c, "event:/" + c.GetType().Name + "/" + f.Name);
                 if (v is Object o && o) continue;
                 if (v != null && !(v is Object)) continue;

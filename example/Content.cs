@@ -16,6 +16,8 @@ namespace BunkerPunks.Start
             Characters();
             LevelTypes();
             Maps();
+            Merchants();
+            Buildings();
             Host.Prefab("GUI/FadeToBlackLayer", go => go.AddComponent<Image>());
         }
 
@@ -41,13 +43,14 @@ namespace BunkerPunks.Start
             Armor("Gloves", ArmorAttributes.ArmorBodyPart.Hand, 5, ArmorAttributes.Perk.Handgun, 10);
             Armor("Vest", ArmorAttributes.ArmorBodyPart.Torso, 20, ArmorAttributes.Perk.None, 0);
             Armor("Boots", ArmorAttributes.ArmorBodyPart.Foot, 5, ArmorAttributes.Perk.Speed, 1);
+            Armor("Visor", ArmorAttributes.ArmorBodyPart.Head, 15, ArmorAttributes.Perk.Rifle, 5).isUnlockedOnNewGame = false;
         }
-        static void Armor(string name, ArmorAttributes.ArmorBodyPart part, float protection, ArmorAttributes.Perk perk, float perkValue) => Prefab("Armor/" + name, go => go.Add<ArmorAttributes>(a =>
+        static ArmorAttributes Armor(string name, ArmorAttributes.ArmorBodyPart part, float protection, ArmorAttributes.Perk perk, float perkValue) => Prefab("Armor/" + name, go => go.Add<ArmorAttributes>(a =>
         {
             a.armorName = name; a.description = "Worn on the " + part.ToString().ToLower() + ".";
             a.armorBodyPart = part; a.ballisticProtection = protection; a.perk1 = perk; a.perk1Modifier = perkValue;
             a.hudIconImage = Art(name + "Hud"); a.storeIcon = Art(name + "Store");
-        }));
+        })).GetComponent<ArmorAttributes>();
 
         static Transform Upgrade(string name, SimModifiers.ModifierType mod, bool unlocked, bool addsRoom = false) => Prefab("Sim/RoomUpgrades/" + name, go =>
         {
@@ -81,9 +84,11 @@ namespace BunkerPunks.Start
                 r.upgrades = upgrades;
                 r.roomImage = Img("Image", go.transform); r.roomImage.sprite = Art(name + "Room");
             });
-            Img("Icon", go.transform).sprite = Art(name + "Icon");
+            Image icon = Img("Icon", go.transform);
+            icon.sprite = Art(name + "Icon");
+            go.GetComponent<RoomAttributes>().roomIcon = icon;
             go.Add<SimModifiers>(m => { m.modifierType1 = mod; m.modifiers1 = new[] { 1 }; });
-            go.Add<MetaModifiers>(m => m.increasesStartingPopulationBy1 = type == RoomAttributes.RoomType.Quarters);
+            go.Add<MetaModifiers>(m => m.increasesStartingPopulationBy1 = type == RoomAttributes.RoomType.Lab);
         });
 
         static void Characters()
@@ -140,5 +145,41 @@ namespace BunkerPunks.Start
                 }
             });
         }
+    
+        /// <summary>Two merchants: the scrapper, open from the start, sells the medic among other things.</summary>
+        static void Merchants()
+        {
+            GameObject Item(string path) => Resources.Load<GameObject>(path);
+            Merchant("Merchant_Medic", "Doc Stitch", false, Item("Armor/Visor"), Item("Sim/RoomUpgrades/Treadmill"));
+            Merchant("Merchant_Scrapper", "Scrapper Jo", true, Item("Sim/RoomTypes/Lab"), Item("Characters/Ace"), Item("Weapons/Shotgun"), Item("Merchants/Merchant_Medic"));
+        }
+        static void Merchant(string name, string merchantName, bool unlocked, params GameObject[] items) => Prefab("Merchants/" + name, go =>
+        {
+            go.AddComponent<Image>();
+            go.AddComponent<Button>();
+            go.Add<WastelandMerchantAttributes>(m =>
+            {
+                m.merchantName = merchantName; m.merchantSprite = Art(name); m.unlockedOnNewGame = unlocked; m.unlockCost = 100;
+                m.merchantDescription = merchantName + " trades in the wastes."; m.merchantWelcome = "Tech talks.";
+                m.itemsForSale = items; m.greetings = new[] { "Welcome, punk." }; m.smallTalk = new[] { "Dust again." };
+            });
+        });
+
+        /// <summary>The city map's buildings: two kinds for the rows, and a headquarters for the last row.</summary>
+        static void Buildings()
+        {
+            Building("Office_Block", BuildingInfo.BuildingType.CorporateOps, 2, 1, 2);
+            Building("Clinic", BuildingInfo.BuildingType.Medical, 1, 1, 2, 3);
+            Building("Fero_HQ", BuildingInfo.BuildingType.HQ, 3, 3);
+        }
+        static void Building(string name, BuildingInfo.BuildingType type, int floors, params int[] rows) => Prefab("Buildings/" + name, go =>
+        {
+            go.Add<BuildingInfo>(b => { b.buildingName = name.Replace('_', ' '); b.numberOfFloors = floors; b.rowsAvailable = rows; b.buildingType = type; });
+            go.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+            go.AddComponent<BuildingSelected>();
+            GameObject sprite = Go("Sprite", go.transform);
+            sprite.AddComponent<SpriteRenderer>().sprite = Art(name);
+            sprite.Add<ChangeSpriteColor>(c => { c.highlightedColor = Color.yellow; c.inactiveColor = Color.grey; c.completedColor = Color.green; });
+        });
     }
 }

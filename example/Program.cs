@@ -12,6 +12,9 @@ namespace BunkerPunks.Start
         {
             Content.Register();
             Host.RegisterScene(BunkerScene.Name, BunkerScene.Load);
+            Host.RegisterScene(MetaScenes.Merchants, MetaScenes.LoadMerchants);
+            Host.RegisterScene(MetaScenes.Store, MetaScenes.LoadStore);
+            Host.RegisterScene(MetaScenes.City, MetaScenes.LoadCity);
         }
 
         public static int Main(string[] args)

@@ -144,13 +144,14 @@ public class MetaGUIControl : MonoBehaviour {
 				StoreButton thisStoreButton = rta[x].GetComponent<StoreButton>();
 				
 				if(objectPrefab == thisStoreButton.unlockPrefab||thisStoreButton.unlockPrefab==null){
+					bool isButtonPurchased = isPurchased;
 					if(thisStoreButton.unlockPrefab==null){
-						isPurchased = true;//this is the Character portrait, and will become active on purchase of the punk
+						isButtonPurchased = true;//this is the Character portrait, and will become active on purchase of the punk
 					}
-					if(thisStoreButton.isUnlockedOnNewGame&&!isPurchased){
+					if(thisStoreButton.isUnlockedOnNewGame&&!isButtonPurchased){
 						UnlockButton(rta[x]);
 					}
-					else if(!isPurchased){
+					else if(!isButtonPurchased){
 						Button thisBtn = rta[x].GetComponent<Button>();
 						thisBtn.enabled = false;
 						thisBtn.interactable=false;

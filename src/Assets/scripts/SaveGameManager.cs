@@ -21,11 +21,18 @@ public class SaveGameManager : MonoBehaviour
 		SetCurrentBuildingCurrentFloor(GetCurrentBuildingCurrentFloor() + 1);
 	}
 
-	//The last floor is cleared: the map shows the bunker completed, and the run is over
+	//The last floor is cleared: the map (or the city map, whose buildings have a row) shows the building completed, and the run is over
 	public void SetCurrentBuildingAsComplete()
 	{
-		string completed = PlayerPrefs.GetString("MapBunkersCompleted", ",");
-		PlayerPrefs.SetString("MapBunkersCompleted", completed + PlayerPrefs.GetInt("currentBuildingSpawnIndex") + ",");
+		int index = PlayerPrefs.GetInt("currentBuildingSpawnIndex");
+		if (PlayerPrefs.HasKey("currentBuildingSpawnRow"))
+		{
+			PlayerPrefs.SetInt("StatusRow" + PlayerPrefs.GetInt("currentBuildingSpawnRow") + "Index" + index, 3);
+		}
+		else
+		{
+			PlayerPrefs.SetString("MapBunkersCompleted", PlayerPrefs.GetString("MapBunkersCompleted", ",") + index + ",");
+		}
 		PlayerPrefs.SetInt("isCurrentlyRunning", 0);
 		PlayerPrefs.Save();
 	}

@@ -23,6 +23,7 @@ public class StoreButton : MonoBehaviour {
 		canBeMousedOver =false;
 		if(isUnlockedOnNewGame){
 			isLocked =false;
+			canBeMousedOver =true;
 		}
 
 	}

@@ -212,6 +212,7 @@ public class SimSaveLoad : MonoBehaviour
 	{
 		CorpBunkerAttributes cba = bunker.GetComponent<CorpBunkerAttributes>();
 		PlayerPrefs.SetInt("currentBuildingSpawnIndex", index);
+		PlayerPrefs.DeleteKey("currentBuildingSpawnRow");
 		PlayerPrefs.SetInt("currentBuildingTotalFloors", cba.floors.Length);
 		PlayerPrefs.SetInt("currentBuildingCurrentFloor", 0);
 		for (int i = 0; i < cba.floors.Length; i++)

@@ -60,7 +60,7 @@ public class MapScreenGUIController : MonoBehaviour {
 			}
 			buildingFloorsText.text = floors.ToString() + floorWord;
 
-			if (buildingInfo.GetIsActive()){
+			if (buildingInfo.GetIsActive() || buildingInfo.GetIsCompleted()){
 				lockedText.text = string.Empty;
 			}else {
 				lockedText.text = "Locked";
