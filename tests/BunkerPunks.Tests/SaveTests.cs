@@ -21,7 +21,9 @@ public class SaveTests : TestBase
     {
         CorpBunkerAttributes first = StartBunker().corporateBunkers[0].GetComponent<CorpBunkerAttributes>();
         On<SimSaveLoad>("SimGameControl").SetBunkerToRun(first.transform, 0);
+        On<SimSaveLoad>("SimGameControl").SaveCurrentRunner("Rex");
         On<SimSaveLoad>("SimGameControl").StartNewRun();
+        Assert.Equal(100 + 10, PlayerPrefs.GetFloat("DamageModifierPistol"));
 
         var run = new GameObject("GameControl").AddComponent<SaveGameManager>();
         var saveLoad = run.gameObject.AddComponent<SimSaveLoad>();

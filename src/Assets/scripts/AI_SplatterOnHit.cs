@@ -24,6 +24,23 @@ public class AI_SplatterOnHit : MonoBehaviour {
 	
 
 	
+	// Splatter on what lies behind the hit, away from where it came from, within range
+	public void OnHit (Vector3 origin, Vector3 impactPoint){
+		Vector3 direction = (impactPoint - origin).normalized;
+		for (int i = 0; i < count; i++) {
+			Vector3 spread = direction + Random.insideUnitSphere * spreadFactor;
+			RaycastHit nearest = new RaycastHit();
+			foreach (RaycastHit hit in Physics.RaycastAll(impactPoint, spread, range)) {
+				if (!hit.transform.IsChildOf(transform) && (nearest.transform == null || hit.distance < nearest.distance)) {
+					nearest = hit;
+				}
+			}
+			if (nearest.transform != null) {
+				SpawnSplatter(nearest);
+			}
+		}
+	}
+
 	void SpawnSplatter(RaycastHit hit){
 		Quaternion rotation = Quaternion.LookRotation(-hit.normal);
 		Vector3 offset = hit.normal * .01F;

@@ -58,4 +58,63 @@ public class SaveGameManager : MonoBehaviour
 	{
 		return PlayerPrefs.GetString("currentBuildingFloorType" + GetCurrentBuildingCurrentFloor());
 	}
+
+	//Between floors the player keeps their health, armour, weapons, ammo and modifiers
+	public void SavePrefs()
+	{
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Health health = player.GetComponent<Health>();
+		PlayerPrefs.SetFloat("currentHealth", health.currentHealth);
+		PlayerPrefs.SetFloat("maxHealth", health.maxHealth);
+		Armor armor = player.GetComponent<Armor>();
+		if (armor != null)
+		{
+			PlayerPrefs.SetFloat("currentArmor", armor.currentArmor);
+			PlayerPrefs.SetFloat("maxArmor", armor.maxArmor);
+		}
+		WeaponManager weapons = player.GetComponent<WeaponManager>();
+		PlayerPrefs.SetString("currWeapon", weapons.currWeaponPrefab.name);
+		PlayerPrefs.SetFloat("ammoCurrent", weapons.GetCurrWeaponAmmo());
+		PlayerPrefs.SetString("altWeapon", weapons.GetHasAltWeapon() ? weapons.altWeaponPrefab.name : string.Empty);
+		PlayerPrefs.SetFloat("ammoAlt", weapons.GetAltWeaponAmmo());
+		PlayerPrefs.SetFloat("DamageModifierPistol", weapons.pistolDamageModifier);
+		PlayerPrefs.SetFloat("DamageModifierAuto", weapons.rifleDamageModifier);
+		PlayerPrefs.SetFloat("DamageModifierShotgun", weapons.shotgunDamageModifier);
+		PlayerPrefs.SetFloat("DamageModifierRocket", weapons.explosiveDamageModifier);
+		PlayerPrefs.Save();
+	}
+
+	//What was kept is put back on the player of the new floor; what was not kept stays as the player starts
+	public void LoadPrefs()
+	{
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Health health = player.GetComponent<Health>();
+		if (PlayerPrefs.HasKey("maxHealth"))
+		{
+			health.SetMaxHealth(PlayerPrefs.GetFloat("maxHealth"));
+			health.SetCurrentHealth(PlayerPrefs.GetFloat("currentHealth"));
+		}
+		Armor armor = player.GetComponent<Armor>();
+		if (armor != null && PlayerPrefs.HasKey("maxArmor"))
+		{
+			armor.maxArmor = PlayerPrefs.GetFloat("maxArmor");
+			armor.currentArmor = PlayerPrefs.GetFloat("currentArmor");
+		}
+		WeaponManager weapons = player.GetComponent<WeaponManager>();
+		if (PlayerPrefs.HasKey("currWeapon"))
+		{
+			weapons.SetCurrWeapon(PlayerPrefs.GetString("currWeapon"));
+			weapons.SetAltWeapon(PlayerPrefs.GetString("altWeapon"));
+		}
+		if (PlayerPrefs.HasKey("ammoCurrent"))
+		{
+			weapons.SetCurrAmmo((int)PlayerPrefs.GetFloat("ammoCurrent"));
+			weapons.SetAltAmmo((int)PlayerPrefs.GetFloat("ammoAlt"));
+		}
+		weapons.SetDamageModifierPistol(PlayerPrefs.GetFloat("DamageModifierPistol"));
+		weapons.SetDamageModifierRifle(PlayerPrefs.GetFloat("DamageModifierAuto"));
+		weapons.SetDamageModifierShotgun(PlayerPrefs.GetFloat("DamageModifierShotgun"));
+		weapons.SetDamageModifierExplosive(PlayerPrefs.GetFloat("DamageModifierRocket"));
+		player.GetComponent<FPSWalkerEnhanced>().ChangeSpeedModifier(PlayerPrefs.GetFloat("SpeedModifier"));
+	}
 }

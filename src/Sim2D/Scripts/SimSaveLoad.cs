@@ -118,6 +118,19 @@ public class SimSaveLoad : MonoBehaviour
 		PlayerPrefs.SetString("handArmor", ItemName(equipment.GetCurrentHandArmor()));
 		PlayerPrefs.SetString("torsoArmor", ItemName(equipment.GetCurrentTorsoArmor()));
 		PlayerPrefs.SetString("footArmor", ItemName(equipment.GetCurrentFootArmor()));
+		//and the runner's health and bonuses, with the bunker's; the ammo is the weapons' own
+		CharacterStats runner = ((GameObject)Resources.Load("Characters/" + GetCurrentRunnerName())).GetComponent<CharacterStats>();
+		SimModifierCollector modifiers = GetComponent<SimModifierCollector>();
+		modifiers.UpdateModifiers();
+		PlayerPrefs.SetFloat("maxHealth", runner.MaxHealth + modifiers.GetMaxHealthModifier());
+		PlayerPrefs.SetFloat("currentHealth", runner.MaxHealth + modifiers.GetMaxHealthModifier());
+		PlayerPrefs.SetFloat("DamageModifierPistol", 100 + runner.PistolModifier + modifiers.GetPistolModifier());
+		PlayerPrefs.SetFloat("DamageModifierAuto", 100 + runner.RifleModifier + modifiers.GetRifleModifier());
+		PlayerPrefs.SetFloat("DamageModifierShotgun", 100 + runner.ShotgunModifier + modifiers.GetShotgunModifier());
+		PlayerPrefs.SetFloat("DamageModifierRocket", 100 + runner.ExplosiveModifier + modifiers.GetExplosiveModifier());
+		PlayerPrefs.SetFloat("SpeedModifier", modifiers.GetSpeedModifier() * 0.01f);
+		PlayerPrefs.DeleteKey("ammoCurrent");
+		PlayerPrefs.DeleteKey("ammoAlt");
 		PlayerPrefs.SetInt("isCurrentlyRunning", 1);
 		PlayerPrefs.SetInt("hasStartedNewRun", 1);
 		PlayerPrefs.Save();
