@@ -23,7 +23,7 @@ public class SaveTests : TestBase
         On<SimSaveLoad>("SimGameControl").SetBunkerToRun(first.transform, 0);
         On<SimSaveLoad>("SimGameControl").SaveCurrentRunner("Rex");
         On<SimSaveLoad>("SimGameControl").StartNewRun();
-        Assert.Equal(100 + 10, PlayerPrefs.GetFloat("DamageModifierPistol"));
+        Assert.Equal(100 + 10 + On<SimModifierCollector>("SimGameControl").GetPistolModifier(), PlayerPrefs.GetFloat("DamageModifierPistol"));
 
         var run = new GameObject("GameControl").AddComponent<SaveGameManager>();
         var saveLoad = run.gameObject.AddComponent<SimSaveLoad>();
