@@ -19,6 +19,7 @@ namespace BunkerPunks.Start
             Merchants();
             Buildings();
             Host.Prefab("GUI/FadeToBlackLayer", go => go.AddComponent<Image>());
+            GameplayContent.Register();
         }
 
         static Transform Prefab(string path, Action<GameObject> build) => Host.Prefab(path, build).transform;
@@ -28,7 +29,7 @@ namespace BunkerPunks.Start
             Weapon("Pistol", WeaponAttributes.DamageType.Handgun, true, 10, 60);
             Weapon("Shotgun", WeaponAttributes.DamageType.Shotgun, false, 25, 24);
         }
-        static Transform Weapon(string name, WeaponAttributes.DamageType type, bool unlocked, float damage, int maxAmmo) => Prefab("Weapons/" + name, go => go.Add<WeaponAttributes>(w =>
+        public static Transform Weapon(string name, WeaponAttributes.DamageType type, bool unlocked, float damage, int maxAmmo) => Prefab("Weapons/" + name, go => go.Add<WeaponAttributes>(w =>
         {
             w.wName = name; w.thisPrefabName = name; w.description = "A " + name.ToLower() + ".";
             w.damageType = type; w.isUnlockedOnNewGame = unlocked; w.damage = damage;
@@ -116,6 +117,7 @@ namespace BunkerPunks.Start
                     l.musicID = "event:/music/" + type.ToLower(); l.ambienceID = "event:/ambience/" + type.ToLower();
                     l.tilesheetIndexes = new[] { 0, 1, 2 }; l.tilesheetPillarIndexes = new[] { 3 }; l.tilesheetFillIndexes = new[] { 4 }; l.tilesheetHallwayIndexes = new[] { 5 };
                     l.ambientLightColors = new[] { new Color(0.2f, 0.2f, 0.25f) }; l.pointLightColors = new[] { Color.white };
+                    l.minNumOfRooms = 3; l.maxNumOfRooms = 5; l.minRoomSize = 12; l.maxRoomSize = 20; l.minCeilingHeight = 6; l.maxCeilingHeight = 10;
                 }));
         }
 

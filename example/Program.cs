@@ -15,6 +15,7 @@ namespace BunkerPunks.Start
             Host.RegisterScene(MetaScenes.Merchants, MetaScenes.LoadMerchants);
             Host.RegisterScene(MetaScenes.Store, MetaScenes.LoadStore);
             Host.RegisterScene(MetaScenes.City, MetaScenes.LoadCity);
+            Host.RegisterScene(GameplayScene.Name, GameplayScene.Load);
         }
 
         public static int Main(string[] args)

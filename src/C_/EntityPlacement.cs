@@ -96,7 +96,7 @@ public class EntityPlacement : MonoBehaviour
         Transform[] tempArr = bossObjects.ToArray();
         List<Transform> tempList = FilterForLevelType(tempArr);
         tempArr = tempList.ToArray();
-        SpawnObjects(tempArr, 1, 0, 0, numberOfRooms, false, true, false, true);
+        if (tempArr.Length > 0) SpawnObjects(tempArr, 1, 0, 0, numberOfRooms, false, true, false, true);
         tempArr = tempObjects.ToArray();
         tempList = FilterForLevelType(tempArr);
         tempArr = tempList.ToArray();

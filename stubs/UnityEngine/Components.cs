@@ -81,12 +81,14 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
+        Vector3[] verts = new Vector3[0];
+        /// <summary>Setting the vertices recalculates the bounds, as Unity does.</summary>
+        public Vector3[] vertices { get => verts; set { verts = value ?? new Vector3[0]; RecalculateBounds(); } }
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
         public Vector3[] normals = new Vector3[0];
         public Bounds bounds { get; set; }
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; normals = new Vector3[0]; bounds = default; }
+        public void Clear() { verts = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; normals = new Vector3[0]; bounds = default; }
         public void RecalculateBounds()
         {
             if (vertices.Length == 0) { bounds = default; return; }

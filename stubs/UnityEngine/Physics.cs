@@ -39,9 +39,19 @@ namespace UnityEngine
         /// <summary>The half-size in the collider's own space, before scale and rotation.</summary>
         internal virtual Vector3 LocalExtents => Vector3.zero;
         internal virtual Vector3 LocalCenter => center;
+        Bounds cachedBounds;
+        int boundsVersion = -1;
         public Bounds bounds
         {
             get
+            {
+                if (boundsVersion == Transform.version) return cachedBounds;
+                boundsVersion = Transform.version;
+                return cachedBounds = ComputeBounds();
+            }
+        }
+        Bounds ComputeBounds()
+        {
             {
                 Vector3 e = Vector3.Scale(LocalExtents, Abs(transform.lossyScale));
                 Quaternion q = transform.rotation;
@@ -56,6 +66,8 @@ namespace UnityEngine
         public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
         /// <summary>The distance along the ray to this collider, or null when the ray misses it.</summary>
         internal virtual float? Intersect(Ray r, out Vector3 normal) => Physics.RayBox(r, bounds, out normal);
+        /// <summary>The boxes that make up the collider's solid shape, in world space, that may meet the area.</summary>
+        internal virtual IEnumerable<Bounds> PartsNear(Bounds area) { yield return bounds; }
     }
 
     public class BoxCollider : Collider
@@ -89,12 +101,72 @@ namespace UnityEngine
         internal override Vector3 LocalExtents { get { var e = Vector3.one * radius; e[direction] = Math.Max(radius, height / 2); return e; } }
     }
 
+    /// <summary>Collides with its mesh's triangles: rays hit the triangles, and bodies are kept out of each triangle's box.
+    /// Triangles are grouped in blocks of neighbours, each with its box, so that a query skips the blocks it misses.</summary>
     public class MeshCollider : Collider
     {
+        const int Block = 16;
         public Mesh sharedMesh;
         public bool convex;
+        Vector3[] world;
+        Bounds[] parts, blocks;
+        Vector3 cachedAt;
+        (int, Mesh, int) cachedFor;
         internal override Vector3 LocalExtents => sharedMesh == null ? Vector3.zero : sharedMesh.bounds.extents;
         internal override Vector3 LocalCenter => sharedMesh == null ? Vector3.zero : sharedMesh.bounds.center;
+        void Cache()
+        {
+            var key = (Transform.version, sharedMesh, sharedMesh?.triangles.Length ?? 0);
+            if (world != null && (key.Equals(cachedFor) || (key.Item2 == cachedFor.Item2 && key.Item3 == cachedFor.Item3 && transform.position == cachedAt))) { cachedFor = key; return; }
+            cachedAt = transform.position;
+            cachedFor = key;
+            Vector3[] v = sharedMesh?.vertices ?? new Vector3[0];
+            int[] t = sharedMesh?.triangles ?? new int[0];
+            world = new Vector3[t.Length];
+            parts = new Bounds[t.Length / 3];
+            blocks = new Bounds[(parts.Length + Block - 1) / Block];
+            for (int i = 0; i < t.Length; i++) world[i] = transform.TransformPoint(v[t[i]]);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                var b = new Bounds(world[3 * i], Vector3.zero);
+                b.Encapsulate(world[3 * i + 1]); b.Encapsulate(world[3 * i + 2]);
+                parts[i] = b;
+                if (i % Block == 0) blocks[i / Block] = b;
+                else { blocks[i / Block].Encapsulate(b.min); blocks[i / Block].Encapsulate(b.max); }
+            }
+        }
+        internal override IEnumerable<Bounds> PartsNear(Bounds area)
+        {
+            Cache();
+            for (int k = 0; k < blocks.Length; k++)
+                if (blocks[k].Intersects(area))
+                    for (int i = k * Block; i < Math.Min(parts.Length, (k + 1) * Block); i++) yield return parts[i];
+        }
+        internal override float? Intersect(Ray r, out Vector3 normal)
+        {
+            normal = Vector3.zero;
+            if (sharedMesh == null || Physics.RayBox(r, bounds, out _) == null) return null;
+            Cache();
+            float? best = null;
+            for (int k = 0; k < blocks.Length; k++)
+            {
+                float? near = Physics.RayBox(r, blocks[k], out _);
+                if (near == null || (best.HasValue && near.Value > best.Value)) continue;
+                for (int i = 3 * k * Block; i + 2 < Math.Min(world.Length, 3 * (k + 1) * Block); i += 3)
+                {
+                    Vector3 a = world[i], e1 = world[i + 1] - a, e2 = world[i + 2] - a, p = Vector3.Cross(r.direction, e2);
+                    float det = Vector3.Dot(e1, p);
+                    if (Math.Abs(det) < 1e-8f) continue;
+                    Vector3 s = r.origin - a, q = Vector3.Cross(s, e1);
+                    float u = Vector3.Dot(s, p) / det, w = Vector3.Dot(r.direction, q) / det, t = Vector3.Dot(e2, q) / det;
+                    if (u < 0 || w < 0 || u + w > 1 || t < 0 || (best.HasValue && t >= best.Value)) continue;
+                    best = t;
+                    normal = Vector3.Cross(e1, e2).normalized;
+                    if (Vector3.Dot(normal, r.direction) > 0) normal = -normal;
+                }
+            }
+            return best;
+        }
     }
 
     public class CharacterController : Collider
@@ -109,7 +181,6 @@ namespace UnityEngine
             Vector3 before = transform.position;
             transform.position = before + motion;
             Vector3 push = Physics.PushOut(this);
-            transform.position += push;
             isGrounded = push.y > 0;
             collisionFlags = push.y > 0 ? CollisionFlags.Below : push.y < 0 ? CollisionFlags.Above : push.sqrMagnitude > 0 ? CollisionFlags.Sides : CollisionFlags.None;
             velocity = Time.deltaTime > 0 ? (transform.position - before) / Time.deltaTime : Vector3.zero;
@@ -151,7 +222,12 @@ namespace UnityEngine
         static GameObject hovered;
 
         internal static void Reset() { colliders.Clear(); touching.Clear(); hovered = null; gravity = new Vector3(0, -9.81f, 0); }
-        static IEnumerable<Collider> Live(int mask) => colliders.Where(c => c.Usable && (mask & (1 << c.gameObject.layer)) != 0).ToList();
+        static List<Collider> Live(int mask)
+        {
+            var live = new List<Collider>(colliders.Count);
+            foreach (Collider c in colliders) if (c.Usable && (mask & (1 << c.gameObject.layer)) != 0) live.Add(c);
+            return live;
+        }
 
         internal static float? RayBox(Ray r, Bounds b, out Vector3 normal)
         {
@@ -195,29 +271,35 @@ namespace UnityEngine
         public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(a, b - a), out hit, (b - a).magnitude, layerMask);
 
         static float SqrDistance(Bounds b, Vector3 p) => (Vector3.Max(b.min, Vector3.Min(b.max, p)) - p).sqrMagnitude;
-        public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask = AllLayers) => Live(layerMask).Where(c => SqrDistance(c.bounds, p) <= radius * radius).ToArray();
+        public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask = AllLayers) =>
+            Live(layerMask).Where(c => SqrDistance(c.bounds, p) <= radius * radius && c.PartsNear(new Bounds(p, Vector3.one * radius * 2)).Any(b => SqrDistance(b, p) <= radius * radius)).ToArray();
         public static bool CheckSphere(Vector3 p, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(p, radius, layerMask).Length > 0;
 
         static bool Solid(Collider c) => !c.isTrigger && c.attachedRigidbody == null && !(c is CharacterController);
-        /// <summary>The smallest move that takes the collider out of every solid collider it overlaps.</summary>
+        /// <summary>Moves the collider out of every solid collider it overlaps, by the smallest moves; returns the whole move.</summary>
         internal static Vector3 PushOut(Collider mover)
         {
             Vector3 total = Vector3.zero;
             foreach (Collider c in Live(AllLayers))
             {
                 if (c == mover || !Solid(c) || c.transform.IsChildOf(mover.transform)) continue;
-                Bounds a = mover.bounds, b = c.bounds;
-                if (!a.Intersects(b)) continue;
-                int axis = 0; float best = float.MaxValue, dir = 0;
-                for (int i = 0; i < 3; i++)
+                if (!mover.bounds.Intersects(c.bounds)) continue;
+                foreach (Bounds b in c.PartsNear(mover.bounds))
                 {
-                    float up = b.max[i] - a.min[i], down = a.max[i] - b.min[i];
-                    if (up < best) { best = up; axis = i; dir = 1; }
-                    if (down < best) { best = down; axis = i; dir = -1; }
+                    Bounds a = mover.bounds;
+                    if (!a.Intersects(b)) continue;
+                    int axis = 0; float best = float.MaxValue, dir = 0;
+                    for (int i = 0; i < 3; i++)
+                    {
+                        float up = b.max[i] - a.min[i], down = a.max[i] - b.min[i];
+                        if (up < best) { best = up; axis = i; dir = 1; }
+                        if (down < best) { best = down; axis = i; dir = -1; }
+                    }
+                    if (best <= 0) continue;
+                    Vector3 move = Vector3.zero; move[axis] = best * dir;
+                    mover.transform.position += move;
+                    total += move;
                 }
-                Vector3 move = Vector3.zero; move[axis] = best * dir;
-                mover.transform.position += move;
-                total += move;
             }
             return total;
         }
@@ -244,9 +326,9 @@ namespace UnityEngine
                 {
                     if (a == b || a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
                     if (Dynamic(b) && b.GetInstanceID() < a.GetInstanceID()) continue;
-                    Bounds ba = a.bounds, bb = b.bounds;
+                    Bounds ba = a.bounds;
                     ba.extents += Vector3.one * 0.01f;
-                    if (ba.Intersects(bb)) now.Add((a, b));
+                    if (ba.Intersects(b.bounds) && b.PartsNear(ba).Any(bb => ba.Intersects(bb))) now.Add((a, b));
                 }
             foreach (var pair in now)
             {

@@ -10,9 +10,13 @@ namespace UnityEngine
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
-        public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localScale { get; set; } = Vector3.one;
+        /// <summary>Counts every change to any transform, so that what is computed from positions can be kept until one moves.</summary>
+        internal static int version;
+        Vector3 localPositionField, localScaleField = Vector3.one;
+        Quaternion localRotationField = Quaternion.identity;
+        public Vector3 localPosition { get => localPositionField; set { localPositionField = value; version++; } }
+        public Quaternion localRotation { get => localRotationField; set { localRotationField = value; version++; } }
+        public Vector3 localScale { get => localScaleField; set { localScaleField = value; version++; } }
 
         internal static Transform Upgrade(Transform t)
         {
@@ -33,6 +37,7 @@ namespace UnityEngine
             bool wasActive = gameObject.activeInHierarchy;
             parentField?.children.Remove(this);
             parentField = p;
+            version++;
             p?.children.Add(this);
             if (p != null && p.gameObject.isAsset != gameObject.isAsset) Host.SetAsset(gameObject, p.gameObject.isAsset);
             if (worldPositionStays)

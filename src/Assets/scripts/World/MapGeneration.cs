@@ -174,6 +174,10 @@ public class MapGeneration : MonoBehaviour {
 
 		GenerateWorldSeed();
 
+		//DIFFICULTY: the raided bunker's, rising with each floor
+		GameObject gameControlObj = GameObject.Find("GameControl");
+		entityPlacement.SetCurrentDifficultyLevel(gameControlObj.GetComponent<SimSaveLoad>().GetCurrentDifficultyLevel() + gameControlObj.GetComponent<LevelManager>().GetCurrentLevel());
+
 		//SELECT RANDOM ROOMCOUNT
 		roomCount = Random.Range(minNumOfRooms, maxNumOfRooms + 1);
 

@@ -1,0 +1,111 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static BunkerPunks.Start.Build;
+
+namespace BunkerPunks.Start
+{
+    /// <summary>The gameplay scene, "Gameplay": the world that builds the floor, GameControl, the HUD, the audio and the loading panel.
+    /// Its content (the player, enemies, doors, drops...) is registered by <see cref="GameplayContent"/>.</summary>
+    public static class GameplayScene
+    {
+        public const string Name = "Gameplay";
+
+        public static void Load()
+        {
+            _ = FMOD_StudioSystem.instance;
+            Go("EventSystem").AddComponent<EventSystem>();
+
+            GameObject control = Go("GameControl");
+            control.tag = "GameControl";
+            control.AddComponent<SaveGameManager>();
+            control.AddComponent<SimSaveLoad>();
+            control.AddComponent<LevelManager>();
+            control.AddComponent<CheatsActive>();
+            control.Add<ChangeLevel>(c => { c.sceneName = Name; c.delayBeforeSceneChange = 0.1f; });
+            control.Add<DecalFactory>(d =>
+            {
+                d.splatterPrefabBlood = d.splatterPrefabOil = d.decalPrefabBullet = d.decalPrefabShotgun = Resources.Load<Transform>("Decals/Decal");
+                d.startingInventoryBlood = d.startingInventoryOil = d.startingInventoryBullet = d.startingInventoryShotgun = 10;
+                d.minInventoryBlood = d.minInventoryOil = d.minInventoryBullet = d.minInventoryShotgun = 5;
+            });
+            control.Add<DamageTextController>(d => d.floatingTextPrefab = Resources.Load<Transform>("GUI/DamageText"));
+
+            RectTransform canvas = Ui("Canvas", null);
+            canvas.gameObject.AddComponent<Canvas>();
+            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            GameObject gui = Go("GUIControl");
+            GUIController hud = gui.AddComponent<GUIController>();
+            hud.eventTextPrefab = (RectTransform)Resources.Load<Transform>("GUI/EventText");
+            hud.Wired(canvas);
+            gui.AddComponent<ReticleController>().Wired(canvas);
+            gui.AddComponent<GUIFadeToBlack>();
+            Btn("ContinueButton", hud.postGamePopup, control.GetComponent<ChangeLevel>(), "OnChangeLevel");
+            RectTransform weapons = Ui("Weapons", canvas);
+            foreach (string sprite in new[] { "WeaponSprite1", "WeaponSprite2", "WeaponSpriteLarge1" }) WeaponSprite(sprite, weapons);
+            Img("ImpactDamageOverlay", canvas);
+            Img("EventOverlay", canvas);
+            RectTransform cheats = Ui("CheatPanel", canvas);
+            CheatMenuController cheatMenu = cheats.gameObject.AddComponent<CheatMenuController>();
+            Btn("GodModeButton", cheats, cheatMenu, "EnterGodMode");
+            Btn("EndLevelButton", cheats, cheatMenu, "CheatEndLevel");
+            Btn("EndBunkerButton", cheats, cheatMenu, "CheatEndBunker");
+            Btn("MaxAllButton", cheats, cheatMenu, "MaxAll");
+            Btn("SprintButton", cheats, cheatMenu, "SpritingOn");
+            Btn("GiveShotgunButton", cheats, cheatMenu, "GiveWeapon", Resources.Load<Transform>("Weapons/Shotgun"));
+            Btn("BunkerButton", cheats, cheatMenu, "LoadLevel", BunkerScene.Name);
+            Txt("SeedText", canvas).gameObject.AddComponent<LevelSeedDisplay>();
+
+            RectTransform pauseMenu = Ui("PauseMenu", canvas);
+            pauseMenu.gameObject.SetActive(false);
+            control.Add<PauseGame>(p => p.pauseMenu = pauseMenu);
+
+            GameObject audio = Go("AudioControl");
+            audio.AddComponent<AudioController>();
+            audio.AddComponent<MusicControllerGameplay>().Wired();
+            audio.AddComponent<PausableObject>();
+
+            RectTransform loading = Ui("LoadingPanel", canvas);
+            loading.gameObject.Add<LoadingPanelController>(l =>
+            {
+                l.loadingImage = Img("LoadingImage", loading);
+                l.loadingText = Txt("LoadingText", loading);
+                l.loadingScenes = new[] { Resources.Load<LoadingScene>("GUI/LoadingScene") };
+            });
+
+            GameObject world = Go("world");
+            world.Add<World>(w => { w.chunk = Resources.Load<GameObject>("World/Chunk"); w.ceilingHeight = 14; });
+            world.Add<MapGeneration>(m =>
+            {
+                m.worldX = m.worldZ = 128; m.worldY = 16; m.tunnelCeilingHeight = 6; m.externalWallThickness = 8;
+                m.roomPrefab = Resources.Load<GameObject>("World/Room");
+            });
+            world.Add<EntityPlacement>(e =>
+            {
+                e.player = Resources.Load<Transform>("Player/Player");
+                e.endPoint = Resources.Load<Transform>("Player/EndPoint");
+                e.difficultyCurve = new[] { 1, 2, 3, 4, 5, 6 };
+                e.enemiesPerRoom = new[] { 1, 2, 2, 3, 3, 4 };
+                e.difficultyVariancePerRoom = 2;
+            });
+            world.Add<DoorPlacement>(d =>
+            {
+                d.securityWidth2Door = d.medicalWidth2Door = d.officesWidth2Door = d.researchWidth2Door = Resources.Load<Transform>("Doors/Door_2");
+                d.securityWidth3Door = d.medicalWidth3Door = d.officesWidth3Door = d.researchWidth3Door = Resources.Load<Transform>("Doors/Door_3");
+                d.elevatorDoor = Resources.Load<Transform>("Doors/ElevatorDoor");
+            });
+            world.Add<LevelLighting>(l => { l.lightingContainer = Go("Lighting").transform; l.medPointLight = Resources.Load<Transform>("Lights/PointLight"); });
+        }
+
+        static void WeaponSprite(string name, Transform parent)
+        {
+            var sprite = Ui(name, parent).gameObject.AddComponent<PackedSprite>();
+            foreach (Object w in Resources.LoadAll("Weapons", typeof(WeaponAttributes)))
+            {
+                string anim = ((WeaponAttributes)w).animationName;
+                foreach (string suffix in new[] { "", "_shoot", "_switch" })
+                    sprite.animations.Add(new UVAnimation { name = anim + suffix, frameCount = 4 });
+            }
+        }
+    }
+}
