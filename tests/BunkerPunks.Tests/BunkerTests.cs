@@ -217,7 +217,6 @@ public class BunkerTests : TestBase
     [Fact]
     public void B9_StartingTheRunSavesTheLoadoutAndLoadsGameplay()
     {
-        Host.RegisterScene("Gameplay", () => new GameObject("GameplayRoot"));
         StartBunker();
         PickRunner(0);
         EquipPanelController equip = On<EquipPanelController>("EquipPanel");
@@ -231,7 +230,7 @@ public class BunkerTests : TestBase
         Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
         Host.Run(0.2f);
         Assert.Equal("Gameplay", Application.loadedLevelName);
-        Assert.NotNull(GameObject.Find("GameplayRoot"));
+        Assert.Equal(PlayerPrefs.GetInt("currentBuildingFloorSeed0"), GameObject.Find("world").GetComponent<MapGeneration>().GetWorldSeed());
     }
 
     /// <summary>The runner leaves on a run and the bunker scene starts again without the building completed: the runner fell.</summary>

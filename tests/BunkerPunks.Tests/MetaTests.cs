@@ -182,7 +182,6 @@ public class MetaTests : TestBase
     [Fact]
     public void C2_HoverABuildingThenAttackIt()
     {
-        Host.RegisterScene("Gameplay", () => new GameObject("GameplayRoot"));
         NewCity();
         BuildingInfo target = Buildings().First(b => b.GetSpawnRow() == 1), locked = Buildings().Last();
         MapScreenGUIController gui = On<MapScreenGUIController>("GameControl");
