@@ -22,6 +22,7 @@ namespace BunkerPunks.Start
             control.AddComponent<SimSaveLoad>();
             control.AddComponent<LevelManager>();
             control.AddComponent<CheatsActive>();
+            control.Add<Cheat_LoadLevelOnKey>(c => c.levelName = BunkerScene.Name);
             control.Add<ChangeLevel>(c => { c.sceneName = Name; c.delayBeforeSceneChange = 0.1f; });
             control.Add<DecalFactory>(d =>
             {

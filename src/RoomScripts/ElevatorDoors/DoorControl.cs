@@ -42,7 +42,7 @@ public class DoorControl : MonoBehaviour
 			stayOpenTimer += Time.deltaTime;
 			if (stayOpenTimer > stayOpenTime)
 			{
-				isOpen = false;
+				CloseDoor();
 			}
 		}
 	}

@@ -74,7 +74,7 @@ public class DoorControlElevator : MonoBehaviour
 	{
 		if (isInitialized)
 		{
-			if (!isOpen && !hasFirstOpened && !isPaused) // wait at the start before opening the elevator door (don't want to see into the level)
+			if (!isOpen && !hasFirstOpened && !isPaused && !isLocked) // wait at the start before opening the elevator door (don't want to see into the level)
 			{
 				waitBeforeFirstOpen -= Time.deltaTime;
 				if (waitBeforeFirstOpen <= 0)

@@ -906,7 +906,7 @@ public class MapGeneration : MonoBehaviour {
 		//xPoint and yPoint is the origin of the first room
 		for (int x = xPoint; x < xPoint + w; x++) 
 		{
-			for (int y = yPoint; y > yPoint - h; y--) 
+			for (int y = yPoint - 1; y > yPoint - h - 1; y--) 
 			{
 				//SET IF FLOOR TILE
 				if (map [x, y] == 1) 
