@@ -88,4 +88,103 @@ public class GameplayTests : TestBase
         Assert.Equal(1, Time.timeScale);
         Assert.False(On<PauseGame>("GameControl").pauseMenu.gameObject.activeSelf);
     }
+
+    static string[] Events() => On<GUIController>("GUIControl").eventLog.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+    static DoorControlElevator Elevator(bool exit) => GameObject.FindGameObjectsWithTag("DoorElevator").Select(g => g.GetComponent<DoorControlElevator>()).First(d => d.isExit == exit);
+    static void Teleport(Vector3 to) { Player.transform.position = to; Host.Run(0.1f); }
+
+    [Fact]
+    public void G7_TheExitStaysLockedUntilTheLastRoomIsCleared()
+    {
+        StartFloor(1234);
+        Host.Run(3f);
+        DoorControlElevator entrance = Elevator(false), exit = Elevator(true);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/doors/elevator_open" && e.position == entrance.transform.position);
+        Assert.DoesNotContain(FMOD_StudioSystem.Played, e => e.path == "event:/doors/elevator_open" && e.position == exit.transform.position);
+
+        Teleport(exit.transform.position);
+        Assert.Contains("The elevator is locked", Events());
+        Teleport(entrance.transform.position + Vector3.up);
+
+        GameObject[] lastRoom = GameObject.FindGameObjectsWithTag("Enemy").Where(e => e.GetComponent<AI_PlacementVars>().GetIsInFinalRoom()).ToArray();
+        Assert.NotEmpty(lastRoom);
+        foreach (GameObject enemy in lastRoom.Skip(1)) enemy.GetComponent<Health>().ChangeCurHealth(-1000);
+        Host.Frame();
+        Assert.DoesNotContain("The exit is unlocked", Events());
+        lastRoom[0].GetComponent<Health>().ChangeCurHealth(-1000);
+        Host.Frame();
+        Assert.Contains("The exit is unlocked", Events());
+        Teleport(exit.transform.position);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/doors/elevator_open" && e.position == exit.transform.position);
+    }
+
+    static void ThrowTheExitSwitch()
+    {
+        Transform exit = GameObject.Find("EndPoint(Clone)").transform;
+        Teleport(exit.position + new Vector3(1, 0.5f, 0));
+        exit.GetComponent<Hit_Manager>().SendHit(5, "Melee", exit.position, Player.transform.position, 0);
+        Host.Run(0.3f);
+    }
+
+    [Fact]
+    public void G8_TheExitSwitchLeadsToTheNextFloor()
+    {
+        PlayerPrefs.SetInt("currentBuildingFloorSeed1", 77);
+        StartFloor(1234);
+        Player.GetComponent<PlayerInventory>().ChangeCredsInventory(30);
+        ThrowTheExitSwitch();
+        Assert.True(On<GUIController>("GUIControl").postGamePopup.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("currentBuildingCurrentFloor"));
+        Assert.Equal(30, PlayerPrefs.GetInt("Creds"));
+        Assert.Equal("Pistol", PlayerPrefs.GetString("currWeapon"));
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/MusicControllerGameplay/endLevelMusicID");
+
+        GameObject.Find("ContinueButton").GetComponent<Button>().OnPointerClick(null);
+        Host.Run(0.5f);
+        Assert.Equal(GameplayScene.Name, Application.loadedLevelName);
+        Host.Run(4f);
+        Assert.Equal(77, GameObject.Find("world").GetComponent<MapGeneration>().GetWorldSeed());
+    }
+
+    [Fact]
+    public void G8_TheLastFloorCompletesTheBuildingAndReturnsToTheBunker()
+    {
+        PlayerPrefs.SetInt("currentBuildingSpawnIndex", 1);
+        PlayerPrefs.SetInt("isCurrentlyRunning", 1);
+        StartFloor(1234, floor: 1, floors: 2);
+        ThrowTheExitSwitch();
+        Assert.Equal(",1,", PlayerPrefs.GetString("MapBunkersCompleted"));
+        Assert.Equal(0, PlayerPrefs.GetInt("isCurrentlyRunning"));
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/MusicControllerGameplay/endRaidMusicID");
+        GameObject.Find("ContinueButton").GetComponent<Button>().OnPointerClick(null);
+        Host.Run(0.5f);
+        Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void G10_TheCheatPanelAndKeys()
+    {
+        StartFloor(1234);
+        CheatMenuController panel = On<CheatMenuController>("CheatPanel");
+        Press(KeyCode.Alpha0);
+        Assert.Equal(2000f, ((RectTransform)panel.transform).anchoredPosition.y);
+
+        Host.LoadScene(GameplayScene.Name);
+        On<CheatsActive>("GameControl").cheatsActive = true;
+        Host.Run(4f);
+        panel = On<CheatMenuController>("CheatPanel");
+        Press(KeyCode.Alpha0);
+        Assert.Equal(panel.homePos, ((RectTransform)panel.transform).anchoredPosition);
+        GameObject.Find("GodModeButton").GetComponent<Button>().OnPointerClick(null);
+        Player.GetComponent<Health>().Hit(50);
+        Assert.Equal(100, Player.GetComponent<Health>().GetCurrentHealth());
+
+        Press(KeyCode.Alpha0);
+        GameObject.Find("GiveShotgunButton").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal("Shotgun", Player.GetComponent<WeaponManager>().currWeaponAtt.wName);
+
+        Press(KeyCode.Alpha1);
+        Host.Run(2.2f);
+        Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
+    }
 }

@@ -59,7 +59,7 @@ public class SaveGameManager : MonoBehaviour
 		return PlayerPrefs.GetString("currentBuildingFloorType" + GetCurrentBuildingCurrentFloor());
 	}
 
-	//Between floors the player keeps their health, armour, weapons, ammo and modifiers
+	//Between floors the player keeps their health, armour, weapons, ammo and modifiers; the bunker gets the loot
 	public void SavePrefs()
 	{
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
@@ -81,6 +81,10 @@ public class SaveGameManager : MonoBehaviour
 		PlayerPrefs.SetFloat("DamageModifierAuto", weapons.rifleDamageModifier);
 		PlayerPrefs.SetFloat("DamageModifierShotgun", weapons.shotgunDamageModifier);
 		PlayerPrefs.SetFloat("DamageModifierRocket", weapons.explosiveDamageModifier);
+		//the floor's loot reaches the bunker
+		PlayerInventory inventory = player.GetComponent<PlayerInventory>();
+		PlayerPrefs.SetInt("Creds", PlayerPrefs.GetInt("Creds") + inventory.credsInventory);
+		PlayerPrefs.SetInt("Tech", PlayerPrefs.GetInt("Tech") + inventory.techInventory);
 		PlayerPrefs.Save();
 	}
 
