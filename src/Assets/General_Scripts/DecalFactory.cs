@@ -105,20 +105,20 @@ public class DecalFactory : MonoBehaviour {
 		Transform ob;
 		if(type == "Blood"){
 			activeCountBlood++;
-			ob = decalsBlood[activeCountBlood];
+			ob = decalsBlood[activeCountBlood - 1];
 		} else if(type == "Oil"){
 			activeCountOil++;
-			ob = decalsOil[activeCountOil];
+			ob = decalsOil[activeCountOil - 1];
 		} else if(type == "Bullet"){
 			activeCountBullet++;
-			ob = decalsBullet[activeCountBullet];
+			ob = decalsBullet[activeCountBullet - 1];
 		} else if(type == "Shotgun"){
 			activeCountShotgun++;
-			ob = decalsShotgun[activeCountShotgun];
+			ob = decalsShotgun[activeCountShotgun - 1];
 		} else {
 			Debug.LogWarning("Decal is incorrectly named " + type);
 			activeCountBlood++;
-			ob = decalsBlood[activeCountBlood];
+			ob = decalsBlood[activeCountBlood - 1];
 		}
 			ob.transform.position = pos;
 			ob.transform.rotation = rot;

@@ -106,7 +106,7 @@ public class Projectile : MonoBehaviour {
 			}
 			
 			timeAlive += Time.deltaTime;
-			if (timeAlive >= lifeSpan) {
+			if (timeAlive >= lifeSpan && isAlive) {
 				audioCon.PlayOneShot(soundImpact);
 				StartCoroutine(DestroyProjectile());
 			}
@@ -233,7 +233,7 @@ public class Projectile : MonoBehaviour {
 			Collider[] hitCols = Physics.OverlapSphere(transform.position, AOERange);
 			
 			for (int i = 0; i < hitCols.Length; i++) {
-				if(hitCols[i].transform.GetComponent<Health>()!=null && hitCols[i].transform.tag != "Pickup") {
+				if(hitCols[i] != other && hitCols[i].transform.GetComponent<Health>()!=null && hitCols[i].transform.tag != "Pickup") {
 					if(CheckLineOfSite(hitCols[i]) || (Vector3.Distance(transform.position, hitCols[i].transform.position)<0.5f)) {
 						Hit(hitCols[i], hitCols[i].transform.position, transform.position, damageType);
 					}

@@ -454,9 +454,9 @@ class WeaponManager : MonoBehaviour {
 		// if we missed everything but there are colliders present on the screen
 		RaycastHit colHit2;
 		if(!hitSomething && hitColliders.Length > 0 && Physics.Raycast (mainCam.transform.position, mainCam.transform.forward, out colHit2) && Vector3.Distance(mainCam.transform.position, colHit2.point) < currWeaponAtt.maxRange && colHit2.transform.GetComponent<Health>() == null) {
-			Quaternion rot = Quaternion.LookRotation(-hit.normal);
-			Vector3 offset = hit.normal * 0.1f;
-			Instantiate(currWeaponAtt.shotImpactFX, hit.point + offset, rot);
+			Quaternion rot = Quaternion.LookRotation(-colHit2.normal);
+			Vector3 offset = colHit2.normal * 0.1f;
+			Instantiate(currWeaponAtt.shotImpactFX, colHit2.point + offset, rot);
 			StartCoroutine(PlayMeleeImpactSound(0f, GetSurfaceImpactSound(colHit2.collider), colHit2.transform.position));
 		}
 	}

@@ -395,7 +395,7 @@ public class Drop : MonoBehaviour
 	private void PickupAlternateWeapon()
 	{
 		WeaponManager wm = player.GetComponent<WeaponManager>();
-		wm.PickupAlternateWeapon(weaponAttributes, itemPrefab);
+		wm.PickupAlternateWeapon(itemPrefab.GetComponent<WeaponAttributes>(), itemPrefab);
 		pickupName = itemPrefab.name;
 		guiCon.SendMessage("PickupDisplay", "Picked up " + pickupName);
 		guiController.PickupSubDisplay(weaponAttributes.GetWeaponDescription());

@@ -68,6 +68,7 @@ public class FloatingText : MonoBehaviour {
 //set for animation - called from damage text controller
 	public void ActivateText(){
 		sText.SetColor(defaultColor);
+		tParam = 0.0f;
 		totalLifespan = Random.Range(minLifespan, maxLifespan);
 		callOnDeath = false;
 		targetPos = new Vector3(transform.position.x, transform.position.y + Random.Range(0.6f, 0.9f), transform.position.z);

@@ -89,9 +89,11 @@ public void Hit(float dam){
 		float damageAfterArmor = 0.0f;
 		if(armor != null && armor.currentArmor > 0.0f){
 			damageAfterArmor = armor.currentArmor - dam;
+			armor.SendMessage("ChangeCurArmor", -Mathf.Min(dam, armor.currentArmor));
 			if(damageAfterArmor < 0.0f){
 				ChangeCurHealth(damageAfterArmor);
 			}
+			damageAfterArmor = Mathf.Max(-damageAfterArmor, 0.0f);
 		} else {
 			if(tag == "Player"){
 				dam = (int)dam;
@@ -142,7 +144,7 @@ private string SetSoundHit(){
 			} else if(protection == 0f && soundHitBulletLarge != string.Empty){
 				soundHit = soundHitBulletLarge;
 			}
-		} else if(currentDamageType == "Explosion"){
+		} else if(currentDamageType == "Explosion" || currentDamageType == "Explosive"){
 			if(protection > 0f && soundHitExplosionSmall != string.Empty){
 				soundHit = soundHitExplosionSmall;
 			} else if(protection == 0f && soundHitExplosionLarge != string.Empty){

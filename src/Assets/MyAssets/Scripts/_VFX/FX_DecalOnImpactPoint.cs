@@ -34,7 +34,7 @@ public class FX_DecalOnImpactPoint : MonoBehaviour {
 	}
 	private void OnDeath()
 	{
-		if(impact.transform != null)
+		if(impact.transform != null || onlyDecalDownwards)
 		{
 			SpawnDecal(impact);
 		}
