@@ -69,7 +69,7 @@ namespace BunkerPunks.Start
                     {
                         p.launchForce = 400; p.damage = name == "Rocket" ? 40 : 8; p.lifeSpan = 5;
                         p.soundImpact = "event:/weapons/" + name.ToLower() + "/impact";
-                        if (name == "Rocket") { p.AOERange = 3; }
+                        p.doesAOE = name == "Rocket"; p.AOERange = 3;
                     });
                 });
         }
@@ -105,9 +105,9 @@ namespace BunkerPunks.Start
         static void Weapon(string name, WeaponAttributes.ShotType shot, WeaponAttributes.ShotAction action, Transform projectile)
         {
             WeaponAttributes w = Resources.Load<WeaponAttributes>("Weapons/" + name);
-            w.shotType = shot; w.shotAction = action; w.projectilePrefab = projectile;
+            w.shotType = shot; w.shotAction = action; w.projectilePrefab = projectile; w.shotSpawnPoint = new Vector3(0.5f, 0.4f, 1);
             w.shotCount = shot == WeaponAttributes.ShotType.Spread ? 6 : 1; w.spread = shot == WeaponAttributes.ShotType.Spread ? 0.08f : 0;
-            w.maxRange = shot == WeaponAttributes.ShotType.Melee ? 2 : 100; w.maxDamageRange = 10; w.minDamageRange = 30; w.minDamage = w.damage / 2;
+            w.maxRange = shot == WeaponAttributes.ShotType.Melee ? 2 : 100; w.maxDamageRange = 10; w.minDamage = w.damage / 2;
             w.animationName = name.ToLower(); w.animationSpriteSheet = "weaponSprite1";
             w.shotImpactFX = Resources.Load<Transform>("FX/Impact"); w.tracer = Resources.Load<Transform>("FX/Impact");
             w.switchSound = "event:/weapons/switch"; w.outOfAmmoSound = "event:/weapons/empty";

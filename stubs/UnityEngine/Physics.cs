@@ -87,8 +87,7 @@ namespace UnityEngine
             normal = Vector3.zero;
             if (disc < 0) return null;
             float t = -b - (float)Math.Sqrt(disc);
-            if (t < 0) t = q <= 0 ? 0 : -b + (float)Math.Sqrt(disc);
-            if (t < 0) return null;
+            if (t < 0 || q <= 0) return null;
             normal = (r.GetPoint(t) - c).normalized;
             return t;
         }
@@ -145,12 +144,12 @@ namespace UnityEngine
         internal override float? Intersect(Ray r, out Vector3 normal)
         {
             normal = Vector3.zero;
-            if (sharedMesh == null || Physics.RayBox(r, bounds, out _) == null) return null;
+            if (sharedMesh == null || Physics.RayBox(r, bounds, out _, true) == null) return null;
             Cache();
             float? best = null;
             for (int k = 0; k < blocks.Length; k++)
             {
-                float? near = Physics.RayBox(r, blocks[k], out _);
+                float? near = Physics.RayBox(r, blocks[k], out _, true);
                 if (near == null || (best.HasValue && near.Value > best.Value)) continue;
                 for (int i = 3 * k * Block; i + 2 < Math.Min(world.Length, 3 * (k + 1) * Block); i += 3)
                 {
@@ -229,7 +228,9 @@ namespace UnityEngine
             return live;
         }
 
-        internal static float? RayBox(Ray r, Bounds b, out Vector3 normal)
+        internal static float? RayBox(Ray r, Bounds b, out Vector3 normal) => RayBox(r, b, out normal, false);
+        /// <summary>The distance at which the ray enters the box; from inside, null, or 0 when inside counts.</summary>
+        internal static float? RayBox(Ray r, Bounds b, out Vector3 normal, bool insideCounts)
         {
             float tmin = 0, tmax = float.MaxValue; int axis = -1; float sign = 0;
             normal = Vector3.zero;
@@ -243,7 +244,8 @@ namespace UnityEngine
                 tmax = Math.Min(tmax, t2);
                 if (tmin > tmax) return null;
             }
-            if (axis >= 0) { Vector3 n = Vector3.zero; n[axis] = sign; normal = n; }
+            if (axis < 0) return insideCounts ? 0 : (float?)null; // a ray from inside a collider does not hit it, as in Unity
+            Vector3 nrm = Vector3.zero; nrm[axis] = sign; normal = nrm;
             return tmin;
         }
 
