@@ -81,6 +81,8 @@ namespace BunkerPunks.Start
             MakeDrop("Drops/Creds", global::Drop.PType.Creds, 20, "Creds");
             MakeDrop("Drops/Tech", global::Drop.PType.Tech, 5, "Tech");
             MakeDrop("Drops/RedKeycard", global::Drop.PType.Item, 1, "Red Keycard");
+            foreach (string armor in new[] { "Helmet", "Gloves", "Vest", "Boots", "Visor" })
+                MakeDrop("Drops/" + armor, global::Drop.PType.Armor, 1, armor, Resources.Load<Transform>("Armor/" + armor));
         }
         static Transform MakeDrop(string path, global::Drop.PType type, float value, string name, Transform item = null) => Prefab(path, go =>
         {
@@ -88,6 +90,7 @@ namespace BunkerPunks.Start
             go.AddComponent<AI_AudioController>();
             Sprite(go, "idle");
             go.Add<global::Drop>(d => { d.pType = type; d.pickupValue = value; d.pickupName = name; d.itemPrefab = item; d.pickupSoundFX = "event:/pickups/" + name.ToLower().Replace(' ', '_'); d.dropWeightByLevel = new int[0]; });
+            Go("Glow", go.transform).AddComponent<Light>();
             go.AddComponent<Drop_Flicker>();
             go.AddComponent<PausableObject>();
         });

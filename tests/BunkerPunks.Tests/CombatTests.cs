@@ -72,4 +72,81 @@ public class CombatTests : TestBase
             Object.Destroy(target.gameObject);
         }
     }
+
+    static GameObject DropAtPlayer(string drop)
+    {
+        var d = (GameObject)Object.Instantiate(Resources.Load("Drops/" + drop), Player.transform.position, Quaternion.identity);
+        Host.Run(0.1f);
+        return d;
+    }
+    static string[] Events() => On<GUIController>("GUIControl").eventLog.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+
+    [Fact]
+    public void G5_PickupsSwitchingAndDropsThatBlinkOut()
+    {
+        PlayerPrefs.SetString("currWeapon", "Pistol");
+        PlayerPrefs.SetString("altWeapon", "Crowbar");
+        Arena();
+        GUIController hud = On<GUIController>("GUIControl");
+        var weapons = Player.GetComponent<WeaponManager>();
+        Input.Set("SwitchWeapons", true); Host.Frame(); Input.Set("SwitchWeapons", false);
+        Host.Run(0.5f);
+        Assert.Equal("Crowbar", weapons.currWeaponAtt.wName);
+        Assert.Equal("Pistol", weapons.altWeaponAtt.wName);
+
+        Health health = Player.GetComponent<Health>();
+        health.Hit(40);
+        DropAtPlayer("Health");
+        Assert.Equal(85, health.GetCurrentHealth());
+        Assert.Equal("85", hud.healthText.text);
+        Assert.Contains("+ 25 health", Events());
+
+        DropAtPlayer("Creds");
+        DropAtPlayer("Tech");
+        Assert.Equal("20", hud.credsText.text);
+        Assert.Equal("5", hud.techText.text);
+
+        DropAtPlayer("Helmet");
+        Assert.Equal("Helmet", Player.GetComponent<ArmorManager>().GetHeadArmor().name);
+        DropAtPlayer("Visor");
+        Assert.Equal("Helmet", Player.GetComponent<ArmorManager>().GetHeadArmor().name);
+        Assert.True(hud.itemInfoPopup.gameObject.activeSelf);
+        Assert.Equal("Visor", hud.newItemText.text);
+        Input.Set("PickupWeapon", true); Host.Frame(); Input.Set("PickupWeapon", false);
+        Host.Run(0.1f);
+        Assert.Equal("Visor", Player.GetComponent<ArmorManager>().GetHeadArmor().name);
+
+        GameObject shotgun = DropAtPlayer("ShotgunPickup");
+        Input.Set("PickupWeapon", true); Host.Frame(); Input.Set("PickupWeapon", false);
+        Host.Run(0.2f);
+        Assert.Equal("Shotgun", weapons.currWeaponAtt.wName);
+        Assert.NotNull(GameObject.Find("CrowbarPickup(Clone)"));
+
+        Player.transform.position += new Vector3(0, 0, 30);
+        GameObject left = DropAtPlayer("Ammo");
+        Player.transform.position -= new Vector3(0, 0, 30);
+        Host.Run(5.2f);
+        Assert.True(left.GetComponentInChildren<PackedSprite>().IsHidden());
+        Assert.False(left.GetComponentInChildren<Light>().enabled);
+        Host.Run(0.3f);
+        Assert.False(left);
+    }
+
+    [Fact]
+    public void G5_AnInteractableIsUsedWithinReach()
+    {
+        Arena();
+        var console = new GameObject("Console");
+        console.transform.position = Spot + new Vector3(0, 0, 1.5f);
+        console.AddComponent<BoxCollider>();
+        console.AddComponent<AI_AudioController>();
+        console.AddComponent<Health>().maxHealth = 10;
+        console.AddComponent<OnDeath_Destroy>();
+        console.AddComponent<Interactable>();
+        Host.Run(0.2f);
+        Assert.Contains("Press E to use", Events());
+        Input.Set("PickupWeapon", true); Host.Frame(); Input.Set("PickupWeapon", false);
+        Host.Run(0.2f);
+        Assert.False(console);
+    }
 }
