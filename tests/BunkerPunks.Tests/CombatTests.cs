@@ -149,4 +149,40 @@ public class CombatTests : TestBase
         Host.Run(0.2f);
         Assert.False(console);
     }
+
+    [Fact]
+    public void G6_AKillComboHealsAndDamageNumbersFloatAndComeBack()
+    {
+        PlayerPrefs.SetInt("ComboKillHeal", 2);
+        Arena();
+        Health player = Player.GetComponent<Health>();
+        player.Hit(30);
+        Player.GetComponent<WeaponManager>().SetCurrWeapon("Shotgun");
+        Health[] grunts = { Spawn("Grunt", 4), Spawn("Grunt", 6), Spawn("Grunt", 8) };
+        foreach (Health grunt in grunts)
+        {
+            grunt.transform.position = Spot + new Vector3(0, 0, 4);
+            Fire();
+            Assert.Equal(0, grunt.currentHealth);
+            Assert.False(grunt.GetComponent<Collider>().enabled);
+            Object.Destroy(grunt.gameObject);
+        }
+        Host.Run(1.5f);
+        Assert.Equal("x3", On<GUIController>("GUIControl").comboCounterText.text);
+        Assert.Equal(70 + 3 * 2, player.GetCurrentHealth());
+        Assert.Contains("Combo heal +6", Events());
+
+        Player.GetComponent<WeaponManager>().SetCurrWeapon("Pistol");
+        Health guard = Spawn("Guard", 4);
+        Fire();
+        Transform number = Object.FindObjectsOfType(typeof(FloatingText)).Cast<FloatingText>().Single().transform;
+        Assert.Equal("10", number.GetComponent<SpriteText>().Text);
+        Assert.True(number.position.y > Spot.y, "the number floats up from the hit");
+        Host.Run(2.5f);
+        Assert.False(number.gameObject.activeSelf);
+        Input.Set("Fire1", true); Host.Frame(); Input.Set("Fire1", false);
+        Assert.True(number.gameObject.activeSelf);
+        Host.Run(0.6f);
+        Assert.True(number.GetComponent<SpriteText>().Color.a > 0.5f, "a reused number fades again from the start");
+    }
 }

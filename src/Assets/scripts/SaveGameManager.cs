@@ -120,5 +120,6 @@ public class SaveGameManager : MonoBehaviour
 		weapons.SetDamageModifierShotgun(PlayerPrefs.GetFloat("DamageModifierShotgun"));
 		weapons.SetDamageModifierExplosive(PlayerPrefs.GetFloat("DamageModifierRocket"));
 		player.GetComponent<FPSWalkerEnhanced>().ChangeSpeedModifier(PlayerPrefs.GetFloat("SpeedModifier"));
+		player.GetComponent<ComboManager>().SetHealOnComboMultiplier(PlayerPrefs.GetInt("ComboKillHeal"));
 	}
 }

@@ -129,6 +129,7 @@ public class SimSaveLoad : MonoBehaviour
 		PlayerPrefs.SetFloat("DamageModifierShotgun", 100 + runner.ShotgunModifier + modifiers.GetShotgunModifier());
 		PlayerPrefs.SetFloat("DamageModifierRocket", 100 + runner.ExplosiveModifier + modifiers.GetExplosiveModifier());
 		PlayerPrefs.SetFloat("SpeedModifier", modifiers.GetSpeedModifier() * 0.01f);
+		PlayerPrefs.SetInt("ComboKillHeal", modifiers.GetComboKillHealMultiplier());
 		PlayerPrefs.DeleteKey("ammoCurrent");
 		PlayerPrefs.DeleteKey("ammoAlt");
 		PlayerPrefs.SetInt("isCurrentlyRunning", 1);
