@@ -38,6 +38,8 @@ namespace BunkerPunks.Start
             GameObject gui = Go("GUIControl");
             GUIController hud = gui.AddComponent<GUIController>();
             hud.eventTextPrefab = (RectTransform)Resources.Load<Transform>("GUI/EventText");
+            hud.curWeaponIcon = WeaponSprite("CurWeaponIcon", canvas);
+            hud.altWeaponIcon = WeaponSprite("AltWeaponIcon", canvas);
             hud.Wired(canvas);
             gui.AddComponent<ReticleController>().Wired(canvas);
             gui.AddComponent<GUIFadeToBlack>();
@@ -98,7 +100,7 @@ namespace BunkerPunks.Start
             world.Add<LevelLighting>(l => { l.lightingContainer = Go("Lighting").transform; l.medPointLight = Resources.Load<Transform>("Lights/PointLight"); });
         }
 
-        static void WeaponSprite(string name, Transform parent)
+        static PackedSprite WeaponSprite(string name, Transform parent)
         {
             var sprite = Ui(name, parent).gameObject.AddComponent<PackedSprite>();
             foreach (Object w in Resources.LoadAll("Weapons", typeof(WeaponAttributes)))
@@ -107,6 +109,7 @@ namespace BunkerPunks.Start
                 foreach (string suffix in new[] { "", "_shoot", "_switch" })
                     sprite.animations.Add(new UVAnimation { name = anim + suffix, frameCount = 4 });
             }
+            return sprite;
         }
     }
 }

@@ -93,6 +93,8 @@ public class CombatTests : TestBase
         Host.Run(0.5f);
         Assert.Equal("Crowbar", weapons.currWeaponAtt.wName);
         Assert.Equal("Pistol", weapons.altWeaponAtt.wName);
+        Assert.Equal("Crowbar", hud.weaponNameText.text);
+        Assert.Equal(Resources.Load<WeaponAttributes>("Weapons/Crowbar").hudIconImage, hud.weaponIcon.sprite);
 
         Health health = Player.GetComponent<Health>();
         health.Hit(40);
@@ -184,5 +186,35 @@ public class CombatTests : TestBase
         Assert.True(number.gameObject.activeSelf);
         Host.Run(0.6f);
         Assert.True(number.GetComponent<SpriteText>().Color.a > 0.5f, "a reused number fades again from the start");
+    }
+
+    [Fact]
+    public void G9_TheHudTheReticleTheCameraTheVoiceAndTheMusic()
+    {
+        PlayerPrefs.SetString("currWeapon", "Pistol");
+        Arena();
+        GUIController hud = On<GUIController>("GUIControl");
+        WeaponAttributes pistol = Resources.Load<WeaponAttributes>("Weapons/Pistol");
+        Assert.Equal("100", hud.healthText.text);
+        Assert.Equal("100", hud.maxHealthText.text);
+        Assert.Equal(pistol.reticleSprite, On<ReticleController>("GUIControl").reticle.sprite);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/music/medical" && e.playing);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/ambience/medical" && e.playing);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/vo/molly_pop/start_bunker");
+
+        Spawn("Guard", 4);
+        Fire();
+        Assert.Equal("59/", hud.curAmmoText.text);
+        Assert.Equal("60", hud.curAmmoMaxText.text);
+        Assert.Equal("pistol", hud.curWeaponIcon.GetCurAnim().name);
+
+        Image overlay = On<Image>("ImpactDamageOverlay");
+        Player.GetComponent<Hit_Manager>().SendHit(40, "Handgun", Player.transform.position, Spot + Vector3.forward, 0);
+        Assert.Equal(1, overlay.color.a);
+        Assert.Equal("60", hud.healthText.text);
+        Assert.Contains("-40 Health", Events());
+        Host.Run(0.4f);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path.StartsWith("event:/vo/molly_pop/hit_"));
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/player/hit");
     }
 }

@@ -14,6 +14,8 @@ public class GUIController : MonoBehaviour {
 	public Text altAmmoText;
 	public Text altAmmoMaxText;
 	public Text weaponNameText;
+	public PackedSprite curWeaponIcon;
+	public PackedSprite altWeaponIcon;
 	public Image weaponIcon;
 	public Text currBuffText;
 	public Text altBuffText;
@@ -56,10 +58,10 @@ public class GUIController : MonoBehaviour {
 
 	void UpdateCurAmmo(string s) { curAmmoText.text = s; }
 	void UpdateCurAmmoMax(string s) { curAmmoMaxText.text = s; }
-	void UpdateCurAmmoAnim(string s) { curAmmoText.text = s; }
+	void UpdateCurAmmoAnim(string s) { curWeaponIcon.PlayAnim(s); }
 	void UpdateAltAmmo(string s) { altAmmoText.text = s; }
 	void UpdateAltAmmoMax(string s) { altAmmoMaxText.text = s; }
-	void UpdateAltAmmoAnim(string s) { altAmmoText.text = s; }
+	void UpdateAltAmmoAnim(string s) { altWeaponIcon.PlayAnim(s); altWeaponIcon.Hide(s == "none"); }
 	void NoAmmo() { NoAmmoNotification(); }
 	public void NoAmmoNotification() { AddEvent("Out of ammo", "alert"); }
 	public void LowAmmoNotification() { AddEvent("Low ammo", "alert"); }
