@@ -30,6 +30,15 @@ namespace BunkerPunks.Start
             Prefab("Decals/Decal", go => go.AddComponent<SpriteRenderer>());
             Prefab("FX/Impact", go => go.AddComponent<ParticleSystem>().playOnAwake = true);
             Prefab("FX/Shadow", go => go.AddComponent<SpriteRenderer>());
+            Prefab("FX/Explosion", go => { go.AddComponent<ParticleSystem>(); go.AddComponent<CamShakeOnExplode>(); go.AddComponent<ParticleSystemAutoDestroy>(); });
+            Prefab("WorldObjects/Barrel", go =>
+            {
+                Box<BoxCollider>(go, new Vector3(1, 1, 1));
+                go.Add<Health>(h => h.maxHealth = h.currentHealth = 5);
+                go.AddComponent<Hit_Manager>(); go.AddComponent<AI_AudioController>(); go.AddComponent<OnDeath_DestroyCollider>();
+                go.Add<ExplodeOnDeath>(e => { e.explosion = Resources.Load<Transform>("FX/Explosion"); e.damage = 20; e.AOERange = 4; e.soundDeath = "event:/prop/barrel/explode"; });
+                PlacedOn(go, AI_PlacementVars.LevelTypes.All);
+            });
             Prefab("GUI/DamageText", go => { go.AddComponent<SpriteText>(); go.AddComponent<FloatingText>(); go.AddComponent<PausableObject>(); });
             Prefab("GUI/EventText", go => { go.AddComponent<Text>(); go.AddComponent<EventText>().alertColor = Color.red; });
             Prefab("GUI/LoadingScene", go => go.Add<LoadingScene>(l => { l.loadingSprite = Art("Loading"); l.loadingString = "Descending into the bunker..."; }));

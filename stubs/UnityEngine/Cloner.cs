@@ -11,7 +11,7 @@ namespace UnityEngine
     internal static class Serializer
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly HashSet<string> engineOnly = new HashSet<string> { "parentField", "children", "awoken", "started", "startQueued" };
+        static readonly HashSet<string> engineOnly = new HashSet<string> { "parentField", "children", "awoken", "started", "startQueued", "playedAt", "stopped" };
 
         internal static bool IsEngine(Type t) => t.Assembly == typeof(Object).Assembly;
         internal static bool Serialized(FieldInfo f) =>

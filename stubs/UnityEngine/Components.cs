@@ -145,14 +145,15 @@ namespace UnityEngine
         public float duration = 1, startDelay;
         public bool loop, playOnAwake = true, enableEmission = true;
         public Color startColor = Color.white;
-        float playedAt = -1;
-        bool playing;
-        public bool isPlaying => playing && (loop || Time.time - playedAt < duration + startDelay);
+        float playedAt = Time.time;
+        bool stopped;
+        /// <summary>A system plays from its creation when it plays on awake, else from Play, for its duration unless it loops.</summary>
+        public bool isPlaying => !gameObject.isAsset && (playOnAwake || playedAt >= 0) && !stopped && (loop || Time.time - playedAt < duration + startDelay);
         public bool isStopped => !isPlaying;
-        public void Play() { playing = true; playedAt = Time.time; foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(); }
-        public void Stop() { playing = false; }
+        public void Play() { stopped = false; playOnAwake = true; playedAt = Time.time; foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(); }
+        public void Stop() { stopped = true; }
         public void Clear() { }
-        public void Emit(int count) { playing = true; playedAt = Time.time; }
+        public void Emit(int count) => Play();
         public bool IsAlive() => isPlaying;
         public bool IsAlive(bool withChildren) => isPlaying;
         public new Renderer renderer => GetComponent<Renderer>();

@@ -217,4 +217,16 @@ public class CombatTests : TestBase
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path.StartsWith("event:/vo/molly_pop/hit_"));
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/player/hit");
     }
+
+    [Fact]
+    public void G4_APlayerHitByABarrelsExplosion()
+    {
+        Arena();
+        var barrel = (GameObject)Object.Instantiate(Resources.Load("WorldObjects/Barrel"), Spot + new Vector3(0, 0.7f, 2), Quaternion.identity);
+        Fire();
+        Assert.Equal(100 - 20 * 0.5f, Player.GetComponent<Health>().currentHealth);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/prop/barrel/explode");
+        Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+        Assert.False(barrel.GetComponent<Collider>().enabled);
+    }
 }
