@@ -45,6 +45,7 @@ namespace BunkerPunks.Start
             gui.AddComponent<GUIFadeToBlack>();
             Btn("ContinueButton", hud.postGamePopup, control.GetComponent<ChangeLevel>(), "OnChangeLevel");
             RectTransform weapons = Ui("Weapons", canvas);
+            weapons.gameObject.AddComponent<PackedSprite>();
             foreach (string sprite in new[] { "WeaponSprite1", "WeaponSprite2", "WeaponSpriteLarge1" }) WeaponSprite(sprite, weapons);
             Img("ImpactDamageOverlay", canvas);
             Img("EventOverlay", canvas);

@@ -229,4 +229,19 @@ public class CombatTests : TestBase
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
         Assert.False(barrel.GetComponent<Collider>().enabled);
     }
+
+    [Fact]
+    public void G4_TheOldWeaponControllerShootsToo()
+    {
+        Arena();
+        Player.GetComponent<WeaponManager>().enabled = false;
+        var old = Player.AddComponent<WeaponController>();
+        old.pistolDamage = 4; old.pistolSpreadFactor = 0;
+        old.bulletImpactFX = old.tracer = Resources.Load<Transform>("FX/Impact");
+        Health grunt = Spawn("Grunt", 4);
+        Fire();
+        Assert.Equal(26, grunt.currentHealth);
+        Assert.Equal(9, old.curPistolAmmo);
+        Assert.Empty(Debug.Errors);
+    }
 }
