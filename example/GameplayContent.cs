@@ -60,6 +60,20 @@ namespace BunkerPunks.Start
             Player();
             Enemies();
             Chests();
+            Upgrades();
+        }
+
+        /// <summary>The old upgrade station's upgrades.</summary>
+        static void Upgrades()
+        {
+            void Up(string name, Upgrade.AttributeChanged change, float effect, Upgrade.AttributeChanged change2 = Upgrade.AttributeChanged._none) =>
+                Prefab("Upgrades/" + name, go => go.Add<Upgrade>(u => { u.uName = name; u.spriteName = name.ToLower(); u.description = change + " " + effect; u.aC_1 = change; u.change1_effect = effect; u.aC_2 = change2; u.change2_effect = effect; }));
+            Up("IncreaseMaxHealth", Upgrade.AttributeChanged.ChangeMaxHealth, 25);
+            Up("MaxStats", Upgrade.AttributeChanged.MaxEverything, 1);
+            Up("PistolTraining", Upgrade.AttributeChanged.ChangeDamageModifierPistol, 20);
+            Up("RifleTraining", Upgrade.AttributeChanged.ChangeDamageModifierRifle, 20);
+            Up("Demolitions", Upgrade.AttributeChanged.ChangeDamageModifierExplosive, 20);
+            Up("Sprinter", Upgrade.AttributeChanged.ChangeSpeedModifier, 0.2f);
         }
 
         static AI_PlacementVars PlacedOn(GameObject go, AI_PlacementVars.LevelTypes type, int minLevel = 0, int maxLevel = 10) =>

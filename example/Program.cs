@@ -16,13 +16,15 @@ namespace BunkerPunks.Start
             Host.RegisterScene(MetaScenes.Store, MetaScenes.LoadStore);
             Host.RegisterScene(MetaScenes.City, MetaScenes.LoadCity);
             Host.RegisterScene(GameplayScene.Name, GameplayScene.Load);
+            Host.RegisterScene(MenuScenes.Menu, MenuScenes.LoadMenu);
+            Host.RegisterScene(MenuScenes.Station, MenuScenes.LoadStation);
         }
 
         public static int Main(string[] args)
         {
             Debug.echo = true;
             Setup();
-            string scene = args.Length > 0 ? args[0] : BunkerScene.Name;
+            string scene = args.Length > 0 ? args[0] : MenuScenes.Menu;
             float seconds = args.Length > 1 ? float.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 3;
             Host.LoadScene(scene);
             for (float t = 0; t < seconds && !Application.isQuitting; t += 1f / 60) Host.Frame();

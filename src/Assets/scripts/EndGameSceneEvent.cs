@@ -12,7 +12,7 @@ public class EndGameSceneEvent : MonoBehaviour {
 
 		string mainWeapon = saveLoad.GetCurrentWeapon();
 		string altWeapon = saveLoad.GetAltWeapon ();
-		string headArmorName = saveLoad.GetAltWeapon();
+		string headArmorName = saveLoad.GetHeadArmor();
 		string handArmorName = saveLoad.GetHandArmor();
 		string torsoArmorName = saveLoad.GetTorsoArmor();
 		string feetArmorName = saveLoad.GetFootArmor();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Upgrade : MonoBehaviour {
 
-	public enum AttributeChanged { _none, ChangeDamageModifierAuto, ChangeDamageModifierPistol, ChangeDamageModifierShotgun, ChangeDamageModifierRocket, 
+	public enum AttributeChanged { _none, ChangeDamageModifierRifle, ChangeDamageModifierPistol, ChangeDamageModifierShotgun, ChangeDamageModifierExplosive, 
 		ChangeMaxHealth, ChangeCurHealth, ChangeMaxArmor, ChangeCurArmor, ChangeSpeedModifier, MaxEverything }
 
 	public enum UpgradeType { Upgrade = 0, Perk = 1, Mod = 2, Ability = 3 }

@@ -144,7 +144,8 @@ public class UpgradeMenuControl : MonoBehaviour {
 
 	void Next () {
 		if (upgradeSelected == true) {
-			SendMessage("SetUpgrades", currentUpgradeSelected);
+			SendMessage("SetUpgrade", currentUpgradeSelected);
+			GameObject.FindGameObjectWithTag("GameControl").GetComponent<SaveGameManager>().SavePrefs();
 			Application.LoadLevel("Gameplay");
 		}
 	}

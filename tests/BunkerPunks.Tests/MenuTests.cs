@@ -1,0 +1,175 @@
+using System.IO;
+using System.Linq;
+using BunkerPunks.Start;
+using UnityEngine;
+using UnityEngine.Cloud.Analytics;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The main menu, the old upgrade station, UI effects, analytics and the older scripts.</summary>
+public class MenuTests : TestBase
+{
+    static T On<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    static void Click(string name) { GameObject.Find(name).GetComponent<Button>().OnPointerClick(null); Host.Frame(); }
+
+    static void Open(string scene)
+    {
+        Program.Setup();
+        Host.LoadScene(scene);
+        Host.Run(0.2f);
+    }
+
+    [Fact]
+    public void X_TheStartOpensOnTheMainMenuWhoseButtonsGoToTheirScenes()
+    {
+        Open(MenuScenes.Menu);
+        Click("MerchantsButton");
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/ui/btn_normal");
+        Host.Run(0.2f);
+        Assert.Equal(MetaScenes.Merchants, Application.loadedLevelName);
+
+        Host.LoadScene(MenuScenes.Menu);
+        Host.Frame();
+        Click("ContinueButton");
+        Host.Run(0.2f);
+        Assert.Equal(MenuScenes.Menu, Application.loadedLevelName);
+        PlayerPrefs.SetInt("HasSeenBunker", 1);
+        Host.LoadScene(MenuScenes.Menu);
+        Host.Frame();
+        Click("ContinueButton");
+        Host.Run(0.2f);
+        Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void G11_TheChosenUpgradeReachesThePlayerOfTheNextFloor()
+    {
+        PlayerPrefs.SetString("currWeapon", "Pistol");
+        PlayerPrefs.SetString("altWeapon", "Shotgun");
+        PlayerPrefs.SetFloat("maxHealth", 100);
+        PlayerPrefs.SetFloat("currentHealth", 80);
+        PlayerPrefs.SetFloat("ammoCurrent", 33);
+        Open(MenuScenes.Station);
+        Assert.Equal("80/100", On<UpgradeMenuPlayerStatsControl>("PlayerStats").healthText.Text);
+        Assert.Equal("33", On<UpgradeMenuPlayerStatsControl>("PlayerStats").ammoCurrText.Text);
+        Assert.Equal("IncreaseMaxHealth", GameObject.Find("UpgradeButton1").transform.Find("UpgradeNameText").GetComponent<SpriteText>().Text);
+
+        GameObject station = GameObject.Find("UpgradeStation");
+        station.SendMessage("OnButton1");
+        station.SendMessage("Next");
+        Assert.Empty(Debug.Errors);
+        Assert.Equal(125, PlayerPrefs.GetFloat("maxHealth"));
+        Host.Run(0.1f);
+        Assert.Equal(GameplayScene.Name, Application.loadedLevelName);
+        Host.Run(4f);
+        Assert.Equal(125, GameObject.FindGameObjectWithTag("Player").GetComponent<Health>().maxHealth);
+    }
+
+    [Fact]
+    public void X1_UiEffectsAndTheExitToTheMenu()
+    {
+        Open(MenuScenes.Menu);
+        var pop = On<RectTransSizeFX>("MerchantsButton");
+        Vector2 size = ((RectTransform)pop.transform).sizeDelta;
+        pop.PopUp();
+        Host.Run(0.3f);
+        Assert.True(((RectTransform)pop.transform).sizeDelta.x > size.x);
+        pop.PopDown();
+        Host.Run(1f);
+        Assert.Equal(size.x, ((RectTransform)pop.transform).sizeDelta.x, 0);
+
+        Text title = On<Text>("Title");
+        Color start = title.color;
+        On<FlashText>("Title").SetIsFlashing(true);
+        Assert.Contains(Enumerable.Range(0, 30).Select(_ => { Host.Frame(); return title.color; }), c => c != start);
+
+        RectTransform credits = On<ScrollingText>("CreditsPanel").textRect;
+        Click("CreditsButton");
+        float y = credits.anchoredPosition.y;
+        Host.Run(0.5f);
+        Assert.True(credits.anchoredPosition.y > y);
+        Press(KeyCode.Escape);
+        Assert.True(credits.anchoredPosition.y <= y, "Escape stops the scroll at its start");
+        Assert.False(GameObject.Find("Canvas").transform.Find("CreditsPanel").gameObject.activeSelf);
+
+        On<DisableButtonOnClick>("QuitButton").OnMouseDown();
+        Assert.False(On<Button>("QuitButton").interactable);
+
+        var exit = new GameObject("ExitControl");
+        exit.AddComponent<GUIFadeToBlack>();
+        exit.AddComponent<ExitToMainMenuController>().OnExitToMainMenu();
+        Assert.NotNull(GameObject.Find("FadeToBlackLayer(Clone)"));
+        Host.Run(1f);
+        Assert.Equal(MenuScenes.Menu, Application.loadedLevelName);
+        Assert.Equal("ContinueButton", On<ToolTip>("ContinueButton").GetToolTipText());
+    }
+
+    [Fact]
+    public void X2_AnalyticsEventsAndTheVictoryLoadout()
+    {
+        PlayerPrefs.SetString("headArmor", "Helmet");
+        PlayerPrefs.SetString("altWeapon", "Shotgun");
+        Open(MenuScenes.Menu);
+        Assert.Equal("YOUR_UNITY_ANALYTICS_PROJECT_ID", UnityAnalytics.ProjectId);
+        Assert.Contains(UnityAnalytics.Events, e => e.name == "Bunker Punks Progression" && e.data.ContainsKey("Main Menu"));
+        On<AnalyticsControl>("GameControl").OnStartNewGame();
+        Assert.Equal(PlayerPrefs.GetInt("TotalGamesPlayed"), UnityAnalytics.Events.Last().data["TotalGamesPlayed"]);
+
+        var victory = new GameObject("Victory");
+        victory.AddComponent<SimSaveLoad>();
+        victory.AddComponent<EndGameSceneEvent>();
+        Host.Frame();
+        var loadout = UnityAnalytics.Events.Last();
+        Assert.Equal("Victory", loadout.name);
+        Assert.Equal("Helmet", loadout.data["headArmor"]);
+        Assert.Equal("Shotgun", loadout.data["altWeapon"]);
+    }
+
+    [Fact]
+    public void X2_ScreenshotsDatesAndTime()
+    {
+        string folder = Path.Combine(Path.GetDirectoryName(prefsFile), "shots");
+        Program.Setup();
+        Host.LoadScene(MenuScenes.Menu);
+        var shots = On<ScreenshotCapture>("GameControl");
+        shots.folder = folder;
+        shots.screenshotsEnabled = true;
+        Input.Set(KeyCode.P, true);
+        Host.Run(0.1f);
+        Input.Set(KeyCode.P, false);
+        Assert.Equal(6, Directory.GetFiles(folder).Length);
+        Assert.Equal(3 * Screen.width * Screen.height + ("P6\n" + Screen.width + " " + Screen.height + "\n255\n").Length, new FileInfo(Directory.GetFiles(folder)[0]).Length);
+
+        var date = new GameObject("Clock").AddComponent<TimeAndDate>();
+        Assert.Equal(System.DateTime.Now.Year, date.GetCurrentYear());
+        var timer = date.gameObject.AddComponent<GameTimer>();
+        Host.Run(1f);
+        Assert.InRange(timer.GetCurrentTime(), 0.9f, 1.3f);
+    }
+
+    [Fact]
+    public void X3_OlderScriptsDoWhatTheirCodeSays()
+    {
+        var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        var spark = new GameObject("Spark");
+        spark.transform.position = new Vector3(0, 0, 5);
+        spark.AddComponent<ParticleMoveTowardsCam>();
+        spark.AddComponent<DestroyAfterTime>().lifeSpan = 0.5f;
+        new GameObject("Cursor").AddComponent<LockCursorToScreen>();
+        new GameObject("Pointer").AddComponent<MousePointerHide>();
+        var lamp = new GameObject("Lamp");
+        lamp.AddComponent<Light>();
+        var flicker = lamp.AddComponent<LightFlicker>();
+        flicker.oddsOfFlickering = 100;
+        Host.Frame();
+        Assert.Equal(4.8f, spark.transform.position.z, 3);
+        Assert.True(Screen.lockCursor);
+        Assert.False(Screen.showCursor);
+        bool sawOff = false;
+        for (int i = 0; i < 120; i++) { Host.Frame(); sawOff |= !lamp.GetComponent<Light>().enabled; }
+        Assert.True(sawOff, "the light flickers off");
+        Assert.False(spark);
+    }
+}
