@@ -258,7 +258,11 @@ public class BunkerTests : TestBase
 
         LoseARun(punks[1]);
         LoseARun(punks[2]);
-        Assert.Equal(punks[2] + " has died.", On<EpitaphPanelController>("EpitaphPanel").headerText.text);
+        EpitaphPanelController epitaph = On<EpitaphPanelController>("EpitaphPanel");
+        Assert.Equal(punks[2] + " has died.", epitaph.headerText.text);
+        Assert.Equal("+10%", epitaph.buff1Text.text);
+        Assert.True(epitaph.icon1.enabled);
+        Assert.False(epitaph.icon2.enabled);
         Assert.Equal(home, On<SimGUIControl>("GUIControl").gameOverPanel.position);
         Click(GameObject.Find("MainMenuButton").transform);
         Assert.Equal("MainMenu", Application.loadedLevelName);

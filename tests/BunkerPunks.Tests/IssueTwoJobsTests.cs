@@ -34,7 +34,7 @@ public class IssueTwoJobsTests : TestBase
         var mods = up.gameObject.AddComponent<SimModifiers>();
         mods.modifiers1 = new[] { 5, 10, 15, 20 };
         Assert.Equal("Max health +" + mods.GetModifier1(1), up.GetUpgradeDescription(1));
-        Assert.Equal("Done: +" + mods.GetModifier1(3), up.GetUpgradeDescription(2));
+        Assert.Equal("Done: +" + mods.GetModifier1(2), up.GetUpgradeDescription(2));
         Assert.Equal(20, up.GetCostCreds(1));
         Assert.Equal(0, up.GetCostCreds(2));
     }

@@ -89,7 +89,6 @@ public class RoomUpgradeAttributes : MonoBehaviour
         {
             // Using extra parameters, the designer may describe the constant change to the bunker room by using print values in the upgrade description file.
             upDes = completedUpgradeDescription;
-            tier++;
         }
 
 

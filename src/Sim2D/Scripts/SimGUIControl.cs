@@ -291,11 +291,11 @@ public class SimGUIControl : MonoBehaviour
             }
         }
 
-		for(int i = 0; i < abilities.Count; i++)
+		for(int i = 0; i < charDisplay.abilityIcons.Length; i++)
         {
             Image iconImage = charDisplay.abilityIcons[i].GetComponent<Image>();
-            iconImage.enabled = true;
-			iconImage.sprite = abilities[i];
+            iconImage.enabled = i < abilities.Count;
+			iconImage.sprite = i < abilities.Count ? abilities[i] : null;
 
 		}
 	}

@@ -75,6 +75,12 @@ public class EpitaphPanelController : MonoBehaviour
             buffCount += 1;
         }
 
+        if (buffCount == 0)
+        {
+            SetBuff(0, "Clear", 0);
+            SetBuff(1, "Clear", 0);
+        }
+
         if (buffCount == 1)
         {
             SetBuff(buffCount, "Clear", 0);
@@ -83,6 +89,11 @@ public class EpitaphPanelController : MonoBehaviour
 
     private void SetBuff(int buffCount, string buffType, int i)
     {
+        if (buffCount > 1)
+        {
+            return; // two buff lines on the panel
+        }
+
         Image icon = icon1;
         Text buffText = buff1Text;
 
@@ -93,6 +104,7 @@ public class EpitaphPanelController : MonoBehaviour
         }
 
         buffText.text = "+" + i.ToString() + "%";
+        icon.enabled = true;
 
         if (buffType == "Pistol")
         {

@@ -139,11 +139,12 @@ public class MapGenerator : MonoBehaviour {
 		int highestCount = 0;
 		string modeType = string.Empty;
 
+		List<string> typeNames = types.Keys.ToList();
 		for (int i = 0; i < types.Count; i++){
 
-			if (types[prefabCba.potentialLevelTypes[i].name.ToString()] >= highestCount){
+			if (types[typeNames[i]] >= highestCount){
 
-				if (highestCount == types[prefabCba.potentialLevelTypes[i].name.ToString()]){
+				if (highestCount == types[typeNames[i]]){
 
 					multi = true;
 
@@ -153,8 +154,8 @@ public class MapGenerator : MonoBehaviour {
 
 				}
 
-				highestCount = types[prefabCba.potentialLevelTypes[i].name.ToString()];
-				modeType = prefabCba.potentialLevelTypes[i].name.ToString();
+				highestCount = types[typeNames[i]];
+				modeType = typeNames[i];
 			}
 		}
 
