@@ -213,7 +213,9 @@ public class MetaTests : TestBase
         NewCity();
         BuildingInfo first = Buildings().First();
         GameObject.Find("GameControl").GetComponent<MapSaveLoad>().SetBuildingToAttack(first.name, 2, first.GetSpawnRow(), first.GetSpawnIndex());
-        new GameObject("RunControl").AddComponent<SaveGameManager>().SetCurrentBuildingAsComplete();
+        var run = new GameObject("RunControl").AddComponent<SaveGameManager>();
+        Assert.Equal(2, run.GetCurrentBuildingTotalFloors());
+        run.SetCurrentBuildingAsComplete();
         Host.LoadScene(MetaScenes.City);
         Host.Run(0.1f);
         BuildingInfo done = Buildings().First();

@@ -28,6 +28,7 @@ public class SaveTests : TestBase
         var run = new GameObject("GameControl").AddComponent<SaveGameManager>();
         var saveLoad = run.gameObject.AddComponent<SimSaveLoad>();
         Assert.Equal(2, run.GetCurrentBuildingTotalFloors());
+        Assert.Equal("Rex", saveLoad.GetCurrentRunnerName());
         Assert.Equal(first.levelSeeds[0], saveLoad.GetCurrentFloorSeed());
         Assert.Equal(first.floors[0].name, run.GetCurrentBuildingCurrentFloorType());
         run.LevelComplete();
