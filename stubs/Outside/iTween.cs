@@ -11,7 +11,6 @@ public class iTween
 
     public static Vector3 Vector3Update(Vector3 current, Vector3 target, float speed) => current + (target - current) * (speed * Time.deltaTime);
     public static Vector2 Vector2Update(Vector2 current, Vector2 target, float speed) => current + (target - current) * (speed * Time.deltaTime);
-    public static float FloatUpdate(float current, float target, float speed) => current + (target - current) * (speed * Time.deltaTime);
 
     public static Hashtable Hash(params object[] args)
     {
@@ -37,6 +36,5 @@ public class iTween
             if (k >= 1) moves.Remove(m.Key);
         }
     }
-    public static void Stop(GameObject target) => moves.Remove(target);
     internal static void Reset() { moves.Clear(); hooked = false; }
 }

@@ -45,39 +45,27 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(new Vector3(s.x / Screen.width, s.y / Screen.height, 0));
     }
 
-    public enum LightType { Spot, Directional, Point }
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1, range = 10, spotAngle = 30;
-        public LightType type = LightType.Point;
     }
 
     public static class RenderSettings
     {
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1);
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; }
     }
 
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
         public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
+        public Material(Material source) { color = source.color; name = source.name; }
     }
-    public class Texture : Object { public int width, height; }
-    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
     /// <summary>Art: a blank placeholder sprite of the given size.</summary>
     public class Sprite : Object
     {
         public Rect rect;
-        public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
     }
-    public class Font : Object { }
-    public class AudioClip : Object { public float length; }
 
     public class Mesh : Object
     {
@@ -110,11 +98,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
         public string sortingLayerName = "Default";
-        public int sortingOrder;
-        public bool castShadows = true, receiveShadows = true;
         /// <summary>Visible when enabled, active and in front of the main camera.</summary>
         public bool isVisible
         {
@@ -128,16 +112,12 @@ namespace UnityEngine
         }
     }
     public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public bool flipX; }
+    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
     public class LineRenderer : Renderer
     {
         public Vector3[] positions = new Vector3[2];
         public void SetPosition(int i, Vector3 p) { if (i >= positions.Length) Array.Resize(ref positions, i + 1); positions[i] = p; }
-        public void SetVertexCount(int n) => Array.Resize(ref positions, n);
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
     }
-    public class TrailRenderer : Renderer { }
 
     /// <summary>Keeps whether it is playing; a played system is alive for its duration.</summary>
     public class ParticleSystem : Component
@@ -149,46 +129,19 @@ namespace UnityEngine
         bool stopped;
         /// <summary>A system plays from its creation when it plays on awake, else from Play, for its duration unless it loops.</summary>
         public bool isPlaying => !gameObject.isAsset && (playOnAwake || playedAt >= 0) && !stopped && (loop || Time.time - playedAt < duration + startDelay);
-        public bool isStopped => !isPlaying;
         public void Play() { stopped = false; playOnAwake = true; playedAt = Time.time; foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(); }
         public void Stop() { stopped = true; }
-        public void Clear() { }
-        public void Emit(int count) => Play();
         public bool IsAlive() => isPlaying;
-        public bool IsAlive(bool withChildren) => isPlaying;
         public new Renderer renderer => GetComponent<Renderer>();
     }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1, pitch = 1;
         public bool loop, playOnAwake = true, mute;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volume) { }
     }
     public class AudioListener : Behaviour { public static float volume { get; set; } = 1; }
-
-    public class Animation : Behaviour
-    {
-        public readonly List<string> played = new List<string>();
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
-        public bool Play(string name) { played.Add(name); isPlaying = true; return true; }
-        public void Stop() => isPlaying = false;
-    }
-    public class Animator : Behaviour
-    {
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1;
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void SetBool(string name, bool v) => parameters[name] = v;
-        public void SetFloat(string name, float v) => parameters[name] = v;
-        public void SetInteger(string name, int v) => parameters[name] = v;
-        public void Play(string state) => parameters["state"] = state;
-    }
 }

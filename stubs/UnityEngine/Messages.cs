@@ -101,17 +101,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static IEnumerator Delayed(MonoBehaviour mb, string method, float time, float rate)
-        {
-            if (time > 0) yield return new WaitForSeconds(time);
-            do
-            {
-                Messages.Call(mb, method);
-                if (rate < 0) yield break;
-                yield return new WaitForSeconds(rate);
-            } while (true);
-        }
-
         static void Advance(Coroutine co)
         {
             while (true)
@@ -159,7 +148,6 @@ namespace UnityEngine
         {
             foreach (Coroutine co in running.Where(c => c.owner == (object)owner && which(c)).ToList()) Finish(co);
         }
-        internal static bool Running(MonoBehaviour owner, string name) => running.Any(c => c.owner == (object)owner && c.methodName == name);
         internal static void Clear() => running.Clear();
     }
 }

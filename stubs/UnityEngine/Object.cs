@@ -8,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None }
 
     public class Object
     {
@@ -17,7 +16,6 @@ namespace UnityEngine
         readonly int id = ++nextId;
         string objectName = "";
         public virtual string name { get => objectName; set => objectName = value; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => id;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -249,11 +247,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => c == routine);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.root == routine);
         public void StopAllCoroutines() => Coroutines.Stop(this, c => true);
-        public void Invoke(string method, float time) => Coroutines.Start(this, Coroutines.Delayed(this, method, time, -1), "Invoke:" + method);
-        public void InvokeRepeating(string method, float time, float rate) => Coroutines.Start(this, Coroutines.Delayed(this, method, time, rate), "Invoke:" + method);
-        public void CancelInvoke() => Coroutines.Stop(this, c => c.methodName != null && c.methodName.StartsWith("Invoke:"));
-        public void CancelInvoke(string method) => Coroutines.Stop(this, c => c.methodName == "Invoke:" + method);
-        public bool IsInvoking(string method) => Coroutines.Running(this, "Invoke:" + method);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -265,17 +258,9 @@ namespace UnityEngine
         public RequireComponent(Type t, Type u) { m_Type0 = t; m_Type1 = u; }
     }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 
     public class UnityException : Exception
     {

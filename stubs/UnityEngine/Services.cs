@@ -13,8 +13,6 @@ namespace UnityEngine
         internal static bool inFixedStep;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static float deltaTime => inFixedStep ? fixedDeltaTime * timeScale : scaledDelta;
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -52,9 +50,6 @@ namespace UnityEngine
         static readonly HashSet<string> held = new HashSet<string>(), next = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>(), prev = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta { get; set; }
-        public static bool anyKeyDown => down.Count > 0;
-        public static bool anyKey => held.Count > 0;
 
         /// <summary>Holds or releases a key, a named button ("Fire1", "PickupWeapon") or a mouse button ("mouse 0") from the next frame on.</summary>
         public static void Set(string name, bool pressed) { if (pressed) next.Add(name.ToLowerInvariant()); else next.Remove(name.ToLowerInvariant()); }
@@ -69,36 +64,26 @@ namespace UnityEngine
             down.Clear(); down.UnionWith(held.Except(prev));
             up.Clear(); up.UnionWith(prev.Except(held));
         }
-        internal static void Reset() { held.Clear(); next.Clear(); down.Clear(); up.Clear(); prev.Clear(); axes.Clear(); mousePosition = Vector3.zero; mouseScrollDelta = Vector2.zero; }
+        internal static void Reset() { held.Clear(); next.Clear(); down.Clear(); up.Clear(); prev.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
         static string Key(string k) => k.Length == 1 && char.IsDigit(k[0]) ? "alpha" + k : k.ToLowerInvariant();
 
         public static bool GetKey(KeyCode k) => held.Contains(k.ToString().ToLowerInvariant());
         public static bool GetKeyDown(KeyCode k) => down.Contains(k.ToString().ToLowerInvariant());
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k.ToString().ToLowerInvariant());
         public static bool GetKey(string k) => held.Contains(Key(k));
         public static bool GetKeyDown(string k) => down.Contains(Key(k));
-        public static bool GetKeyUp(string k) => up.Contains(Key(k));
         public static bool GetButton(string b) => held.Contains(b.ToLowerInvariant());
         public static bool GetButtonDown(string b) => down.Contains(b.ToLowerInvariant());
         public static bool GetButtonUp(string b) => up.Contains(b.ToLowerInvariant());
-        public static bool GetMouseButton(int b) => held.Contains("mouse " + b);
         public static bool GetMouseButtonDown(int b) => down.Contains("mouse " + b);
         public static bool GetMouseButtonUp(int b) => up.Contains("mouse " + b);
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
-        public static float GetAxisRaw(string name) => Math.Sign(GetAxis(name));
     }
-
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static bool isQuitting { get; private set; }
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath));
-        public static string dataPath => persistentDataPath;
         public static void LoadLevel(string name) => Host.RequestLoad(name);
         /// <summary>Quitting is recorded for the host, which stops its frame loop.</summary>
         public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
@@ -123,7 +108,6 @@ namespace UnityEngine
         public static bool fullScreen { get; set; }
         public static bool lockCursor { get; set; }
         public static bool showCursor { get; set; } = true;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions { get; set; } =
         {
             new Resolution { width = 1024, height = 768, refreshRate = 60 },
@@ -131,13 +115,6 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 60 },
         };
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-    }
-
-    public enum CursorLockMode { None, Locked, Confined }
-    public static class Cursor
-    {
-        public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
     }
 
     public enum LogType { Log, Warning, Error, Exception }
@@ -160,11 +137,6 @@ namespace UnityEngine
         public static void LogError(object m) => Add(LogType.Error, m);
         public static void LogError(object m, Object context) => Add(LogType.Error, m);
         public static void LogException(Exception e) => Add(LogType.Exception, e);
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Break() { }
         public static IEnumerable<string> Errors => Logged.Where(l => l.type >= LogType.Error).Select(l => l.message);
         internal static void Clear() => Logged.Clear();
     }
@@ -244,10 +216,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
     public static class SceneManager
     {
         public static void LoadScene(string name) => Application.LoadLevel(name);
-        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName };
     }
 }

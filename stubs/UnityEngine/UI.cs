@@ -115,16 +115,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
         public float scaleFactor = 1;
-        public RenderMode renderMode;
-        public int sortingOrder;
     }
-    [RequireComponent(typeof(RectTransform))]
-    public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
 }
 
 namespace UnityEngine.UI
@@ -137,30 +132,17 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) => color = target;
-        public void SetAllDirty() { }
     }
     public class MaskableGraphic : Graphic { }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public class Text : MaskableGraphic
     {
         public string text = "";
         public int fontSize = 14;
-        public Font font;
-        public TextAnchor alignment;
-        public bool supportRichText = true;
     }
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
-        public Type type;
-        public float fillAmount = 1;
-        public bool preserveAspect;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public class Selectable : UIBehaviour
     {
@@ -168,7 +150,6 @@ namespace UnityEngine.UI
         public Graphic targetGraphic;
         public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
         public bool IsInteractable() => interactable && isActiveAndEnabled;
-        public void Select() { }
     }
     public class Button : Selectable, IPointerClickHandler
     {
@@ -185,17 +166,5 @@ namespace UnityEngine.UI
         public int numberOfSteps;
         public ScrollEvent onValueChanged = new ScrollEvent();
         public float value { get => valueField; set { float v = Mathf.Clamp01(value); if (v == valueField) return; valueField = v; onValueChanged.Invoke(v); } }
-    }
-    public class Slider : Selectable
-    {
-        [Serializable] public class SliderEvent : Events.UnityEvent<float> { }
-        public float minValue, maxValue = 1, value;
-        public SliderEvent onValueChanged = new SliderEvent();
-    }
-    public class Toggle : Selectable
-    {
-        [Serializable] public class ToggleEvent : Events.UnityEvent<bool> { }
-        public bool isOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
     }
 }
