@@ -24,6 +24,8 @@ public class MenuTests : TestBase
     public void X_TheStartOpensOnTheMainMenuWhoseButtonsGoToTheirScenes()
     {
         Open(MenuScenes.Menu);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path.StartsWith("event:/MusicController_FMOD/song") && e.playing);
+        Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/MusicController_FMOD/ambienceID" && e.playing);
         Click("MerchantsButton");
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/ui/btn_normal");
         Host.Run(0.2f);
