@@ -40,7 +40,7 @@ namespace BunkerPunks.Start
             Go("EventSystem").AddComponent<EventSystem>();
             GameObject control = Go("GameControl");
             control.AddComponent<SimSaveLoad>();
-            control.AddComponent<SteamVerification>();
+            control.AddComponent<SteamVerification>().enableSteamVerification = true;
             control.AddComponent<UnityAnalyticsIntegration>();
             control.Add<AnalyticsControl>(a => a.funnelEventName = "Main Menu");
             control.AddComponent<ScreenshotCapture>();

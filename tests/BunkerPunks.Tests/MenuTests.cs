@@ -24,6 +24,7 @@ public class MenuTests : TestBase
     public void X_TheStartOpensOnTheMainMenuWhoseButtonsGoToTheirScenes()
     {
         Open(MenuScenes.Menu);
+        Assert.False(Application.isQuitting);
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path.StartsWith("event:/MusicController_FMOD/song") && e.playing);
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/MusicController_FMOD/ambienceID" && e.playing);
         Click("MerchantsButton");
