@@ -303,10 +303,10 @@ public class DoorPlacement : MonoBehaviour {
         {
             if (s == "x")
             {
-                startX--;
+                startX++;
             }else if (s == "y")
             {
-                startY--;
+                startY++;
             }
 
             if (map3d[startX, floorHeight, startY] != 1)
