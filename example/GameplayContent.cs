@@ -182,6 +182,7 @@ namespace BunkerPunks.Start
                 go.AddComponent<PlayerAudioController>();
                 go.AddComponent<CharacterVoiceController>();
                 go.Add<Health>(h => { h.maxHealth = h.currentHealth = 100; h.soundHit = "event:/player/hit"; });
+                go.Add<Armor>(a => { a.maxArmor = 100; a.currentArmor = 0; });
                 go.AddComponent<Hit_Manager>();
                 go.AddComponent<PlayerCheatController>();
                 go.AddComponent<ArmorManager>();

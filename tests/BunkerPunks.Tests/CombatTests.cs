@@ -244,4 +244,20 @@ public class CombatTests : TestBase
         Assert.Equal(9, old.curPistolAmmo);
         Assert.Empty(Debug.Errors);
     }
+
+    [Fact]
+    public void G4_ArmourTakesHitsUntilItIsUsedUp()
+    {
+        Arena();
+        Armor armor = Player.GetComponent<Armor>();
+        armor.currentArmor = 100;
+        Health health = Player.GetComponent<Health>();
+        health.Hit(30);
+        Assert.Equal(70, armor.currentArmor);
+        Assert.Equal(100, health.currentHealth);
+        Assert.Equal("70/", On<GUIController>("GUIControl").armorText.text);
+        health.Hit(80);
+        Assert.Equal(0, armor.currentArmor);
+        Assert.Equal(90, health.currentHealth);
+    }
 }
