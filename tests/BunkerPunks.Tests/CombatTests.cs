@@ -62,13 +62,13 @@ public class CombatTests : TestBase
         Object.Destroy(far.gameObject);
 
         var weapons = Player.GetComponent<WeaponManager>();
-        foreach (string weapon in new[] { "Shotgun", "Crowbar", "RocketLauncher" })
+        foreach (var (weapon, left) in new[] { ("Shotgun", 0f), ("Crowbar", 45f), ("RocketLauncher", 20f) })
         {
             weapons.SetCurrWeapon(weapon);
             Health target = Spawn("Guard", weapon == "Crowbar" ? 1.5f : 4);
             Fire();
             Host.Run(1.5f);
-            Assert.True(target.currentHealth < 60, weapon + " hurt the guard");
+            Assert.Equal(left, target.currentHealth);
             Object.Destroy(target.gameObject);
         }
     }
