@@ -23,7 +23,6 @@ namespace UnityEngine
 
         /// <summary>Registers the builder of a scene that Application.LoadLevel can load by name.</summary>
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
-        public static bool HasScene(string name) => scenes.ContainsKey(name);
 
         /// <summary>Builds a prefab (an asset outside the scene: no lifecycle runs on it) and registers it under a Resources path.</summary>
         public static GameObject Prefab(string path, Action<GameObject> build)

@@ -15,7 +15,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public class Collision
@@ -24,7 +23,6 @@ namespace UnityEngine
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public class Collider : Component
@@ -62,7 +60,6 @@ namespace UnityEngine
             }
         }
         static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
-        public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
         /// <summary>The distance along the ray to this collider, or null when the ray misses it.</summary>
         internal virtual float? Intersect(Ray r, out Vector3 normal) => Physics.RayBox(r, bounds, out normal);
         /// <summary>The boxes that make up the collider's solid shape, in world space, that may meet the area.</summary>

@@ -75,8 +75,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 
     public static class ExecuteEvents
     {
@@ -84,8 +82,6 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IPointerEnterHandler> pointerEnterHandler => (h, e) => h.OnPointerEnter((PointerEventData)e);
         public static EventFunction<IPointerExitHandler> pointerExitHandler => (h, e) => h.OnPointerExit((PointerEventData)e);
         public static EventFunction<IPointerClickHandler> pointerClickHandler => (h, e) => h.OnPointerClick((PointerEventData)e);
-        public static EventFunction<IPointerDownHandler> pointerDownHandler => (h, e) => h.OnPointerDown((PointerEventData)e);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, e) => h.OnPointerUp((PointerEventData)e);
         /// <summary>Calls the handler on each active component of target that implements it; true when one did.</summary>
         public static bool Execute<T>(GameObject target, BaseEventData data, EventFunction<T> functor) where T : IEventSystemHandler
         {
@@ -97,9 +93,9 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerClick }
     /// <summary>Runs the callbacks wired to each pointer event, as the inspector's Event Trigger does.</summary>
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler
     {
         [Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
         [Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
@@ -108,8 +104,6 @@ namespace UnityEngine.EventSystems
         public void OnPointerEnter(PointerEventData e) => Run(EventTriggerType.PointerEnter, e);
         public void OnPointerExit(PointerEventData e) => Run(EventTriggerType.PointerExit, e);
         public void OnPointerClick(PointerEventData e) => Run(EventTriggerType.PointerClick, e);
-        public void OnPointerDown(PointerEventData e) => Run(EventTriggerType.PointerDown, e);
-        public void OnPointerUp(PointerEventData e) => Run(EventTriggerType.PointerUp, e);
     }
 }
 
