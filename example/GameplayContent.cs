@@ -230,12 +230,12 @@ namespace BunkerPunks.Start
             go.AddComponent<PausableObject>();
             var placement = PlacedOn(go, AI_PlacementVars.LevelTypes.All);
             placement.difRanking = rank; placement.isBoss = boss; placement.placeInFirstRoom = !boss;
-            if (boss) placement.bossOnLevels = new[] { 1, 2, 3, 4, 5 };
+            if (boss) placement.bossOnLevels = new[] { 1, 2, 3, 4, 5, 6, 7 };
         });
 
         static void Chests()
         {
-            for (int level = 1; level <= 6; level++)
+            for (int level = 1; level <= 8; level++)
                 Prefab("Chests/Chest_" + level, go =>
                 {
                     Box<BoxCollider>(go, new Vector3(1, 1, 1));

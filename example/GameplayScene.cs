@@ -88,8 +88,8 @@ namespace BunkerPunks.Start
             {
                 e.player = Resources.Load<Transform>("Player/Player");
                 e.endPoint = Resources.Load<Transform>("Player/EndPoint");
-                e.difficultyCurve = new[] { 1, 2, 3, 4, 5, 6 };
-                e.enemiesPerRoom = new[] { 1, 2, 2, 3, 3, 4 };
+                e.difficultyCurve = new[] { 1, 2, 3, 4, 5, 6, 7, 8 };
+                e.enemiesPerRoom = new[] { 1, 2, 2, 3, 3, 4, 4, 5 };
                 e.difficultyVariancePerRoom = 2;
             });
             world.Add<DoorPlacement>(d =>
