@@ -27,6 +27,14 @@ namespace BunkerPunks.Start
             set(c);
             return c;
         }
+        /// <summary>The scene's screen-sized Canvas, "Canvas".</summary>
+        public static RectTransform ScreenCanvas()
+        {
+            RectTransform canvas = Ui("Canvas", null);
+            canvas.gameObject.AddComponent<Canvas>();
+            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            return canvas;
+        }
         public static Text Txt(string name, Transform parent) => Ui(name, parent).gameObject.AddComponent<Text>();
         public static Image Img(string name, Transform parent) => Ui(name, parent).gameObject.AddComponent<Image>();
         /// <summary>A button whose click calls method on target, as the inspector wires it.</summary>

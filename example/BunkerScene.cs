@@ -34,9 +34,7 @@ namespace BunkerPunks.Start
             audio.AddComponent<AudioController>();
             audio.AddComponent<MusicController_FMOD>().Wired();
             Go("EventSystem").AddComponent<EventSystem>();
-            RectTransform canvas = Ui("Canvas", null);
-            canvas.gameObject.AddComponent<Canvas>();
-            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            RectTransform canvas = ScreenCanvas();
 
             control.Add<BunkerAttributes>(b => { b.guiController = gui.transform; b.creds = 500; b.tech = 50; });
             SimManager simManager = control.Add<SimManager>(s => s.startRunSoundID = "event:/ui/bunker/start_run");

@@ -32,9 +32,7 @@ namespace BunkerPunks.Start
             });
             control.Add<DamageTextController>(d => d.floatingTextPrefab = Resources.Load<Transform>("GUI/DamageText"));
 
-            RectTransform canvas = Ui("Canvas", null);
-            canvas.gameObject.AddComponent<Canvas>();
-            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            RectTransform canvas = ScreenCanvas();
             GameObject gui = Go("GUIControl");
             GUIController hud = gui.AddComponent<GUIController>();
             hud.eventTextPrefab = (RectTransform)Resources.Load<Transform>("GUI/EventText");

@@ -10,14 +10,6 @@ namespace BunkerPunks.Start
     {
         public const string Menu = "MainMenu", Station = "UpgradeStation";
 
-        static RectTransform Canvas()
-        {
-            RectTransform canvas = Ui("Canvas", null);
-            canvas.gameObject.AddComponent<Canvas>();
-            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
-            return canvas;
-        }
-
         /// <summary>A menu button: it goes to its scene, with the click and rollover sounds.</summary>
         static Button SceneButton(string name, Transform parent, string scene)
         {
@@ -47,7 +39,7 @@ namespace BunkerPunks.Start
             GameObject audio = Go("AudioControl");
             audio.AddComponent<AudioController>();
             audio.AddComponent<MusicController_FMOD>().Wired();
-            RectTransform canvas = Canvas();
+            RectTransform canvas = ScreenCanvas();
             Txt("Title", canvas).gameObject.Add<FlashText>(f => f.flashColor = Color.red);
 
             Button cont = SceneButton("ContinueButton", canvas, BunkerScene.Name);

@@ -11,13 +11,6 @@ namespace BunkerPunks.Start
     {
         public const string Merchants = "WastelandMerchants", Store = "MetaStore", City = "CityMap";
 
-        static RectTransform Canvas()
-        {
-            RectTransform canvas = Ui("Canvas", null);
-            canvas.gameObject.AddComponent<Canvas>();
-            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
-            return canvas;
-        }
         static void Audio()
         {
             _ = FMOD_StudioSystem.instance;
@@ -29,7 +22,7 @@ namespace BunkerPunks.Start
         {
             Audio();
             GameObject control = Go("GameControl");
-            RectTransform canvas = Canvas();
+            RectTransform canvas = ScreenCanvas();
             control.AddComponent<SimSaveLoad>();
             GUIControlWastelandMerch gui = control.AddComponent<GUIControlWastelandMerch>();
             control.AddComponent<MetaStoreInventory>();
@@ -66,7 +59,7 @@ namespace BunkerPunks.Start
         public static void LoadStore()
         {
             Audio();
-            RectTransform canvas = Canvas();
+            RectTransform canvas = ScreenCanvas();
             Go("GameControl").AddComponent<SimSaveLoad>();
             GameObject gui = Go("GUIControl");
             gui.AddComponent<SimSaveLoad>();
@@ -123,7 +116,7 @@ namespace BunkerPunks.Start
         public static void LoadCity()
         {
             Audio();
-            RectTransform canvas = Canvas();
+            RectTransform canvas = ScreenCanvas();
             GameObject camera = Go("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
