@@ -27,12 +27,13 @@ namespace BunkerPunks.Start
             set(c);
             return c;
         }
-        /// <summary>The scene's screen-sized Canvas, "Canvas".</summary>
+        /// <summary>The scene's screen-sized Canvas, "Canvas": an overlay whose centre is the screen's, in pixels.</summary>
         public static RectTransform ScreenCanvas()
         {
             RectTransform canvas = Ui("Canvas", null);
             canvas.gameObject.AddComponent<Canvas>();
             canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            canvas.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             return canvas;
         }
         public static Text Txt(string name, Transform parent) => Ui(name, parent).gameObject.AddComponent<Text>();

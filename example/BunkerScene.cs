@@ -13,15 +13,16 @@ namespace BunkerPunks.Start
         public const string Name = "RecruitPunks";
         public const int Tiles = 6, Cards = 4, MapBunkers = 3;
 
-        /// <summary>An Event Trigger: the pointer entering and leaving call the handlers, with arg.</summary>
-        public static void Hover(GameObject go, Object target, string enter, object arg, string exit)
+        /// <summary>An Event Trigger: the pointer entering calls enter with arg, and leaving calls exit with exitArg.</summary>
+        public static EventTrigger Hover(GameObject go, Object target, string enter, object arg, string exit, object exitArg = null)
         {
             var trigger = go.AddComponent<EventTrigger>();
             var on = new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter };
             on.callback.AddPersistentListener(target, enter, arg);
             var off = new EventTrigger.Entry { eventID = EventTriggerType.PointerExit };
-            off.callback.AddPersistentListener(target, exit);
+            off.callback.AddPersistentListener(target, exit, exitArg);
             trigger.triggers.Add(on); trigger.triggers.Add(off);
+            return trigger;
         }
 
         public static void Load()
@@ -46,6 +47,7 @@ namespace BunkerPunks.Start
             control.AddComponent<RecruitmentManager>();
             control.AddComponent<TurnManager>();
             control.AddComponent<GameOver>();
+            control.Add<AnalyticsControl>(a => a.funnelEventName = "Bunker");
 
             SimGUIControl sgc = gui.AddComponent<SimGUIControl>();
             gui.AddComponent<GUIFadeToBlack>();
@@ -147,7 +149,7 @@ namespace BunkerPunks.Start
                 b.gameObject.AddComponent<RectTransSizeFX>();
                 b.gameObject.Add<CorpBunkerAttributes>(c => { c.unlockBunkers = new Transform[5]; c.floors = new Transform[2 + i]; c.levelSeeds = new int[2 + i]; });
                 b.Wire(mapPanel, "SetBunkerToRun", b.transform);
-                Hover(b.gameObject, mapPanel, "OnMouseOverBunker", b.transform, "OnMouseExitBunker");
+                Hover(b.gameObject, mapPanel, "OnMouseOverBunker", b.transform, "OnMouseExitBunker", b.transform);
                 bunkers.Add(b.transform);
             }
             mapPanel.corporateBunkers = bunkers.ToArray();

@@ -29,6 +29,7 @@ namespace BunkerPunks.Start
             Prefab("World/Room", go => go.AddComponent<Room_Attributes>());
             Prefab("Decals/Decal", go => go.AddComponent<SpriteRenderer>());
             Prefab("FX/Impact", go => go.AddComponent<ParticleSystem>().playOnAwake = true);
+            Prefab("FX/Tracer", go => { go.AddComponent<LineRenderer>(); go.AddComponent<DestroyAfterTime>().lifeSpan = 0.1f; });
             Prefab("FX/Shadow", go => go.AddComponent<SpriteRenderer>());
             Prefab("FX/Explosion", go => { go.AddComponent<ParticleSystem>(); go.AddComponent<CamShakeOnExplode>(); go.AddComponent<ParticleSystemAutoDestroy>(); });
             Prefab("WorldObjects/Barrel", go =>
@@ -135,7 +136,7 @@ namespace BunkerPunks.Start
             w.shotCount = shot == WeaponAttributes.ShotType.Spread ? 6 : 1; w.spread = shot == WeaponAttributes.ShotType.Spread ? 0.08f : 0;
             w.maxRange = shot == WeaponAttributes.ShotType.Melee ? 2 : 100; w.maxDamageRange = 10; w.minDamage = w.damage / 2;
             w.animationName = name.ToLower(); w.animationSpriteSheet = "weaponSprite1";
-            w.shotImpactFX = Resources.Load<Transform>("FX/Impact"); w.tracer = Resources.Load<Transform>("FX/Impact");
+            w.shotImpactFX = Resources.Load<Transform>("FX/Impact"); w.tracer = Resources.Load<Transform>("FX/Tracer");
             w.switchSound = "event:/weapons/switch"; w.outOfAmmoSound = "event:/weapons/empty";
             w.soundHitWood = w.soundHitCeramic = w.soundHitThinSteel = w.soundHitThickSteel = w.soundHitMeat = "event:/weapons/hit";
             w.pickupPrefab = MakeDrop("Drops/" + name + "Pickup", global::Drop.PType.Weapon, 1, name, w.transform);

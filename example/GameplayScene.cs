@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -31,6 +32,7 @@ namespace BunkerPunks.Start
                 d.minInventoryBlood = d.minInventoryOil = d.minInventoryBullet = d.minInventoryShotgun = 5;
             });
             control.Add<DamageTextController>(d => d.floatingTextPrefab = Resources.Load<Transform>("GUI/DamageText"));
+            control.Add<AnalyticsControl>(a => a.funnelEventName = "Level");
 
             RectTransform canvas = ScreenCanvas();
             GameObject gui = Go("GUIControl");
@@ -41,6 +43,7 @@ namespace BunkerPunks.Start
             hud.Wired(canvas);
             gui.AddComponent<ReticleController>().Wired(canvas);
             gui.AddComponent<GUIFadeToBlack>();
+            var exit = gui.AddComponent<ExitToMainMenuController>();
             Btn("ContinueButton", hud.postGamePopup, control.GetComponent<ChangeLevel>(), "OnChangeLevel");
             RectTransform weapons = Ui("Weapons", canvas);
             weapons.gameObject.AddComponent<PackedSprite>();
@@ -56,11 +59,18 @@ namespace BunkerPunks.Start
             Btn("SprintButton", cheats, cheatMenu, "SpritingOn");
             Btn("GiveShotgunButton", cheats, cheatMenu, "GiveWeapon", Resources.Load<Transform>("Weapons/Shotgun"));
             Btn("BunkerButton", cheats, cheatMenu, "LoadLevel", BunkerScene.Name);
+            // The cheat spawner, at the middle of the floor: what it spawns stands 2 higher, at the floor's height
+            var spawner = Go("EntitySpawner").Add<Cheat_EntitySpawner>(s => s.entities = new[] { "Grunt", "Guard", "Warden" }.Select(e => Resources.Load<Transform>("Enemies/" + e)).ToArray());
+            spawner.transform.position = new Vector3(64, 0, 64);
+            for (int i = 0; i < spawner.entities.Length; i++) Btn("Spawn" + spawner.entities[i].name + "Button", cheats, spawner, "SpawnEntity", i);
             Txt("SeedText", canvas).gameObject.AddComponent<LevelSeedDisplay>();
 
             RectTransform pauseMenu = Ui("PauseMenu", canvas);
             pauseMenu.gameObject.SetActive(false);
-            control.Add<PauseGame>(p => p.pauseMenu = pauseMenu);
+            PauseGame pause = control.Add<PauseGame>(p => p.pauseMenu = pauseMenu);
+            // Exit to the main menu: the pause menu goes and time runs again, for the fade
+            Button exitButton = Btn("ExitButton", pauseMenu, pause, "DisablePauseMenu");
+            exitButton.Wire(exit, "OnExitToMainMenu");
 
             GameObject audio = Go("AudioControl");
             audio.AddComponent<AudioController>();

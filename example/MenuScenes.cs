@@ -10,18 +10,19 @@ namespace BunkerPunks.Start
     {
         public const string Menu = "MainMenu", Station = "UpgradeStation";
 
-        /// <summary>A menu button: it goes to its scene, with the click and rollover sounds.</summary>
+        /// <summary>A menu button: it goes to its scene once, with the click sound; the pointer over it pops it, with the rollover sound.</summary>
         static Button SceneButton(string name, Transform parent, string scene)
         {
             Button b = Btn(name, parent);
             Txt("Text", b.transform).text = name.Replace("Button", "");
-            var change = b.gameObject.Add<ChangeLevel>(c => { c.sceneName = scene; c.audioClickID = "event:/ui/btn_normal"; });
+            var change = b.gameObject.Add<ChangeLevel>(c => c.sceneName = scene);
             var click = b.gameObject.AddComponent<OnClickPlaySound>();
             var rollover = b.gameObject.AddComponent<OnRolloverPlaySound>();
             b.Wire(change, "OnChangeLevel");
             b.Wire(click, "PlayClickSound");
-            BunkerScene.Hover(b.gameObject, rollover, "OnRollOver", null, "OnRollOver");
-            b.gameObject.AddComponent<RectTransSizeFX>();
+            b.Wire(b.gameObject.AddComponent<DisableButtonOnClick>(), "OnMouseDown");
+            var pop = b.gameObject.AddComponent<RectTransSizeFX>();
+            BunkerScene.Hover(b.gameObject, pop, "PopUp", null, "PopDown").triggers[0].callback.AddPersistentListener(rollover, "OnRollOver");
             b.gameObject.AddComponent<ToolTip>().toolTipText = name;
             return b;
         }
@@ -40,13 +41,13 @@ namespace BunkerPunks.Start
             audio.AddComponent<AudioController>();
             audio.AddComponent<MusicController_FMOD>().Wired();
             RectTransform canvas = ScreenCanvas();
-            Txt("Title", canvas).gameObject.Add<FlashText>(f => f.flashColor = Color.red);
+            Text title = Txt("Title", canvas);
+            FlashText flash = title.gameObject.Add<FlashText>(f => f.flashColor = Color.red);
+            BunkerScene.Hover(title.gameObject, flash, "SetIsFlashing", true, "SetIsFlashing", false);
 
             Button cont = SceneButton("ContinueButton", canvas, BunkerScene.Name);
             cont.Wire(cont.GetComponent<ChangeLevel>(), "CheckIfBunkerSimVisited");
             SceneButton("MerchantsButton", canvas, MetaScenes.Merchants);
-            Button quit = Btn("QuitButton", canvas);
-            quit.gameObject.AddComponent<DisableButtonOnClick>();
 
             RectTransform credits = Ui("CreditsPanel", canvas);
             credits.gameObject.AddComponent<PanelController>().dismissOnAwake = false;
@@ -77,15 +78,24 @@ namespace BunkerPunks.Start
             var menu = station.AddComponent<UpgradeMenuControl>();
             menu.upgradeType = new[] { "Upgrade" };
             menu.upgradeButtons = new Transform[5];
+            // EZ GUI buttons: colliders in front of the player's camera, each calling its method on the menu
+            GameObject StationButton(string name, Vector3 position, string method)
+            {
+                GameObject b = Go(name, station.transform);
+                b.transform.position = position;
+                b.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1, 0.1f);
+                b.Add<UIButton>(u => { u.scriptWithMethodToInvoke = menu; u.methodToInvoke = method; });
+                return b;
+            }
             for (int i = 0; i < 5; i++)
             {
-                GameObject b = Go("UpgradeButton" + (i + 1), station.transform);
+                GameObject b = StationButton("UpgradeButton" + (i + 1), new Vector3(-4 + 2 * i, 1, 8), "OnButton" + (i + 1));
                 b.AddComponent<PackedSprite>();
-                b.AddComponent<UIButton>();
                 Go("UpgradeNameText", b.transform).AddComponent<SpriteText>();
                 Go("Description Text", b.transform).AddComponent<SpriteText>();
                 menu.upgradeButtons[i] = b.transform;
             }
+            StationButton("NextButton", new Vector3(0, -1, 8), "Next");
             menu.increaseMaxHealthPrefab = Resources.Load<Transform>("Upgrades/IncreaseMaxHealth");
             menu.maxStatsPrefab = Resources.Load<Transform>("Upgrades/MaxStats");
             var stats = Go("PlayerStats").AddComponent<UpgradeMenuPlayerStatsControl>();

@@ -24,6 +24,7 @@ namespace BunkerPunks.Start
             GameObject control = Go("GameControl");
             RectTransform canvas = ScreenCanvas();
             control.AddComponent<SimSaveLoad>();
+            AnalyticsControl analytics = control.Add<AnalyticsControl>(a => a.funnelEventName = "Merchants");
             GUIControlWastelandMerch gui = control.AddComponent<GUIControlWastelandMerch>();
             control.AddComponent<MetaStoreInventory>();
             RectTransform tutorial = Ui("TutorialPanel", canvas);
@@ -53,7 +54,7 @@ namespace BunkerPunks.Start
                 merchants.Add(merchant);
             }
             gui.merchantButtons = merchants.ToArray();
-            Btn("NewGameButton", canvas, gui, "StartNewGame");
+            Btn("NewGameButton", canvas, gui, "StartNewGame").Wire(analytics, "OnStartNewGame");
         }
 
         public static void LoadStore()
@@ -89,8 +90,8 @@ namespace BunkerPunks.Start
             store.weaponsPanel = Tab("WeaponsPanel"); store.armorPanel = Tab("ArmorPanel");
             RectTransform StoreItem(RectTransform panel, Transform unlock, bool forSale)
             {
-                Button b = Btn("Store_" + (unlock != null ? unlock.name : "Portrait"), panel, game, "PurchaseItem");
-                b.onClick.RemoveAllListeners();
+                Button b = Btn("Store_" + (unlock != null ? unlock.name : "Portrait"), panel);
+                b.Wire(game, "PurchaseItem", b.transform);
                 Txt("Text", b.transform); Img("ImgConnection", b.transform);
                 b.gameObject.AddComponent<RectTransSizeFX>();
                 var sb = b.gameObject.AddComponent<StoreButton>();
@@ -131,6 +132,7 @@ namespace BunkerPunks.Start
             control.AddComponent<MapScreenGUIController>().Wired(canvas).buildingInfoPanel = Ui("BuildingInfoPanel", canvas);
             control.AddComponent<MapScreenGameControl>();
             control.AddComponent<GUIFadeToBlack>();
+            control.AddComponent<EscToLoadLevel>();
             BuildingManager city = control.GetComponent<BuildingManager>();
             Transform[] Row(int row)
             {

@@ -1,5 +1,5 @@
-// Stand-in for EZ GUI / SpriteManager 2 (PackedSprite, SpriteText, UVAnimation): nothing is drawn; a sprite keeps its
-// current animation and visibility, a text its text and colour.
+// Stand-in for EZ GUI / SpriteManager 2 (PackedSprite, SpriteText, UVAnimation, UIButton): nothing is drawn; a sprite keeps its
+// current animation and visibility, a text its text and colour, a button its state and its click.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,10 +42,14 @@ public class SpriteText : MonoBehaviour
 
 public enum UIButtonState { NORMAL, OVER, ACTIVE, DISABLED }
 
-/// <summary>An EZ GUI button: it keeps its control state, which the pointer sets.</summary>
+/// <summary>An EZ GUI button: it keeps its control state, which the pointer over its collider sets, and a click on it
+/// calls the method the scene names on the script the scene gives it.</summary>
 public class UIButton : MonoBehaviour
 {
     public UIButtonState controlState = UIButtonState.NORMAL;
+    public MonoBehaviour scriptWithMethodToInvoke;
+    public string methodToInvoke = "";
     void OnMouseEnter() => controlState = UIButtonState.OVER;
     void OnMouseExit() => controlState = UIButtonState.NORMAL;
+    void OnMouseUpAsButton() { if (scriptWithMethodToInvoke && methodToInvoke != "") Messages.Call(scriptWithMethodToInvoke, methodToInvoke); }
 }

@@ -10,6 +10,7 @@ namespace UnityEngine.Cloud.Analytics
         public static string ProjectId { get; private set; }
         public static readonly List<(string name, Dictionary<string, object> data)> Events = new List<(string, Dictionary<string, object>)>();
         public static AnalyticsResult StartSDK(string projectId) { ProjectId = projectId; return AnalyticsResult.Ok; }
+        internal static void Reset() { ProjectId = null; Events.Clear(); }
         public static AnalyticsResult CustomEvent(string name, IDictionary<string, object> data)
         {
             if (ProjectId == null) return AnalyticsResult.NotInitialized;

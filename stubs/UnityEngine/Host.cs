@@ -65,7 +65,7 @@ namespace UnityEngine
             Live.Clear(); behaviours.Clear(); startQueue.Clear(); doomed.Clear(); scenes.Clear(); deferred.Clear();
             Coroutines.Clear(); Resources.Clear(); Physics.Reset(); Input.Reset(); Time.Reset(); Debug.Clear(); AfterUpdate = null;
             pendingLevel = null; Application.Reset(); PlayerPrefs.Reset();
-            FMOD_StudioSystem.Played.Clear(); Cloud.Analytics.UnityAnalytics.Events.Clear(); iTween.Reset();
+            FMOD_StudioSystem.Played.Clear(); Cloud.Analytics.UnityAnalytics.Reset(); iTween.Reset();
         }
 
         internal static void Register(GameObject go) => Live.Add(go);

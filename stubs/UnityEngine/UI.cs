@@ -28,14 +28,23 @@ namespace UnityEngine.Events
             foreach (var p in persistent.ToArray())
             {
                 if (!p.target) continue;
+                // A call wired with an argument takes it; one wired without takes the event's data if it fits, else nothing.
                 object arg = p.arg ?? eventArg;
-                MethodInfo m = null;
-                foreach (MethodInfo x in p.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (x.Name == p.method && x.GetParameters().Length == (arg == null ? 0 : 1)) { m = x; break; }
+                MethodInfo m = Find(p.target, p.method, arg);
+                if (m == null && p.arg == null && arg != null) m = Find(p.target, p.method, arg = null);
                 if (m == null) { Debug.LogError("Missing handler " + p.method + " on " + p.target.name); continue; }
                 try { m.Invoke(p.target, arg == null ? null : new[] { arg }); }
                 catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
             }
+        }
+        static MethodInfo Find(Object target, string name, object arg)
+        {
+            foreach (MethodInfo x in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                ParameterInfo[] ps = x.GetParameters();
+                if (x.Name == name && ps.Length == (arg == null ? 0 : 1) && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg))) return x;
+            }
+            return null;
         }
     }
     public class UnityEvent : UnityEventBase

@@ -12,8 +12,7 @@ public class BunkerTests : TestBase
 
     static void StartBunker()
     {
-        Program.Setup();
-        Host.LoadScene(BunkerScene.Name);
+        StartAt(BunkerScene.Name);
         Host.Run(0.5f);
     }
 
@@ -38,6 +37,15 @@ public class BunkerTests : TestBase
     static BunkerAttributes Bunker => On<BunkerAttributes>("SimGameControl");
     static void Click(Component c) { c.GetComponent<Button>().OnPointerClick(null); Host.Frame(); }
     static string LastSound => FMOD_StudioSystem.Played.Last().path;
+    /// <summary>A mouse click: pressed on the button's pixel (the screen's centre is the canvas's), then released on it.</summary>
+    static void MouseClick(Component c)
+    {
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f) + c.transform.position - GameObject.Find("Canvas").transform.position;
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        Input.SetMouseButton(0, false);
+        Click(c);
+    }
 
     [Fact]
     public void B2_BuildARoomOnAnEmptyTileForCreds()
@@ -50,12 +58,12 @@ public class BunkerTests : TestBase
         Assert.DoesNotContain(panel.btns, b => b.GetComponent<RoomButton>().GetRoomPrefab()?.name == "Lab");
 
         Bunker.SetCreds(150);
-        Click(free);
+        MouseClick(free);
         Assert.Null(Tile(3).GetRoom());
         Assert.Equal("event:/ui/bunker/cannot_build", LastSound);
 
         Bunker.SetCreds(500);
-        Click(free);
+        MouseClick(free);
         Assert.Equal(free.GetRoomPrefab(), Tile(3).GetRoom());
         Assert.Equal(300, Bunker.GetCreds());
         Assert.False(panel.gameObject.activeSelf);
@@ -70,7 +78,7 @@ public class BunkerTests : TestBase
         Click(quarters.upgradeBtn1);
         RoomPanelController panel = On<SimGUIControl>("GUIControl").roomUpgradePanel.GetComponent<RoomPanelController>();
         Assert.True(panel.gameObject.activeSelf);
-        Click(panel.btns[0]);
+        MouseClick(panel.btns[0]);
         Assert.Equal("Bunks", quarters.GetUpgrade1().name);
         Assert.Equal(1, quarters.GetUpgrade1Tier());
         Assert.Equal("1/3", quarters.tierText1.text);
@@ -90,12 +98,17 @@ public class BunkerTests : TestBase
     {
         StartBunker();
         RoomInfoPanelController info = On<SimGUIControl>("GUIControl").roomInfoPanel.GetComponent<RoomInfoPanelController>();
-        UnityEngine.EventSystems.ExecuteEvents.Execute(Tile(0).gameObject, new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.pointerEnterHandler);
+        Vector3 home = info.transform.position;
+        Enter(Tile(0));
         Host.Run(0.5f);
         Assert.Equal(string.Empty, info.nameText.text);
         Host.Run(0.5f);
         Assert.Equal("Quarters", info.nameText.text);
         Assert.Equal("The quarters.", info.descriptionText.text);
+        Assert.NotEqual(home, info.transform.position);
+        Leave(Tile(0));
+        Assert.Equal(home, info.transform.position);
+        Assert.Empty(Debug.Errors);
     }
 
     static CharacterInfoDisplay Card(string punk) => On<SimGUIControl>("GUIControl").characterDisplayContainer
@@ -156,15 +169,19 @@ public class BunkerTests : TestBase
 
         Click(GameObject.Find("MapButton").transform);
         Assert.True(map.gameObject.activeSelf);
-        map.OnMouseOverBunker((RectTransform)map.corporateBunkers[1]);
+        Enter(map.corporateBunkers[1]);
         Assert.Equal("Locked", map.mapInfoPanelDescriptionText.text);
         Click(map.corporateBunkers[1]);
         Assert.Equal(0, PlayerPrefs.GetInt("currentBuildingTotalFloors"));
+        Leave(map.corporateBunkers[1]);
 
-        map.OnMouseOverBunker((RectTransform)map.corporateBunkers[0]);
+        Enter(map.corporateBunkers[0]);
+        Assert.True(map.mapInfoPanel.gameObject.activeSelf);
         Assert.Equal(bunkers[0].bunkerName, map.mapInfoPanelNameText.text);
         Assert.Equal("Click to Raid", map.mapInfoPanelDescriptionText.text);
-        map.SetBunkerToRun(map.corporateBunkers[0]);
+        Leave(map.corporateBunkers[0]);
+        Assert.False(map.mapInfoPanel.gameObject.activeSelf);
+        Click(map.corporateBunkers[0]);
         Assert.Equal(2, PlayerPrefs.GetInt("currentBuildingTotalFloors"));
         Assert.Equal(bunkers[0].floors[1].name, PlayerPrefs.GetString("currentBuildingFloorType1"));
         Assert.True(GameObject.Find("SelectRunnerPanel").activeSelf);
@@ -208,9 +225,10 @@ public class BunkerTests : TestBase
         Click(helmet);
         Assert.Equal("Helmet", On<EquipmentManager>("SimGameControl").GetCurrentHeadArmor().name);
 
-        UnityEngine.EventSystems.ExecuteEvents.Execute(equip.footSlot.gameObject, new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.pointerEnterHandler);
-        Host.Frame();
+        Enter(equip.footSlot);
         Assert.Equal("Empty", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
+        Leave(equip.footSlot);
+        Assert.Equal(string.Empty, Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
         Assert.Empty(Debug.Errors);
     }
 

@@ -71,6 +71,7 @@ public class CombatTests : TestBase
             Assert.Equal(left, target.currentHealth);
             Object.Destroy(target.gameObject);
         }
+        Assert.Empty(Debug.Errors);
     }
 
     static GameObject DropAtPlayer(string drop)
@@ -237,7 +238,8 @@ public class CombatTests : TestBase
         Player.GetComponent<WeaponManager>().enabled = false;
         var old = Player.AddComponent<WeaponController>();
         old.pistolDamage = 4; old.pistolSpreadFactor = 0;
-        old.bulletImpactFX = old.tracer = Resources.Load<Transform>("FX/Impact");
+        old.bulletImpactFX = Resources.Load<Transform>("FX/Impact");
+        old.tracer = Resources.Load<Transform>("FX/Tracer");
         Health grunt = Spawn("Grunt", 4);
         Fire();
         Assert.Equal(26, grunt.currentHealth);

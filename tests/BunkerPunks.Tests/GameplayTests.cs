@@ -18,8 +18,7 @@ public class GameplayTests : TestBase
         PlayerPrefs.SetInt("currentBuildingTotalFloors", floors);
         PlayerPrefs.SetInt("currentBuildingCurrentFloor", floor);
         PlayerPrefs.SetInt("CurrentDifficultyLevel", 1);
-        Program.Setup();
-        Host.LoadScene(GameplayScene.Name);
+        StartAt(GameplayScene.Name);
         Host.Run(4f);
     }
 
@@ -87,6 +86,14 @@ public class GameplayTests : TestBase
         Press(KeyCode.Escape);
         Assert.Equal(1, Time.timeScale);
         Assert.False(On<PauseGame>("GameControl").pauseMenu.gameObject.activeSelf);
+        Assert.Contains(UnityEngine.Cloud.Analytics.UnityAnalytics.Events, e => e.data.ContainsKey("Level 1"));
+
+        Host.Frame();
+        Press(KeyCode.Escape);
+        GameObject.Find("ExitButton").GetComponent<Button>().OnPointerClick(null);
+        Assert.NotNull(GameObject.Find("FadeToBlackLayer(Clone)"));
+        Host.Run(1f);
+        Assert.Equal(MenuScenes.Menu, Application.loadedLevelName);
     }
 
     static string[] Events() => On<GUIController>("GUIControl").eventLog.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
@@ -182,6 +189,10 @@ public class GameplayTests : TestBase
         Press(KeyCode.Alpha0);
         GameObject.Find("GiveShotgunButton").GetComponent<Button>().OnPointerClick(null);
         Assert.Equal("Shotgun", Player.GetComponent<WeaponManager>().currWeaponAtt.wName);
+        int guards = GameObject.FindObjectsOfType(typeof(AI_Movement)).Length;
+        GameObject.Find("SpawnGuardButton").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal(guards + 1, GameObject.FindObjectsOfType(typeof(AI_Movement)).Length);
+        Assert.Empty(Debug.Errors);
 
         Press(KeyCode.Alpha1);
         Host.Run(2.2f);

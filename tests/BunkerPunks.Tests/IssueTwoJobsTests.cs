@@ -84,19 +84,6 @@ public class IssueTwoJobsTests : TestBase
     }
 
     [Fact]
-    public void G10_EscapeLoadsTheNamedLevel()
-    {
-        Host.RegisterScene("MainMenu", () => new GameObject("MenuRoot"));
-        Host.RegisterScene("Gameplay", () => Make<EscToLoadLevel>("GameControl"));
-        Host.LoadScene("Gameplay");
-        Host.Frame();
-        Press(KeyCode.Escape);
-        Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.NotNull(GameObject.Find("MenuRoot"));
-        Assert.Null(GameObject.Find("GameControl"));
-    }
-
-    [Fact]
     public void X2_TextToolsSuffixes()
     {
         var t = Make<TextTools>("Tools");

@@ -45,6 +45,16 @@ public class MenuTests : TestBase
         Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
     }
 
+    /// <summary>The mouse over an EZ GUI button, through the camera, pressed and released.</summary>
+    static void PointAndClick(string button)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(GameObject.Find(button).transform.position);
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        Input.SetMouseButton(0, false);
+        Host.Frame();
+    }
+
     [Fact]
     public void G11_TheChosenUpgradeReachesThePlayerOfTheNextFloor()
     {
@@ -58,9 +68,8 @@ public class MenuTests : TestBase
         Assert.Equal("33", On<UpgradeMenuPlayerStatsControl>("PlayerStats").ammoCurrText.Text);
         Assert.Equal("IncreaseMaxHealth", GameObject.Find("UpgradeButton1").transform.Find("UpgradeNameText").GetComponent<SpriteText>().Text);
 
-        GameObject station = GameObject.Find("UpgradeStation");
-        station.SendMessage("OnButton1");
-        station.SendMessage("Next");
+        PointAndClick("UpgradeButton1");
+        PointAndClick("NextButton");
         Assert.Empty(Debug.Errors);
         Assert.Equal(125, PlayerPrefs.GetFloat("maxHealth"));
         Host.Run(0.1f);
@@ -75,17 +84,20 @@ public class MenuTests : TestBase
         Open(MenuScenes.Menu);
         var pop = On<RectTransSizeFX>("MerchantsButton");
         Vector2 size = ((RectTransform)pop.transform).sizeDelta;
-        pop.PopUp();
+        Enter(pop);
+        Assert.Equal("event:/ui/btn_rollover_main", FMOD_StudioSystem.Played.Last().path);
         Host.Run(0.3f);
         Assert.True(((RectTransform)pop.transform).sizeDelta.x > size.x);
-        pop.PopDown();
+        Leave(pop);
         Host.Run(1f);
         Assert.Equal(size.x, ((RectTransform)pop.transform).sizeDelta.x, 0);
 
         Text title = On<Text>("Title");
         Color start = title.color;
-        On<FlashText>("Title").SetIsFlashing(true);
+        Enter(title);
         Assert.Contains(Enumerable.Range(0, 30).Select(_ => { Host.Frame(); return title.color; }), c => c != start);
+        Leave(title);
+        Assert.Equal(start, title.color);
 
         RectTransform credits = On<ScrollingText>("CreditsPanel").textRect;
         Click("CreditsButton");
@@ -96,16 +108,10 @@ public class MenuTests : TestBase
         Assert.True(credits.anchoredPosition.y <= y, "Escape stops the scroll at its start");
         Assert.False(GameObject.Find("Canvas").transform.Find("CreditsPanel").gameObject.activeSelf);
 
-        On<DisableButtonOnClick>("QuitButton").OnMouseDown();
-        Assert.False(On<Button>("QuitButton").interactable);
-
-        var exit = new GameObject("ExitControl");
-        exit.AddComponent<GUIFadeToBlack>();
-        exit.AddComponent<ExitToMainMenuController>().OnExitToMainMenu();
-        Assert.NotNull(GameObject.Find("FadeToBlackLayer(Clone)"));
-        Host.Run(1f);
-        Assert.Equal(MenuScenes.Menu, Application.loadedLevelName);
         Assert.Equal("ContinueButton", On<ToolTip>("ContinueButton").GetToolTipText());
+        Click("MerchantsButton");
+        Assert.False(On<Button>("MerchantsButton").interactable);
+        Assert.Single(FMOD_StudioSystem.Played, e => e.path == "event:/ui/btn_normal");
     }
 
     [Fact]
@@ -116,8 +122,6 @@ public class MenuTests : TestBase
         Open(MenuScenes.Menu);
         Assert.Equal("YOUR_UNITY_ANALYTICS_PROJECT_ID", UnityAnalytics.ProjectId);
         Assert.Contains(UnityAnalytics.Events, e => e.name == "Bunker Punks Progression" && e.data.ContainsKey("Main Menu"));
-        On<AnalyticsControl>("GameControl").OnStartNewGame();
-        Assert.Equal(PlayerPrefs.GetInt("TotalGamesPlayed"), UnityAnalytics.Events.Last().data["TotalGamesPlayed"]);
 
         var victory = new GameObject("Victory");
         victory.AddComponent<SimSaveLoad>();

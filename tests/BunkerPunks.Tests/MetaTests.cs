@@ -10,14 +10,12 @@ public class MetaTests : TestBase
 {
     static T On<T>(string name) => GameObject.Find(name).GetComponent<T>();
     static void Click(Component c) { c.GetComponent<Button>().OnPointerClick(null); Host.Frame(); }
-    static void Hover(Component c) { ExecuteEvents.Execute(c.gameObject, new PointerEventData(null), ExecuteEvents.pointerEnterHandler); Host.Frame(); }
     static string LastSound => FMOD_StudioSystem.Played.Last().path;
 
     static void Open(string scene, int tech)
     {
         PlayerPrefs.SetInt("Tech", tech);
-        Program.Setup();
-        Host.LoadScene(scene);
+        StartAt(scene);
         Host.Run(0.2f);
     }
 
@@ -39,8 +37,10 @@ public class MetaTests : TestBase
     public void M2_HoverAMerchantOpenTheStallAndHoverAnItem()
     {
         Open(MetaScenes.Merchants, 320);
-        Hover(GameObject.Find("Merchant_Scrapper").transform);
+        Enter(GameObject.Find("Merchant_Scrapper").transform);
         Assert.Equal("Scrapper Jo", On<MerchantInfoPanelController>("MerchantInfoPanel").merchantName.text);
+        Leave(GameObject.Find("Merchant_Scrapper").transform);
+        Assert.Equal(new Vector2(10000, 10000), ((RectTransform)GameObject.Find("MerchantInfoPanel").transform).anchoredPosition);
         Click(GameObject.Find("Merchant_Scrapper").transform);
         StorePanelManager stall = On<StorePanelManager>("StorePanel");
         Assert.Equal(new[] { "Lab", "Ace", "Shotgun" }, new[] { stall.item1Button, stall.item2Button, stall.item3Button }.Select(b => b.GetComponent<MerchantButtonAttributes>().ItemName));
@@ -49,9 +49,12 @@ public class MetaTests : TestBase
         Assert.True(stall.itemDescriptionText.text.Length < "Welcome, punk.".Length);
         Host.Run(0.6f);
         Assert.Equal("Welcome, punk.", stall.itemDescriptionText.text);
-        Hover(stall.item2Button);
+        Enter(stall.item2Button);
         Assert.Equal("Ace", stall.itemNameText.text);
         Assert.Equal("event:/StorePanelManager/mouseOverSoundID", LastSound);
+        Leave(stall.item2Button);
+        Assert.Equal(string.Empty, stall.itemNameText.text);
+        Assert.Empty(Debug.Errors);
     }
 
     [Fact]
@@ -88,6 +91,7 @@ public class MetaTests : TestBase
     {
         Open(MetaScenes.Merchants, 0);
         Click(GameObject.Find("NewGameButton").transform);
+        Assert.Equal("Start New Game", UnityEngine.Cloud.Analytics.UnityAnalytics.Events.Last().name);
         Host.Run(1.1f);
         Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
 
@@ -111,24 +115,27 @@ public class MetaTests : TestBase
         Assert.True(scanner.GetIsLocked());
         Assert.False(gym.GetIsPurchased());
 
-        Hover(lab);
+        Enter(lab);
         Assert.Equal("Lab", On<MetaInfoPanelController>("InfoPanel").nameText.text);
         Assert.Equal("300", On<MetaInfoPanelController>("InfoPanel").priceText.text);
+        Leave(lab);
+        Assert.Equal(string.Empty, On<MetaInfoPanelController>("InfoPanel").nameText.text);
 
         Click(GameObject.Find("PunksPanel").transform.Find("ButtonContainer/TabButton"));
         Assert.Equal("InfoPanel", GameObject.Find("Canvas").transform.GetChild(GameObject.Find("Canvas").transform.childCount - 1).name);
 
         Click(GameObject.Find("BunkerPanel").transform.Find("ButtonContainer/TabButton"));
-        On<MetaGameControl>("GUIControl").PurchaseItem((RectTransform)lab.transform);
+        Click(lab);
         Assert.True(lab.GetIsPurchased());
         Assert.False(scanner.GetIsLocked());
         Assert.Equal("50", On<MetaGUIControl>("GUIControl").techInventoryText.text);
         Assert.Equal(50, PlayerPrefs.GetInt("Tech"));
         Assert.False(On<SimSaveLoad>("GUIControl").GetItemLocked("Lab"));
 
-        On<MetaGameControl>("GUIControl").PurchaseItem((RectTransform)On<StoreButton>("Store_Ace").transform);
+        Click(On<StoreButton>("Store_Ace"));
         Assert.False(On<StoreButton>("Store_Ace").GetIsPurchased());
         Assert.Equal("event:/MetaGUIControl/soundIDCannotPurchase", LastSound);
+        Assert.Empty(Debug.Errors);
 
         On<MetaGameControl>("GUIControl").cheatsEnabled = true;
         Press(KeyCode.R);
@@ -177,6 +184,8 @@ public class MetaTests : TestBase
         Host.LoadScene(MetaScenes.City);
         Host.Run(0.1f);
         Assert.Equal(layout, string.Join(",", Buildings().Select(b => b.name + b.transform.position)));
+        Press(KeyCode.Escape);
+        Assert.Equal(MenuScenes.Menu, Application.loadedLevelName);
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using BunkerPunks.Start;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,6 +27,19 @@ public abstract class TestBase : IDisposable
     /// <summary>A scene object with one component, made as a scene load makes it (Awake after its fields are set).</summary>
     protected static T Make<T>(string name, Action<T> set = null) where T : Component =>
         Host.Build(() => { T c = new GameObject(name).AddComponent<T>(); set?.Invoke(c); return c; });
+
+    /// <summary>The game as it starts: its main menu (which starts the analytics) for a frame, then the scene.</summary>
+    protected static void StartAt(string scene)
+    {
+        Program.Setup();
+        Host.LoadScene(MenuScenes.Menu);
+        Host.Frame();
+        Host.LoadScene(scene);
+    }
+
+    /// <summary>The pointer enters, or leaves, a UI object: the EventSystem calls its pointer handlers.</summary>
+    protected static void Enter(Component c) { ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler); Host.Frame(); }
+    protected static void Leave(Component c) { ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerExitHandler); Host.Frame(); }
 
     protected static void Press(KeyCode key)
     {

@@ -39,8 +39,10 @@ public class PauseGame : MonoBehaviour {
 		}
 	}
 
+	//The menu goes for good (the floor ends, or its exit button is pressed): time runs again, the objects stay paused
 	public void DisablePauseMenu() {
 		isPauseMenuDisabled = true;
 		pauseMenu.gameObject.SetActive(false);
+		Time.timeScale = 1;
 	}
 }
