@@ -24,6 +24,7 @@ namespace BunkerPunks.Start
             GameObject control = Go("GameControl");
             RectTransform canvas = ScreenCanvas();
             control.AddComponent<SimSaveLoad>();
+            control.AddComponent<SaveGameManager>();
             AnalyticsControl analytics = control.Add<AnalyticsControl>(a => a.funnelEventName = "Merchants");
             GUIControlWastelandMerch gui = control.AddComponent<GUIControlWastelandMerch>();
             control.AddComponent<MetaStoreInventory>();

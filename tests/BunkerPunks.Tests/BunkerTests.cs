@@ -137,21 +137,25 @@ public class BunkerTests : TestBase
     }
 
     [Fact]
-    public void B6_ATurnRecruitsAPunkWhenTheRollSucceeds()
+    public void B6_EachCompletedBuildingRaisesTheRecruitmentOddsUntilAPunkIsRecruited()
     {
         StartBunker();
-        var recruits = On<RecruitmentManager>("SimGameControl");
-        recruits.SetRecruitmentOdds(-1000);
-        On<TurnManager>("SimGameControl").ProcessTurn();
-        Assert.Equal(3, On<CharacterManager>("SimGameControl").GetCurrentCharacterCount());
-        Assert.Equal(-998, recruits.GetRecruitmentOdds());
-
-        recruits.SetRecruitmentOdds(1000);
-        On<TurnManager>("SimGameControl").ProcessTurn();
+        float odds = On<RecruitmentManager>("SimGameControl").GetRecruitmentOdds();
+        for (int turn = 1; On<CharacterManager>("SimGameControl").GetCurrentCharacterCount() == 3; turn++)
+        {
+            Assert.True(turn < 50, "a punk is recruited in time");
+            On<SimSaveLoad>("SimGameControl").SaveCurrentRunner(On<CharacterManager>("SimGameControl").GetCharacters()[0].name);
+            On<SimSaveLoad>("SimGameControl").StartNewRun();
+            new GameObject("GameControl").AddComponent<SaveGameManager>().SetCurrentBuildingAsComplete();
+            Host.LoadScene(BunkerScene.Name);
+            Host.Run(0.2f);
+            float now = On<RecruitmentManager>("SimGameControl").GetRecruitmentOdds();
+            if (On<CharacterManager>("SimGameControl").GetCurrentCharacterCount() == 3) Assert.Equal(odds + 2, now);
+            odds = now;
+        }
         var punks = On<CharacterManager>("SimGameControl").GetCharacters();
-        Assert.Equal(4, punks.Count);
         Assert.DoesNotContain(punks, p => p.name == "Ace");
-        Assert.Equal(recruits.startingRecruitmentOdds, recruits.GetRecruitmentOdds());
+        Assert.Equal(On<RecruitmentManager>("SimGameControl").startingRecruitmentOdds, odds);
         Assert.Equal(4, PlayerPrefs.GetString("Roster").Split('|').Length);
     }
 
@@ -224,6 +228,13 @@ public class BunkerTests : TestBase
         Assert.Equal("Helmet", helmet.Find("NameText").GetComponent<Text>().text);
         Click(helmet);
         Assert.Equal("Helmet", On<EquipmentManager>("SimGameControl").GetCurrentHeadArmor().name);
+        Enter(equip.headSlot);
+        Assert.Equal("Helmet", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
+        Leave(equip.headSlot);
+        Click(helmet);
+        Enter(equip.headSlot);
+        Assert.Equal("Empty", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
+        Leave(equip.headSlot);
 
         Enter(equip.footSlot);
         Assert.Equal("Empty", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
@@ -263,7 +274,6 @@ public class BunkerTests : TestBase
     [Fact]
     public void B10_AFallenRunnerGetsAnEpitaphAndTheLastOneEndsTheGame()
     {
-        Host.RegisterScene("MainMenu", () => new GameObject("MenuRoot"));
         StartBunker();
         Transform gameOver = On<SimGUIControl>("GUIControl").gameOverPanel;
         Vector3 home = gameOver.position - new Vector3(2000, 0, 0);
@@ -272,6 +282,7 @@ public class BunkerTests : TestBase
         Assert.Equal(punks[0] + " has died.", On<EpitaphPanelController>("EpitaphPanel").headerText.text);
         Assert.Equal(2, On<CharacterManager>("SimGameControl").GetCurrentCharacterCount());
         Assert.Equal(punks[0], On<CharacterManager>("SimGameControl").GetDeadCharacters().Single().name);
+        Assert.Equal(punks.Skip(1), On<SimGUIControl>("GUIControl").characterDisplayContainer.Take(2).Select(c => c.GetComponent<CharacterInfoDisplay>().characterPrefab.name));
         Assert.NotEqual(home, On<SimGUIControl>("GUIControl").gameOverPanel.position);
 
         LoseARun(punks[1]);
@@ -282,14 +293,32 @@ public class BunkerTests : TestBase
         Assert.True(epitaph.icon1.enabled);
         Assert.False(epitaph.icon2.enabled);
         Assert.Equal(home, On<SimGUIControl>("GUIControl").gameOverPanel.position);
+        Assert.Contains(UnityEngine.Cloud.Analytics.UnityAnalytics.Events, e => e.name == "Game Over");
         Click(GameObject.Find("MainMenuButton").transform);
         Assert.Equal("MainMenu", Application.loadedLevelName);
+
+        // a new game from the merchants: a fresh bunker
+        int seed = PlayerPrefs.GetInt("GameSeed"), games = PlayerPrefs.GetInt("TotalGamesPlayed");
+        Click(GameObject.Find("MerchantsButton").transform);
+        Host.Run(0.2f);
+        Click(GameObject.Find("NewGameButton").transform);
+        Host.Run(1.2f);
+        Assert.Equal(BunkerScene.Name, Application.loadedLevelName);
+        Assert.Equal(3, On<CharacterManager>("SimGameControl").GetCurrentCharacterCount());
+        Assert.Empty(On<CharacterManager>("SimGameControl").GetDeadCharacters());
+        Assert.NotEqual(seed, PlayerPrefs.GetInt("GameSeed"));
+        Assert.Equal(games + 1, PlayerPrefs.GetInt("TotalGamesPlayed"));
     }
 
     [Fact]
     public void B11_TheBunkerOutlivesARestart()
     {
         StartBunker();
+        PickRunner(0);
+        EquipPanelController equip = On<EquipPanelController>("EquipPanel");
+        Click(equip.buttonContainer.GetChild(0));
+        Click(equip.weaponTab);
+        Click(equip.buttonContainer.Cast<Transform>().First(b => b.Find("NameText").GetComponent<Text>().text == "Pistol"));
         Click(Tile(3));
         Click(On<SimGUIControl>("GUIControl").roomSelectionPanel.GetComponent<RoomPanelController>().btns.First(b => b.GetComponent<Button>().interactable));
         Click(Tile(0).upgradeBtn1);
@@ -308,6 +337,12 @@ public class BunkerTests : TestBase
         Assert.Equal(punks, string.Join(",", On<CharacterManager>("SimGameControl").GetCharacters().Select(c => c.name)));
         Assert.Equal(seed, On<SimSaveLoad>("SimGameControl").GetGameSeed());
         Assert.False(GameObject.Find("Canvas").transform.Find("TutorialPanel").gameObject.activeSelf);
+        PickRunner(0);
+        equip = On<EquipPanelController>("EquipPanel");
+        Enter(equip.headSlot);
+        Assert.Equal("Helmet", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
+        Enter(equip.weaponASlot);
+        Assert.Equal("Pistol", Object.FindObjectOfType<ItemInfoPanelController>().nameText.text);
         Assert.Empty(Debug.Errors);
     }
 

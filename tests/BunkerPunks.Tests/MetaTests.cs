@@ -179,7 +179,6 @@ public class MetaTests : TestBase
         Assert.Single(city, b => b.GetSpawnRow() == 3 && b.buildingType == BuildingInfo.BuildingType.HQ);
         Assert.InRange(city.Count(b => b.GetSpawnRow() == 2), 2, 3);
         string layout = string.Join(",", city.Select(b => b.name + b.transform.position));
-        GameObject.Find("GameControl").GetComponent<MapSaveLoad>().SaveGame();
 
         Host.LoadScene(MetaScenes.City);
         Host.Run(0.1f);

@@ -85,6 +85,8 @@ public class GUIControlWastelandMerch : MonoBehaviour {
 	}
 
 	public void StartNewGame() {
+		GetComponent<SimSaveLoad>().SetActiveScene ("RecruitPunks");
+		GetComponent<SaveGameManager>().NewGamePrefs();
 		StartCoroutine (StartNewGameProcess ());
 	}
 

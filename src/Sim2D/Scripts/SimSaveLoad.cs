@@ -24,6 +24,7 @@ public class SimSaveLoad : MonoBehaviour
 			PlayerPrefs.DeleteKey("MapBunkersCompleted");
 			PlayerPrefs.DeleteKey("Roster");
 			PlayerPrefs.DeleteKey("DeadPunks");
+			PlayerPrefs.DeleteKey("Loadout");
 		}
 	}
 
@@ -84,6 +85,8 @@ public class SimSaveLoad : MonoBehaviour
 			guiCon.UpdateRoomTierText(roomManager.rooms[i]);
 		}
 		bunkerAttributes.SetCreds(PlayerPrefs.GetInt("Creds"));
+		RecruitmentManager recruitment = GetComponent<RecruitmentManager>();
+		recruitment.SetRecruitmentOdds(PlayerPrefs.GetFloat("RecruitmentOdds", recruitment.startingRecruitmentOdds));
 	}
 
 	public void SaveGame()
@@ -104,6 +107,11 @@ public class SimSaveLoad : MonoBehaviour
 		CharacterManager characterManager = GetComponent<CharacterManager>();
 		PlayerPrefs.SetString("Roster", string.Join("|", characterManager.GetCharacters().ConvertAll(c => c.name).ToArray()));
 		PlayerPrefs.SetString("DeadPunks", string.Join("|", characterManager.GetDeadCharacters().ConvertAll(c => c.name).ToArray()));
+		PlayerPrefs.SetFloat("RecruitmentOdds", GetComponent<RecruitmentManager>().GetRecruitmentOdds());
+		//the runner's loadout, in EquipmentManager's order
+		EquipmentManager e = GetComponent<EquipmentManager>();
+		Transform[] loadout = { e.GetCurrentHeadArmor(), e.GetCurrentHandArmor(), e.GetCurrentTorsoArmor(), e.GetCurrentFootArmor(), e.GetCurrentWeaponA(), e.GetCurrentWeaponB() };
+		PlayerPrefs.SetString("Loadout", string.Join("|", System.Array.ConvertAll(loadout, ItemName)));
 		PlayerPrefs.Save();
 	}
 

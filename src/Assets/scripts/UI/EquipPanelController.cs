@@ -707,6 +707,7 @@ public class EquipPanelController : MonoBehaviour
 
 			RemoveStatsForItem(this.equipmentManager.GetCurrentHeadArmor());
 			this.headSlot.sprite = this.iconEmpty;
+			this.headSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(null);
 			this.equipmentManager.SetCurrentHeadArmor(null);
 		}
 		else if (itemType == "hand" || itemType == "Hand")
@@ -722,6 +723,7 @@ public class EquipPanelController : MonoBehaviour
 
 			RemoveStatsForItem(this.equipmentManager.GetCurrentHandArmor());
 			this.handSlot.sprite = this.iconEmpty;
+			this.handSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(null);
 			this.equipmentManager.SetCurrentHandArmor(null);
 		}
 		else if (itemType == "torso" || itemType == "Torso")
@@ -737,6 +739,7 @@ public class EquipPanelController : MonoBehaviour
 
 			RemoveStatsForItem(this.equipmentManager.GetCurrentTorsoArmor());
 			this.torsoSlot.sprite = this.iconEmpty;
+			this.torsoSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(null);
 			this.equipmentManager.SetCurrentTorsoArmor(null);
 		}
 		else if (itemType == "foot" || itemType == "Foot")
@@ -752,6 +755,7 @@ public class EquipPanelController : MonoBehaviour
 
 			RemoveStatsForItem(this.equipmentManager.GetCurrentFootArmor());
 			this.footSlot.sprite = this.iconEmpty;
+			this.footSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(null);
 			this.equipmentManager.SetCurrentFootArmor(null);
 		}
 		else if (itemType == "weaponA")
@@ -766,6 +770,7 @@ public class EquipPanelController : MonoBehaviour
 			}
 
 			this.weaponASlot.sprite = this.iconEmpty;
+			this.weaponASlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(null);
 			this.equipmentManager.SetCurrentWeaponA(null);
 			this.currentWeaponSlot = "A";
 		}
@@ -781,6 +786,7 @@ public class EquipPanelController : MonoBehaviour
 			}
 
 			this.weaponBSlot.sprite = this.iconEmpty;
+			this.weaponBSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(null);
 			this.equipmentManager.SetCurrentWeaponB(null);
 			this.currentWeaponSlot = "B";
 		}
@@ -899,6 +905,7 @@ public class EquipPanelController : MonoBehaviour
 			slotImg.sprite = weaponAttr.GetEquipIconImage();
 		}
 
+		slotImg.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		this.audioCon.PlayOneShot2D(equipSoundID);
 	}
 
@@ -945,6 +952,7 @@ public class EquipPanelController : MonoBehaviour
 			
 			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
 			this.headSlot.sprite = armorAttr.GetHUDIcon();
+			this.headSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
 		
 		if (this.equipmentManager.GetCurrentHandArmor() != null)
@@ -954,6 +962,7 @@ public class EquipPanelController : MonoBehaviour
 			
 			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
 			this.handSlot.sprite = armorAttr.GetHUDIcon();
+			this.handSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
 		
 		if (this.equipmentManager.GetCurrentTorsoArmor() != null)
@@ -963,6 +972,7 @@ public class EquipPanelController : MonoBehaviour
 			
 			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
 			this.torsoSlot.sprite = armorAttr.GetHUDIcon();
+			this.torsoSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
 		
 		if (this.equipmentManager.GetCurrentFootArmor() != null)
@@ -972,6 +982,7 @@ public class EquipPanelController : MonoBehaviour
 			
 			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
 			this.footSlot.sprite = armorAttr.GetHUDIcon();
+			this.footSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
 		
 		if (this.equipmentManager.GetCurrentWeaponA() != null)
@@ -980,6 +991,7 @@ public class EquipPanelController : MonoBehaviour
 			
 			WeaponAttributes weaponAttr = itemPrefab.GetComponent<WeaponAttributes>() as WeaponAttributes;
 			this.weaponASlot.sprite = weaponAttr.GetEquipIconImage();
+			this.weaponASlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
 		
 		if (this.equipmentManager.GetCurrentWeaponB() != null)
@@ -988,6 +1000,7 @@ public class EquipPanelController : MonoBehaviour
 			
 			WeaponAttributes weaponAttr = itemPrefab.GetComponent<WeaponAttributes>() as WeaponAttributes;
 			this.weaponBSlot.sprite = weaponAttr.GetEquipIconImage();
+			this.weaponBSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
 	}
 	

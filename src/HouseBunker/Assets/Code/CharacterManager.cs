@@ -126,10 +126,11 @@ public class CharacterManager : MonoBehaviour
 		characters.Remove(runner);
 		deadCharacters.Add(runner);
 		saveLoad.SaveGame();
+		UpdateGUI();
 		guiCon.ActivateEpitaphPanel(runner);
 		if (characters.Count == 0)
 		{
-			GetComponent<GameOver>().OnGameOver();
+			SendMessage("OnGameOver");
 		}
 	}
 }

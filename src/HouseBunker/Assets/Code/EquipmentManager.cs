@@ -43,6 +43,14 @@ public class EquipmentManager : MonoBehaviour
 			else if (bodyPart == "Torso") torsoArmor.Add(t);
 			else if (bodyPart == "Foot") footArmor.Add(t);
 		}
+		//the loadout SimSaveLoad kept, of what is still unlocked
+		string[] loadout = (PlayerPrefs.GetString("Loadout") + "|||||").Split('|');
+		currentHeadArmor = headArmor.Find(t => t.name == loadout[0]);
+		currentHandArmor = handArmor.Find(t => t.name == loadout[1]);
+		currentTorsoArmor = torsoArmor.Find(t => t.name == loadout[2]);
+		currentFootArmor = footArmor.Find(t => t.name == loadout[3]);
+		currentWeaponA = weapons.Find(t => t.name == loadout[4]);
+		currentWeaponB = weapons.Find(t => t.name == loadout[5]);
 	}
 
 	public List<Transform> GetHeadArmor() { return headArmor; }

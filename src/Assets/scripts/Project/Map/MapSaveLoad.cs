@@ -23,6 +23,7 @@ public class MapSaveLoad : MonoBehaviour {
 		if (resetSaveGame){
 
 			buildingManager.NewGame();
+			SaveGame();
 
 		}else{
 			LoadGame();
