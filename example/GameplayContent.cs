@@ -215,12 +215,14 @@ namespace BunkerPunks.Start
         static void Enemy(string name, bool boss, int rank, float health) => Prefab("Enemies/" + name, go =>
         {
             go.tag = "Enemy";
-            Box<BoxCollider>(go, new Vector3(1, 2, 1));
+            go.AddComponent<CharacterController>();
+            Sprite(go, "walk", "shoot", "melee", "hit", "flash", "dash", "death1", "death2", "death3", "exDeath1", "exDeath2", "exDeath3");
             go.AddComponent<AI_AudioController>();
             go.Add<Health>(h => { h.maxHealth = h.currentHealth = health; h.soundHit = "event:/enemy/hit"; });
             go.AddComponent<Hit_Manager>();
             go.Add<AI_Armor_Manager>(a => a.bulletProtection = boss ? 0.5f : 0);
             go.AddComponent<AI_Movement>();
+            go.AddComponent<AI_SpriteController>();
             go.AddComponent<AI_Look>();
             go.Add<AI_Shoot>(s => s.projectilePrefab = Resources.Load<Transform>("Projectiles/EnemyShot"));
             go.Add<AI_SplatterOnHitController>(s => s.splatter = Resources.Load<Transform>("Decals/Decal"));

@@ -123,6 +123,7 @@ public class CombatTests : TestBase
         Input.Set("PickupWeapon", true); Host.Frame(); Input.Set("PickupWeapon", false);
         Host.Run(0.2f);
         Assert.Equal("Shotgun", weapons.currWeaponAtt.wName);
+        Assert.Equal("Shotgun", hud.weaponNameText.text);
         Assert.NotNull(GameObject.Find("CrowbarPickup(Clone)"));
 
         Player.transform.position += new Vector3(0, 0, 30);
@@ -157,6 +158,7 @@ public class CombatTests : TestBase
     public void G6_AKillComboHealsAndDamageNumbersFloatAndComeBack()
     {
         PlayerPrefs.SetInt("ComboKillHeal", 2);
+        PlayerPrefs.SetFloat("DamageModifierPistol", 120);
         Arena();
         Health player = Player.GetComponent<Health>();
         player.Hit(30);
@@ -179,7 +181,7 @@ public class CombatTests : TestBase
         Health guard = Spawn("Guard", 4);
         Fire();
         Transform number = Object.FindObjectsOfType(typeof(FloatingText)).Cast<FloatingText>().Single().transform;
-        Assert.Equal("10", number.GetComponent<SpriteText>().Text);
+        Assert.Equal("12", number.GetComponent<SpriteText>().Text);
         Assert.True(number.position.y > Spot.y, "the number floats up from the hit");
         Host.Run(2.5f);
         Assert.False(number.gameObject.activeSelf);
@@ -193,8 +195,12 @@ public class CombatTests : TestBase
     public void G9_TheHudTheReticleTheCameraTheVoiceAndTheMusic()
     {
         PlayerPrefs.SetString("currWeapon", "Pistol");
+        PlayerPrefs.SetString("altWeapon", "Shotgun");
+        PlayerPrefs.SetFloat("maxArmor", 50);
+        PlayerPrefs.SetFloat("currentArmor", 30);
         Arena();
         GUIController hud = On<GUIController>("GUIControl");
+        Assert.Equal(new[] { "Pistol", "60/", "60", "30/", "50" }, new[] { hud.weaponNameText, hud.curAmmoText, hud.curAmmoMaxText, hud.armorText, hud.maxArmorText }.Select(t => t.text));
         WeaponAttributes pistol = Resources.Load<WeaponAttributes>("Weapons/Pistol");
         Assert.Equal("100", hud.healthText.text);
         Assert.Equal("100", hud.maxHealthText.text);
@@ -212,19 +218,29 @@ public class CombatTests : TestBase
         Image overlay = On<Image>("ImpactDamageOverlay");
         Player.GetComponent<Hit_Manager>().SendHit(40, "Handgun", Player.transform.position, Spot + Vector3.forward, 0);
         Assert.Equal(1, overlay.color.a);
-        Assert.Equal("60", hud.healthText.text);
-        Assert.Contains("-40 Health", Events());
+        Assert.Equal("90", hud.healthText.text);
+        Assert.Contains("-10 Health", Events());
         Host.Run(0.4f);
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path.StartsWith("event:/vo/molly_pop/hit_"));
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/player/hit");
+
+        Player.GetComponent<WeaponManager>().SetCurrAmmo(0);
+        Fire(); Fire(); Fire();
+        Assert.Contains("Out of ammo: switch weapons", Events());
+        Assert.DoesNotContain(Events(), e => e.StartsWith("Switched to"));
     }
 
     [Fact]
     public void G4_APlayerHitByABarrelsExplosion()
     {
         Arena();
+        Health grunt = Spawn("Grunt", 2);
+        grunt.transform.position = Spot + new Vector3(1.5f, 0, 2);
+        grunt.ChangeCurHealth(-25);
         var barrel = (GameObject)Object.Instantiate(Resources.Load("WorldObjects/Barrel"), Spot + new Vector3(0, 0.7f, 2), Quaternion.identity);
         Fire();
+        Assert.Equal(0, grunt.currentHealth);
+        Assert.StartsWith("exDeath", grunt.GetComponentInChildren<PackedSprite>().GetCurAnim().name);
         Assert.Equal(100 - 20 * 0.5f, Player.GetComponent<Health>().currentHealth);
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/prop/barrel/explode");
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));

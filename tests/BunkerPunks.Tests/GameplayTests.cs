@@ -125,7 +125,7 @@ public class GameplayTests : TestBase
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/doors/elevator_open" && e.position == exit.transform.position);
     }
 
-    static void ThrowTheExitSwitch()
+    internal static void ThrowTheExitSwitch()
     {
         Transform exit = GameObject.Find("EndPoint(Clone)").transform;
         Teleport(exit.position + new Vector3(1, 0.5f, 0));
@@ -194,6 +194,13 @@ public class GameplayTests : TestBase
         Assert.Equal(guards + 1, GameObject.FindObjectsOfType(typeof(AI_Movement)).Length);
         Assert.Empty(Debug.Errors);
 
+        ThrowTheExitSwitch();
+        GameObject.Find("ContinueButton").GetComponent<Button>().OnPointerClick(null);
+        Host.Run(4.5f);
+        Assert.Equal("Shotgun", Player.GetComponent<WeaponManager>().currWeaponAtt.wName);
+        Assert.Empty(Debug.Errors);
+
+        On<CheatsActive>("GameControl").cheatsActive = true;
         Press(KeyCode.Alpha1);
         Host.Run(2.2f);
         Assert.Equal(BunkerScene.Name, Application.loadedLevelName);

@@ -58,24 +58,26 @@ public class MenuTests : TestBase
     [Fact]
     public void G11_TheChosenUpgradeReachesThePlayerOfTheNextFloor()
     {
-        PlayerPrefs.SetString("currWeapon", "Pistol");
-        PlayerPrefs.SetString("altWeapon", "Shotgun");
-        PlayerPrefs.SetFloat("maxHealth", 100);
-        PlayerPrefs.SetFloat("currentHealth", 80);
-        PlayerPrefs.SetFloat("ammoCurrent", 33);
-        Open(MenuScenes.Station);
-        Assert.Equal("80/100", On<UpgradeMenuPlayerStatsControl>("PlayerStats").healthText.Text);
-        Assert.Equal("33", On<UpgradeMenuPlayerStatsControl>("PlayerStats").ammoCurrText.Text);
+        PlayerPrefs.SetInt("currentBuildingFloorSeed1", 77);
+        GameplayTests.StartFloor(1234);
+        GameObject.FindGameObjectWithTag("Player").GetComponent<Health>().Hit(20);
+        GameplayTests.ThrowTheExitSwitch();
+        Host.LoadScene(MenuScenes.Station);
+        Host.Run(0.2f);
+        var stats = On<UpgradeMenuPlayerStatsControl>("PlayerStats");
+        Assert.Equal(new[] { "80/100", "60", "0" }, new[] { stats.healthText, stats.ammoCurrText, stats.ammoAltText }.Select(t => t.Text));
         Assert.Equal("IncreaseMaxHealth", GameObject.Find("UpgradeButton1").transform.Find("UpgradeNameText").GetComponent<SpriteText>().Text);
+        string sprinter = Enumerable.Range(1, 5).Select(i => "UpgradeButton" + i).Single(b => GameObject.Find(b).transform.Find("UpgradeNameText").GetComponent<SpriteText>().Text == "Sprinter");
 
-        PointAndClick("UpgradeButton1");
+        PointAndClick(sprinter);
         PointAndClick("NextButton");
         Assert.Empty(Debug.Errors);
-        Assert.Equal(125, PlayerPrefs.GetFloat("maxHealth"));
         Host.Run(0.1f);
         Assert.Equal(GameplayScene.Name, Application.loadedLevelName);
         Host.Run(4f);
-        Assert.Equal(125, GameObject.FindGameObjectWithTag("Player").GetComponent<Health>().maxHealth);
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        Assert.Equal(0.2f, player.GetComponent<FPSWalkerEnhanced>().GetSpeedModifier(), 3);
+        Assert.Equal(80, player.GetComponent<Health>().currentHealth);
     }
 
     [Fact]

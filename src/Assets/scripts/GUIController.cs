@@ -32,8 +32,6 @@ public class GUIController : MonoBehaviour {
 	public RectTransform eventLog;
 	public RectTransform eventTextPrefab;
 
-	private string currentWeaponName = string.Empty;
-
 	void Start () {
 		itemInfoPopup.gameObject.SetActive(false);
 		postGamePopup.gameObject.SetActive(false);
@@ -65,12 +63,12 @@ public class GUIController : MonoBehaviour {
 	void NoAmmo() { NoAmmoNotification(); }
 	public void NoAmmoNotification() { AddEvent("Out of ammo", "alert"); }
 	public void LowAmmoNotification() { AddEvent("Low ammo", "alert"); }
-	public void ChangeWeaponNotification() { AddEvent("Switched to " + currentWeaponName); }
+	//The weapon in hand is empty and the other is not
+	public void ChangeWeaponNotification() { AddEvent("Out of ammo: switch weapons", "alert"); }
 
 	public void UpdateCurrentWeapon(Transform weaponPrefab, int currAmmo) {
 		WeaponAttributes weapon = weaponPrefab.GetComponent<WeaponAttributes>();
-		currentWeaponName = weapon.GetWeaponName();
-		weaponNameText.text = currentWeaponName;
+		weaponNameText.text = weapon.GetWeaponName();
 		weaponIcon.sprite = weapon.GetIconImage();
 		curAmmoText.text = currAmmo.ToString();
 	}

@@ -73,14 +73,16 @@ public class SaveGameManager : MonoBehaviour
 			PlayerPrefs.SetFloat("maxArmor", armor.maxArmor);
 		}
 		WeaponManager weapons = player.GetComponent<WeaponManager>();
-		PlayerPrefs.SetString("currWeapon", weapons.currWeaponPrefab.name);
+		//by the prefab's name: a weapon a cheat gave is a copy
+		PlayerPrefs.SetString("currWeapon", weapons.currWeaponPrefab.name.Replace("(Clone)", string.Empty));
 		PlayerPrefs.SetFloat("ammoCurrent", weapons.GetCurrWeaponAmmo());
-		PlayerPrefs.SetString("altWeapon", weapons.GetHasAltWeapon() ? weapons.altWeaponPrefab.name : string.Empty);
+		PlayerPrefs.SetString("altWeapon", weapons.GetHasAltWeapon() ? weapons.altWeaponPrefab.name.Replace("(Clone)", string.Empty) : string.Empty);
 		PlayerPrefs.SetFloat("ammoAlt", weapons.GetAltWeaponAmmo());
 		PlayerPrefs.SetFloat("DamageModifierPistol", weapons.pistolDamageModifier);
 		PlayerPrefs.SetFloat("DamageModifierAuto", weapons.rifleDamageModifier);
 		PlayerPrefs.SetFloat("DamageModifierShotgun", weapons.shotgunDamageModifier);
 		PlayerPrefs.SetFloat("DamageModifierRocket", weapons.explosiveDamageModifier);
+		PlayerPrefs.SetFloat("SpeedModifier", player.GetComponent<FPSWalkerEnhanced>().GetSpeedModifier());
 		//the floor's loot reaches the bunker
 		PlayerInventory inventory = player.GetComponent<PlayerInventory>();
 		PlayerPrefs.SetInt("Creds", PlayerPrefs.GetInt("Creds") + inventory.credsInventory);
@@ -103,6 +105,8 @@ public class SaveGameManager : MonoBehaviour
 		{
 			armor.maxArmor = PlayerPrefs.GetFloat("maxArmor");
 			armor.currentArmor = PlayerPrefs.GetFloat("currentArmor");
+			//the HUD shows it
+			armor.SendMessage("ChangeCurArmor", 0f, SendMessageOptions.RequireReceiver);
 		}
 		WeaponManager weapons = player.GetComponent<WeaponManager>();
 		if (PlayerPrefs.HasKey("currWeapon"))

@@ -122,6 +122,8 @@ class WeaponManager : MonoBehaviour {
 		SwitchSpriteSheet(currWeaponAtt.animationSpriteSheet);
 		weaponSprite.DoAnim(currWeaponAtt.animationName);
 		guiWeaponPos = GUIWeapons.transform.position;
+		guiCon.UpdateCurrentWeapon(currWeaponPrefab, currWeaponAtt.currAmmo);
+		UpdateGUI();
 		
 		isInitialized = true;
 	}
@@ -543,6 +545,7 @@ class WeaponManager : MonoBehaviour {
 		StartCoroutine(ChangeWeaponSprite(w.animationName));
 		voiceCon.PickupWeaponEmote();
 		ChangeReticleSprite();
+		guiCon.UpdateCurrentWeapon(currWeaponPrefab, currWeaponAtt.currAmmo);
 		UpdateGUI();
 	}
 	

@@ -45,7 +45,7 @@ void Update () {
 		Health health = GetComponent<Health>();
 		if(health != null){
 			if(health.GetCurrentHealth() > 0){
-				damageTextCon.SpawnDamageText(transform, (int)damage, impactPoint);
+				damageTextCon.SpawnDamageText(transform, Mathf.RoundToInt(damage), impactPoint);
 			}
 			health.SetDamageType(damageType);
 			health.Hit(damage);

@@ -41,10 +41,12 @@ public class UpgradeMenuPlayerStatsControl : MonoBehaviour {
 		ammoCurrIcon.PlayAnim(WA.animationName);
 
 		tempWeapon = Resources.Load("Weapons/" + PlayerPrefs.GetString("altWeapon")) as GameObject;
+		if (tempWeapon != null) {
 		GO = Instantiate(tempWeapon, Vector3.zero , Quaternion.identity) as GameObject;
 		WA = GO.GetComponent<WeaponAttributes>();
 
 		ammoAltIcon.PlayAnim(WA.animationName);
+		}
 
 		int ammoCurr = (int)PlayerPrefs.GetFloat("ammoCurrent");
 		ammoCurrText.Text = ammoCurr.ToString();

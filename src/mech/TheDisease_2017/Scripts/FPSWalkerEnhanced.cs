@@ -65,6 +65,10 @@ public class FPSWalkerEnhanced : MonoBehaviour {
 		speedModifier += f;
 	}
 
+	public float GetSpeedModifier() {
+		return speedModifier;
+	}
+
 	public void SetIsPaused(bool b) {
 		isPaused = b;
 	}

@@ -65,7 +65,7 @@ public class AI_SpriteController : MonoBehaviour
 			isAlive = false;
 			string anim = "death1";
 
-			if(impactType == "Explosive")
+			if(impactType == "Explosive" || impactType == "Explosion")
 			{
 				anim = Concat("exDeath");
 				PlayAnim(anim);
