@@ -54,7 +54,7 @@ public class EntityPlacement : MonoBehaviour
         usedSpawnPoints.Add(new Vector3(pos.x, 0, pos.z));
         //adds the extra 5 spaces occupying the 3x2 player space
         usedSpawnPoints.Add(new Vector3(pos.x, 0, pos.z + 1));
-        usedSpawnPoints.Add(new Vector3(pos.x, 0, pos.z + 2));
+        usedSpawnPoints.Add(new Vector3(pos.x + 2, 0, pos.z + 1));
         usedSpawnPoints.Add(new Vector3(pos.x + 1, 0, pos.z));
         usedSpawnPoints.Add(new Vector3(pos.x + 2, 0, pos.z));
         usedSpawnPoints.Add(new Vector3(pos.x+1, 0, pos.z+1));
@@ -281,10 +281,11 @@ public class EntityPlacement : MonoBehaviour
                 objectsToSpawn = choosenArray;
             }
 
+            int tries = 0;
             for (int j = 0; j < total; j++)
             {
                 //spawn each at a random x and random z for this room by using room container
-                int randomTransform = Random.Range(0, objectsToSpawn.Length);
+                int randomTransform = (isEnemy && !isBoss) ? j : Random.Range(0, objectsToSpawn.Length);
                 Transform sple = objectsToSpawn[randomTransform];
 
                 int containerSpot = Random.Range(1, containerTotal);
@@ -400,10 +401,12 @@ public class EntityPlacement : MonoBehaviour
                 
                 if (usedSpot == true)
                 {
-                    j--;
+                    //give up on this one once no free spot has turned up in 1000 tries
+                    if (++tries < 1000) j--;
                 }
                 else
                 {
+                    tries = 0;
                     //add the filled map points into the used slot array equal to the space of the object
                     for (int m = 0; m < countSpots.Count; m++)
                     {
@@ -463,9 +466,9 @@ public class EntityPlacement : MonoBehaviour
 
             int yDim = GetCeilingHeight(new Vector2(roomRectXMid, roomRectZMid));
 
-            int xDimCount = (int)(roomRectXDim / rows);
+            int xDimCount = Mathf.Max(1, (int)(roomRectXDim / rows));
             float distX = roomRectXDim / xDimCount;
-            int zDimCount = (int)(roomRectZDim / rows);
+            int zDimCount = Mathf.Max(1, (int)(roomRectZDim / rows));
             float distZ = roomRectZDim / zDimCount;
 
             int lightCount = 1;
@@ -491,9 +494,9 @@ public class EntityPlacement : MonoBehaviour
             int randChance = UnityEngine.Random.Range(0, 100);
             if (randChance < bannerChance && yDim >= randomNumMin)
             {
-                xDimCount = (int)(roomRectXDim / rows);
+                xDimCount = Mathf.Max(1, (int)(roomRectXDim / rows));
                 distX = roomRectXDim / xDimCount;
-                zDimCount = (int)(roomRectZDim / rows);
+                zDimCount = Mathf.Max(1, (int)(roomRectZDim / rows));
                 distZ = roomRectZDim / zDimCount;
                 Object[] prefabs = Resources.LoadAll("Ceiling Banners");
                 int prefabRand = UnityEngine.Random.Range(0, prefabs.Length);

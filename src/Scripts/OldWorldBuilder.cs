@@ -77,7 +77,7 @@ public class OldWorldBuilder : MonoBehaviour {
 
         newUV = new Vector2[newVertices.Length];
 
-        float tRez = ((float)tileDimensions);
+        float tRez = ((float)tileRez);
 
         i = 0;
         float totalTiles = tRez * tRez;

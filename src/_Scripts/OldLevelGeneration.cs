@@ -69,7 +69,7 @@ public class OldLevelGeneration : MonoBehaviour {
             float extraDoorChance = 0;
 
             if(numOfExtraRooms > numOfExtraRoomsSpawned)
-                extraDoorChance = 1.0f / (totalNumOfRooms / (numOfExtraRooms - numOfExtraRoomsSpawned));
+                extraDoorChance = 1.0f / ((float)totalNumOfRooms / (numOfExtraRooms - numOfExtraRoomsSpawned));
 
             float rand = Random.Range(0.0f, 1.0f);
 
@@ -77,7 +77,7 @@ public class OldLevelGeneration : MonoBehaviour {
             {
                 numOfDoors = 2;
             }
-            else if(rand > extraDoorChance  || numOfConnectingRooms - i - 1 == numOfExtraRooms - numOfExtraRoomsSpawned)
+            else if(rand < extraDoorChance  || numOfConnectingRooms - i - 1 == numOfExtraRooms - numOfExtraRoomsSpawned)
             {
                 numOfDoors = 3;
             }

@@ -420,7 +420,7 @@ public class World : MonoBehaviour {
             {
                 for (int z = 0; z < chunks.GetLength(2); z++)
                 {
-                    chunks[x, y, z] = Instantiate(chunk, new Vector3(x * chunkSize, y * chunkSize, z * chunkSize), new Quaternion(0, 0, 0, 0)) as GameObject;
+                    chunks[x, y, z] = Instantiate(chunk, new Vector3(x * chunkSize, y * chunkSize, z * chunkSize), Quaternion.identity) as GameObject;
 
                     Chunk newChunk = chunks[x, y, z].GetComponent("Chunk") as Chunk;
                     newChunk.worldGO = gameObject;

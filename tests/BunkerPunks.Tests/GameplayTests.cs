@@ -11,13 +11,13 @@ public class GameplayTests : TestBase
     static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
     /// <summary>The floor of a raid, as SimSaveLoad.SetBunkerToRun left it.</summary>
-    public static void StartFloor(int seed, int floor = 0, int floors = 2, string type = "Level_Medical")
+    public static void StartFloor(int seed, int floor = 0, int floors = 2, string type = "Level_Medical", int difficulty = 1)
     {
         PlayerPrefs.SetInt("currentBuildingFloorSeed" + floor, seed);
         PlayerPrefs.SetString("currentBuildingFloorType" + floor, type);
         PlayerPrefs.SetInt("currentBuildingTotalFloors", floors);
         PlayerPrefs.SetInt("currentBuildingCurrentFloor", floor);
-        PlayerPrefs.SetInt("CurrentDifficultyLevel", 1);
+        PlayerPrefs.SetInt("CurrentDifficultyLevel", difficulty);
         StartAt(GameplayScene.Name);
         Host.Run(4f);
     }
@@ -61,6 +61,13 @@ public class GameplayTests : TestBase
         carrier.GetComponent<Health>().ChangeCurHealth(-1000);
         Host.Frame();
         Assert.NotNull(GameObject.Find("RedKeycard(Clone)"));
+
+        // on floor 7 each room's enemies add up to 8 (the curve) give or take 2
+        StartFloor(99, difficulty: 7);
+        foreach (Rect r in Object.FindObjectsOfType(typeof(Room_Attributes)).Cast<Room_Attributes>().Select(a => a.rectangle))
+            Assert.InRange(GameObject.FindGameObjectsWithTag("Enemy").Select(e => e.GetComponent<AI_PlacementVars>())
+                .Where(p => !p.isBoss && Mathf.Abs(p.transform.position.x - r.center.x) < r.width / 2 + 1 && Mathf.Abs(p.transform.position.z - (r.y - r.height / 2)) < r.height / 2 + 2)
+                .Sum(p => p.difRanking), 6, 10);
     }
 
     [Fact]

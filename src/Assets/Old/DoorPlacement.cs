@@ -240,7 +240,7 @@ public class DoorPlacement : MonoBehaviour {
 
         for (int i = 0; i < (maxDoorWidth * 2) + 1; i++)
         {
-            if (map3d[startX, floorHeight, y] == 1)
+            if (startX >= 0 && startX < worldX && map3d[startX, floorHeight, y] == 1)
             {
                 xWidth++;
             }
@@ -265,7 +265,7 @@ public class DoorPlacement : MonoBehaviour {
 
         for (int i = 0; i < (maxDoorWidth * 2) + 1; i++)
         {
-            if (map3d[x, floorHeight, startY] == 1)
+            if (startY >= 0 && startY < worldZ && map3d[x, floorHeight, startY] == 1)
             {
                 yWidth++;
             }

@@ -399,7 +399,7 @@ public class MapGeneration : MonoBehaviour {
 		{
 			//necessary so the last room is way from the first
 			room = new Rect(worldX - (w + externalWallThickness), worldZ - externalWallThickness, w, h); 
-			lastRoomPlaced = true; // only true if weve placed the last room
+			lastRoomPlaced = NoOverlaps(room); // only true if weve placed the last room
 		}
 
 		//CHECK IF ALLOWED TO DIG
@@ -1413,6 +1413,7 @@ public class MapGeneration : MonoBehaviour {
 
 			Room_Attributes roomAttribs = roomObjects[i].GetComponent<Room_Attributes>();
 			Rect floorRect = roomAttribs.rectangle;
+			if (floorRect.width == 0) continue; //never placed
 
 			//One tile out to plug any breaks
 			for (int x = (int)floorRect.x -1; x < (int)(floorRect.x + floorRect.width +1); x++)
@@ -1699,6 +1700,7 @@ public class MapGeneration : MonoBehaviour {
 		{
 			Room_Attributes roomAttribs = roomObjects[i].GetComponent<Room_Attributes>();
 			Rect floorRect = roomAttribs.rectangle;
+			if (floorRect.width == 0) continue; //never placed
 
 			int floorTileCheckCounter = GetTileIndex(map3d[(int)floorRect.x - 1, floorHeight, (int)floorRect.y]);
 
