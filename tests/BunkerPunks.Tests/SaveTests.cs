@@ -22,7 +22,9 @@ public class SaveTests : TestBase
         CorpBunkerAttributes first = StartBunker().corporateBunkers[0].GetComponent<CorpBunkerAttributes>();
         On<SimSaveLoad>("SimGameControl").SetBunkerToRun(first.transform, 0);
         On<SimSaveLoad>("SimGameControl").SaveCurrentRunner("Rex");
+        PlayerPrefs.SetFloat("maxArmor", 50); // the last run's, kept between its floors
         On<SimSaveLoad>("SimGameControl").StartNewRun();
+        Assert.False(PlayerPrefs.HasKey("maxArmor"));
         Assert.Equal(100 + 10 + On<SimModifierCollector>("SimGameControl").GetPistolModifier(), PlayerPrefs.GetFloat("DamageModifierPistol"));
 
         var run = new GameObject("GameControl").AddComponent<SaveGameManager>();
@@ -44,6 +46,10 @@ public class SaveTests : TestBase
         map.OnSelect();
         Assert.False(map.corporateBunkers[1].GetComponent<CorpBunkerAttributes>().isLocked);
         Assert.True(map.corporateBunkers[2].GetComponent<CorpBunkerAttributes>().isLocked);
+        map.OnDeselect();
+        map.OnSelect();
+        Host.Frame();
+        Assert.Equal(new[] { 1, 0, 1 }, map.corporateBunkers.Take(3).Select(b => b.childCount));
         Assert.Equal(0, PlayerPrefs.GetInt("hasStartedNewRun"));
     }
 

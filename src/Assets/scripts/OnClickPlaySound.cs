@@ -14,7 +14,7 @@ public class OnClickPlaySound : MonoBehaviour
 	void Start () 
 	{
 	   GameObject audioObj = GameObject.Find("AudioControl");
-	   audioCon = audioObj.GetComponent<AudioController>();
+	   if (audioObj != null) audioCon = audioObj.GetComponent<AudioController>();
 	   if (audioCon == null)
 	   {
 			Debug.LogWarning("There is no audio controller in this scene"); 

@@ -177,6 +177,8 @@ public class RoomPanelController : MonoBehaviour {
                 Transform child = roomTypes[ i].FindChild( "Icon");
                 Image image = child.GetComponent<Image>( );
                 background.sprite = image.sprite;
+                btns[ buttonOn].GetComponent<Button>( ).interactable = true;
+                roomB.SetIsAlreadyBuilt( false);
 
 
                 // Disable the button if the room type is already built.

@@ -30,7 +30,7 @@ public class ScrollingText : MonoBehaviour {
 				StopScroll();
 			}
 
-			if (Input.GetKeyDown(KeyCode.Escape))
+			if (dismissOnEsc && Input.GetKeyDown(KeyCode.Escape))
 			{
 				StopScroll();
 			}

@@ -140,6 +140,8 @@ public class SimSaveLoad : MonoBehaviour
 		PlayerPrefs.SetInt("ComboKillHeal", modifiers.GetComboKillHealMultiplier());
 		PlayerPrefs.DeleteKey("ammoCurrent");
 		PlayerPrefs.DeleteKey("ammoAlt");
+		PlayerPrefs.DeleteKey("currentArmor");
+		PlayerPrefs.DeleteKey("maxArmor");
 		PlayerPrefs.SetInt("isCurrentlyRunning", 1);
 		PlayerPrefs.SetInt("hasStartedNewRun", 1);
 		PlayerPrefs.Save();

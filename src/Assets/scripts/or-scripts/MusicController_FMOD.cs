@@ -62,7 +62,7 @@ public class MusicController_FMOD : MonoBehaviour {
 	}
 	
 	public void ChangeMusic(string musID) {
-		if (musID != string.Empty) {
+		if (musID != string.Empty && music != null) {
 			music.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 			music = soundSystem.GetEvent(musID);
 			music.start();

@@ -127,6 +127,8 @@ public class MapPanelController : MonoBehaviour {
 			cba.CheckForUnlock();
 
 			Button btn = corporateBunkers[i].GetComponent<Button>();
+			foreach (Transform icon in btn.transform)
+				if (icon.name == bunkerStatusIconPrefab.name + "(Clone)") Destroy(icon.gameObject); //the last refresh's status
 
 			if (cba.isLocked){
                 btn.interactable = false;
@@ -138,6 +140,7 @@ public class MapPanelController : MonoBehaviour {
 				SetBunkerStatus(btn, "completed", scaleFactor);
             }else{
                 btn.interactable = true;
+                btn.image.color = Color.white;
             }
 		}
 	}
