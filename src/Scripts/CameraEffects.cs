@@ -250,7 +250,7 @@ public class CameraEffects : MonoBehaviour
                 y += originalCamPos.y;
 
                 Vector3 shake = new Vector3(x, y, originalCamPos.z);
-                Vector3 lerpedPos = Vector3.Lerp(shake, originalCamPos, elapsed);
+                Vector3 lerpedPos = Vector3.Lerp(shake, originalCamPos, elapsed / time);
 
 
                 cam.transform.localPosition = lerpedPos;

@@ -210,9 +210,9 @@ public class CharacterVoiceController : MonoBehaviour {
 
     public void DeathEmote()
     {
-        PlayVoiceEvent("death", 2f);
         if (isHurtBreathing)
             StopHurtBreathing(true);
+        PlayVoiceEvent("death", 2f);
         isDead = true;
     }
 

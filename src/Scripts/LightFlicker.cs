@@ -19,7 +19,7 @@ public class LightFlicker : MonoBehaviour {
 	void Start () {
         lightAttribs = gameObject.GetComponent<Light>();
 	
-		if ( light == null )
+		if ( lightAttribs == null )
         {
             Debug.LogWarning("No Light Component attacked to " + gameObject.name);
         }
@@ -37,13 +37,13 @@ public class LightFlicker : MonoBehaviour {
         {
             if (lightAttribs.enabled == true && flickerTimer > timeOn)
             {
-                light.enabled = false;
+                lightAttribs.enabled = false;
                 flickerTimer = 0.0f;
                 timeOff = Random.Range(minOffFlicker, maxOffFlicker);
             }
             else if (lightAttribs.enabled == false && flickerTimer > timeOff)
             {
-                light.enabled = true;
+                lightAttribs.enabled = true;
                 flickerTimer = 0.0f;
                 timeOn = Random.Range(minOnFlicker, maxOnFlicker);
             }

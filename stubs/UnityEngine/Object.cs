@@ -155,7 +155,6 @@ namespace UnityEngine
         public Collider collider => GetComponent<Collider>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Renderer renderer => GetComponent<Renderer>();
-        public Light light => GetComponent<Light>();
         public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
         public Camera camera => GetComponent<Camera>();
         public AudioSource audio => GetComponent<AudioSource>();
@@ -209,7 +208,6 @@ namespace UnityEngine
         public Collider collider => gameObject.collider;
         public Rigidbody rigidbody => gameObject.rigidbody;
         public Renderer renderer => gameObject.renderer;
-        public Light light => gameObject.light;
         public ParticleSystem particleSystem => gameObject.particleSystem;
         public Camera camera => gameObject.camera;
         public AudioSource audio => gameObject.audio;

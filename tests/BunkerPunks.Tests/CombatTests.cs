@@ -71,6 +71,11 @@ public class CombatTests : TestBase
             Assert.Equal(left, target.currentHealth);
             Object.Destroy(target.gameObject);
         }
+        Player.transform.position = Spot + Vector3.up * 100; // a rocket at open sky
+        Input.Set("Fire1", true);
+        Host.Frame();
+        Input.Set("Fire1", false);
+        Assert.NotNull(Object.FindObjectOfType(typeof(Projectile)));
         Assert.Empty(Debug.Errors);
     }
 

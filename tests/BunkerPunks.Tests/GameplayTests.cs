@@ -199,6 +199,11 @@ public class GameplayTests : TestBase
         int guards = GameObject.FindObjectsOfType(typeof(AI_Movement)).Length;
         GameObject.Find("SpawnGuardButton").GetComponent<Button>().OnPointerClick(null);
         Assert.Equal(guards + 1, GameObject.FindObjectsOfType(typeof(AI_Movement)).Length);
+        GameObject.Find("SprintButton").GetComponent<Button>().OnPointerClick(null);
+        Input.Set("Sprint", true);
+        Host.Run(7f); // a six-second sprint, held on past its end
+        Input.Set("Sprint", false);
+        Assert.Single(FMOD_StudioSystem.Played, e => e.path.EndsWith("/sprint"));
         Assert.Empty(Debug.Errors);
 
         ThrowTheExitSwitch();

@@ -64,7 +64,9 @@ public class Projectile : MonoBehaviour {
 				movementSound.start();
 			}
 		}
-		audioCon.Initialize();
+		if(audioCon != null) {
+			audioCon.Initialize();
+		}
 	}
 	
 	void FixedUpdate () {
@@ -107,7 +109,7 @@ public class Projectile : MonoBehaviour {
 			
 			timeAlive += Time.deltaTime;
 			if (timeAlive >= lifeSpan && isAlive) {
-				audioCon.PlayOneShot(soundImpact);
+				if(audioCon != null) audioCon.PlayOneShot(soundImpact);
 				StartCoroutine(DestroyProjectile());
 			}
 		}
@@ -216,11 +218,11 @@ public class Projectile : MonoBehaviour {
 				bounceSound.start();
 				bounceSound.release();
 			}
-			else {
+			else if(audioCon != null) {
 				audioCon.PlayOneShot(impactType);
 			}
 		}
-		else {
+		else if(audioCon != null) {
 			audioCon.PlayOneShot(soundImpact);
 		}
 	}
@@ -246,7 +248,7 @@ public class Projectile : MonoBehaviour {
 		Vector3 difference = col.transform.position-transform.position;
 		Vector3 direction = difference.normalized;
 		if(Physics.Raycast(transform.position, direction, out m_Hit)) {
-				if(m_Hit.transform.name == col.transform.name) {
+				if(m_Hit.collider == col) {
 					return true;
 				}
 				else return false;
@@ -279,7 +281,7 @@ public class Projectile : MonoBehaviour {
 		if(isAlive) {
 			isAlive = false;
 			
-			if(soundDeath != string.Empty) {
+			if(soundDeath != string.Empty && audioCon != null) {
 				audioCon.PlayOneShot(soundDeath);
 			}
 			if(GetComponent<AI_CastShadowDown>()) {

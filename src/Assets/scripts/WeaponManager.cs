@@ -90,16 +90,18 @@ class WeaponManager : MonoBehaviour {
 		if(altWeaponPrefab != null) {
 			altWeapon = Instantiate(altWeaponPrefab) as Transform;
 			altWeaponAtt = altWeapon.GetComponent<WeaponAttributes>();
+			hasAltWeapon = true;
 		}
 		
 		audioController = this.gameObject.GetComponent<PlayerAudioController>();
 		voiceCon = this.GetComponent<CharacterVoiceController>();
 		if(this.gameObject.tag == "Player") {
 			GUIControl = GameObject.Find ("GUIControl");
-			guiCon = GUIControl.GetComponent<GUIController>();
-			reticleCon = GUIControl.GetComponent<ReticleController>();
 			if(GUIControl == null) {
 				Debug.LogError("GUIControl cannot be found");
+			} else {
+				guiCon = GUIControl.GetComponent<GUIController>();
+				reticleCon = GUIControl.GetComponent<ReticleController>();
 			}
 		}		
 	}
@@ -325,11 +327,13 @@ class WeaponManager : MonoBehaviour {
 			case "Projectile":
 				Vector3 spawnPoint = mainCam.ViewportToWorldPoint(new Vector3(currWeaponAtt.shotSpawnPoint.x, currWeaponAtt.shotSpawnPoint.y, (mainCam.nearClipPlane + currWeaponAtt.shotSpawnPoint.z)));
 				
-				if(Physics.Raycast (mainCam.transform.position, fwd, out hit)) {
+				{
 					Transform clone = Instantiate(currWeaponAtt.projectilePrefab, spawnPoint, mainCam.transform.rotation) as Transform;
 					Projectile myClone = clone.GetComponent<Projectile>();
 					clone.SendMessage("SetDamage", currWeaponAtt.damage * (explosiveDamageModifier*0.01f), SendMessageOptions.DontRequireReceiver);
-					clone.transform.LookAt(hit.point);
+					//at open sky the projectile flies on where the camera looks
+					if(Physics.Raycast (mainCam.transform.position, fwd, out hit))
+						clone.transform.LookAt(hit.point);
 					myClone.SetDamageType(currWeaponAtt.GetDamageType());
 					myClone.LaunchProjectile();
 				}

@@ -195,7 +195,6 @@ public class Drop : MonoBehaviour
 				    (am.currFootArmorPrefab == null && at.armorBodyPart.ToString() == "Foot"))
 				{
 					PickupArmor();
-					other.SendMessage("PickUp", pickupValue);
 				}
 				else
 				{

@@ -81,6 +81,7 @@ public class Audio_Footsteps : MonoBehaviour {
 			timer += Time.deltaTime * velocity / maxVelocity;
 			if(timer > timeBetweenSteps)
 			{
+				StopCoroutine("PlayFootstep"); //the last step's stop would cut this one off
 				StartCoroutine("PlayFootstep");
 				timer = 0.0f;
 			}
@@ -88,6 +89,7 @@ public class Audio_Footsteps : MonoBehaviour {
 		
 		if(hasPlayedStartingStep && controller.isGrounded && velocity == 0)
 		{
+			StopCoroutine("PlayFootstep");
 			StartCoroutine("PlayFootstep");
 			hasPlayedStartingStep = false;
 		}

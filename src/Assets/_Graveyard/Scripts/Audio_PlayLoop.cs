@@ -22,5 +22,6 @@ public class Audio_PlayLoop : MonoBehaviour {
 	void OnDeath()
 	{
 		loop.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+		loop.release();
 	}
 }

@@ -50,7 +50,7 @@ public class RandomFXOnDeath : MonoBehaviour {
 		ps = ob.GetComponent<ParticleSystem>();
 		ps.Play();
 		timeSinceLastFX = 0.0f;
-		if(fxSoundID != string.Empty){
+		if(fxSoundID != string.Empty && audioCon != null){
 		audioCon.PlayOneShot3D(fxSoundID, transform.position);
 		}
 	}

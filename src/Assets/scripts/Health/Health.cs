@@ -108,6 +108,7 @@ public void Hit(float dam){
 	}
 
 	//set sound for hit
+	string soundHit = this.soundHit;
 	if(tag == "Enemy"){
 		soundHit = SetSoundHit();
 	}

@@ -34,7 +34,9 @@ public class ChangeLevel : MonoBehaviour {
 	}
 	
 	IEnumerator DelayBeforeChangeLevel() {
-		yield return new WaitForSeconds(delayBeforeSceneChange);
+		//in real time, so that a paused game changes level too
+		float changeTime = Time.unscaledTime + delayBeforeSceneChange;
+		while (Time.unscaledTime < changeTime) yield return null;
 		LoadNextScene();
 	}
 	

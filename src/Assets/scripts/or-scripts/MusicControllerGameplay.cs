@@ -78,10 +78,15 @@ public class MusicControllerGameplay : MonoBehaviour {
 	}
 	
 	void StartEventMusic(string eventMusicID) {
+		if (eventMusic != null) {
+			eventMusic.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+		}
 		eventMusic = soundSystem.GetEvent(eventMusicID);
 		eventMusic.start();
-		music.setVolume(0);
-		music.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+		if (music != null) {
+			music.setVolume(0);
+			music.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+		}
 	}
 	
 	public void StartDeathEventMusic() {

@@ -43,7 +43,8 @@ public class FPSWalkerEnhanced : MonoBehaviour {
 				voiceCon.StopSprinting(sprintTimer / sprinting);
 			}
 		}
-		sprintTimer = sprint ? sprintTimer + Time.deltaTime : Mathf.Max(0, sprintTimer - Time.deltaTime);
+		//a spent sprint comes back only once the button is let go
+		sprintTimer = sprint ? sprintTimer + Time.deltaTime : Input.GetButton("Sprint") ? sprintTimer : Mathf.Max(0, sprintTimer - Time.deltaTime);
 
 		if (controller.isGrounded) {
 			float speed = (isSprinting ? sprintSpeed : walkSpeed) * (1 + speedModifier);

@@ -35,5 +35,6 @@ public class PlayerAudioController : MonoBehaviour {
     {
         oneShot2d = soundSystem.GetEvent(s);
         oneShot2d.start();
+        oneShot2d.release();
     }
 }

@@ -103,7 +103,7 @@ public class ExplodeOnDeath : MonoBehaviour
 		if(hit.transform) { 
 			
 			//see if collider hit is target
-			if(hit.transform.name == col.transform.name)
+			if(hit.collider == col)
 			{
 				return true;
 			}

@@ -48,7 +48,7 @@ public class FX_DecalOnImpactPoint : MonoBehaviour {
 			//If set to only instantiate decals downwards, will always use surface below it
 			if(onlyDecalDownwards == true)
 			{
-				Physics.Raycast(transform.position, new Vector3(0,-1,0), out hit);
+				if(!Physics.Raycast(transform.position, new Vector3(0,-1,0), out hit)) return; //nothing below to mark
 				rot = Quaternion.LookRotation(-hit.normal);
 			}
 			//If the decal hits an object weirdly, will just instantiate as foward

@@ -94,8 +94,8 @@ public class AI_SpriteController : MonoBehaviour
 	{
 		if(isAlive && stunTimer >= 0)
 		{
-			StopWhileAnimating();
 			PlayAnim("shoot");
+			StopWhileAnimating();
 		}
 	}
 	private void OnMeleeAttack()
