@@ -34,7 +34,7 @@ namespace BunkerPunks.Start
             GameObject audio = Go("AudioControl");
             audio.AddComponent<AudioController>();
             audio.AddComponent<MusicController_FMOD>().Wired();
-            Go("EventSystem").AddComponent<EventSystem>();
+            Go("EventSystem").AddComponent<EventSystem>().gameObject.AddComponent<StandaloneInputModule>();
             RectTransform canvas = ScreenCanvas();
 
             control.Add<BunkerAttributes>(b => { b.guiController = gui.transform; b.creds = 500; b.tech = 50; });
@@ -191,12 +191,14 @@ namespace BunkerPunks.Start
         static Transform RoomPanel(string name, Transform canvas, bool building, RoomInfoPanelController roomInfo, System.Action<Button> wire)
         {
             RectTransform panel = Ui(name, canvas);
+            panel.sizeDelta = new Vector2(600, 120);
             var rpc = panel.gameObject.AddComponent<RoomPanelController>();
             rpc.isRoomBuildingPanel = building;
             rpc.btns = new Transform[5];
             for (int i = 0; i < rpc.btns.Length; i++)
             {
                 Button b = Btn(name + "Button" + (i + 1), panel);
+                ((RectTransform)b.transform).anchoredPosition = new Vector2(-240 + 120 * i, 0);
                 b.gameObject.AddComponent<RoomButton>();
                 wire(b);
                 Hover(b.gameObject, roomInfo, "OnMouseOverStart", b.transform, "OnMouseOverEnd");

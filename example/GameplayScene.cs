@@ -15,7 +15,7 @@ namespace BunkerPunks.Start
         public static void Load()
         {
             _ = FMOD_StudioSystem.instance;
-            Go("EventSystem").AddComponent<EventSystem>();
+            Go("EventSystem").AddComponent<EventSystem>().gameObject.AddComponent<StandaloneInputModule>();
 
             GameObject control = Go("GameControl");
             control.tag = "GameControl";
@@ -64,6 +64,7 @@ namespace BunkerPunks.Start
             spawner.transform.position = new Vector3(64, 0, 64);
             for (int i = 0; i < spawner.entities.Length; i++) Btn("Spawn" + spawner.entities[i].name + "Button", cheats, spawner, "SpawnEntity", i);
             Txt("SeedText", canvas).gameObject.AddComponent<LevelSeedDisplay>();
+            hud.postGamePopup.SetAsLastSibling(); // the popup stands over the HUD
 
             RectTransform pauseMenu = Ui("PauseMenu", canvas);
             pauseMenu.gameObject.SetActive(false);

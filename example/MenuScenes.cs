@@ -30,7 +30,7 @@ namespace BunkerPunks.Start
         public static void LoadMenu()
         {
             _ = FMOD_StudioSystem.instance;
-            Go("EventSystem").AddComponent<EventSystem>();
+            Go("EventSystem").AddComponent<EventSystem>().gameObject.AddComponent<StandaloneInputModule>();
             GameObject control = Go("GameControl");
             control.AddComponent<SimSaveLoad>();
             control.AddComponent<SteamVerification>().enableSteamVerification = true;
@@ -42,17 +42,20 @@ namespace BunkerPunks.Start
             audio.AddComponent<MusicController_FMOD>().Wired();
             RectTransform canvas = ScreenCanvas();
             Text title = Txt("Title", canvas);
+            title.rectTransform.anchoredPosition = new Vector2(0, 300);
             FlashText flash = title.gameObject.Add<FlashText>(f => f.flashColor = Color.red);
             BunkerScene.Hover(title.gameObject, flash, "SetIsFlashing", true, "SetIsFlashing", false);
 
             Button cont = SceneButton("ContinueButton", canvas, BunkerScene.Name);
             cont.Wire(cont.GetComponent<ChangeLevel>(), "CheckIfBunkerSimVisited");
-            SceneButton("MerchantsButton", canvas, MetaScenes.Merchants);
+            ((RectTransform)cont.transform).anchoredPosition = new Vector2(0, 150);
+            ((RectTransform)SceneButton("MerchantsButton", canvas, MetaScenes.Merchants).transform).anchoredPosition = new Vector2(0, -150);
 
             RectTransform credits = Ui("CreditsPanel", canvas);
+            credits.sizeDelta = canvas.sizeDelta;
             credits.gameObject.AddComponent<PanelController>().dismissOnAwake = false;
             credits.gameObject.Add<ScrollingText>(s => { s.textRect = Txt("CreditsText", credits).rectTransform; s.scrollSpeed = 0.5f; s.dismissOnEsc = true; });
-            Btn("CreditsButton", canvas, credits.GetComponent<ScrollingText>(), "StartScroll");
+            ((RectTransform)Btn("CreditsButton", canvas, credits.GetComponent<ScrollingText>(), "StartScroll").transform).anchoredPosition = new Vector2(0, -300);
             BunkerScene.Options(canvas);
         }
 

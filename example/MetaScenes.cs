@@ -15,7 +15,7 @@ namespace BunkerPunks.Start
         {
             _ = FMOD_StudioSystem.instance;
             Go("AudioControl").AddComponent<AudioController>();
-            Go("EventSystem").AddComponent<EventSystem>();
+            Go("EventSystem").AddComponent<EventSystem>().gameObject.AddComponent<StandaloneInputModule>();
         }
 
         public static void LoadMerchants()

@@ -1,7 +1,9 @@
 // Stand-in for Unity UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events): the controls keep their state;
-// a button click runs its onClick listeners; ExecuteEvents reaches the pointer handlers of a GameObject's components.
+// a button click runs its onClick listeners; ExecuteEvents reaches the pointer handlers of a GameObject's components,
+// and the input module sends them the mouse's pointer events.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.EventSystems;
 
@@ -72,6 +74,48 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem currentField;
         public static EventSystem current { get => currentField ? currentField : FindObjectOfType<EventSystem>(); set => currentField = value; }
+    }
+    /// <summary>Turns the mouse into pointer events, as Unity's input module does: the topmost raycast-target Graphic under
+    /// Input.mousePosition and its parents get enter and exit as the pointer comes and goes, and a press and release over the
+    /// same click handler clicks it. The overlay canvas's units are the screen's pixels.</summary>
+    public class StandaloneInputModule : UIBehaviour
+    {
+        GameObject hovered, pressed;
+
+        void Update()
+        {
+            var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition };
+            GameObject over = null; string top = null;
+            foreach (UI.Graphic g in FindObjectsOfType(typeof(UI.Graphic)))
+            {
+                RectTransform rt = g.rectTransform; Rect r = rt.rect; Vector3 p = rt.InverseTransformPoint(Input.mousePosition);
+                if (!g.raycastTarget || !g.isActiveAndEnabled || p.x < r.x || p.y < r.y || p.x > r.x + r.width || p.y > r.y + r.height) continue;
+                string order = "";
+                for (Transform t = rt; t != null; t = t.parent) order = t.GetSiblingIndex().ToString("D5") + "." + order;
+                if (top == null || string.CompareOrdinal(order, top) >= 0) { over = g.gameObject; top = order; }
+            }
+            if (over != hovered)
+            {
+                List<GameObject> left = Chain(hovered), entered = Chain(over);
+                foreach (GameObject go in left) if (!entered.Contains(go)) ExecuteEvents.Execute(go, data, ExecuteEvents.pointerExitHandler);
+                foreach (GameObject go in entered) if (!left.Contains(go)) ExecuteEvents.Execute(go, data, ExecuteEvents.pointerEnterHandler);
+                hovered = over;
+            }
+            if (Input.GetMouseButtonDown(0)) pressed = ClickHandler(over);
+            if (Input.GetMouseButtonUp(0))
+            {
+                if (pressed != null && pressed == ClickHandler(over)) ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
+                pressed = null;
+            }
+        }
+
+        static List<GameObject> Chain(GameObject go)
+        {
+            var chain = new List<GameObject>();
+            for (Transform t = go != null ? go.transform : null; t != null; t = t.parent) chain.Add(t.gameObject);
+            return chain;
+        }
+        static GameObject ClickHandler(GameObject go) => Chain(go).Find(c => c.GetComponents<Component>().Any(h => h is IPointerClickHandler));
     }
     public class BaseEventData { public BaseEventData(EventSystem eventSystem) { } }
     public class PointerEventData : BaseEventData

@@ -37,15 +37,6 @@ public class BunkerTests : TestBase
     static BunkerAttributes Bunker => On<BunkerAttributes>("SimGameControl");
     static void Click(Component c) { c.GetComponent<Button>().OnPointerClick(null); Host.Frame(); }
     static string LastSound => FMOD_StudioSystem.Played.Last().path;
-    /// <summary>A mouse click: pressed on the button's pixel (the screen's centre is the canvas's), then released on it.</summary>
-    static void MouseClick(Component c)
-    {
-        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f) + c.transform.position - GameObject.Find("Canvas").transform.position;
-        Input.SetMouseButton(0, true);
-        Host.Frame();
-        Input.SetMouseButton(0, false);
-        Click(c);
-    }
 
     [Fact]
     public void B2_BuildARoomOnAnEmptyTileForCreds()

@@ -153,7 +153,7 @@ public class GameplayTests : TestBase
         Assert.Equal("Pistol", PlayerPrefs.GetString("currWeapon"));
         Assert.Contains(FMOD_StudioSystem.Played, e => e.path == "event:/MusicControllerGameplay/endLevelMusicID");
 
-        GameObject.Find("ContinueButton").GetComponent<Button>().OnPointerClick(null);
+        MouseClick(GameObject.Find("ContinueButton").transform);
         Host.Run(0.5f);
         Assert.Equal(GameplayScene.Name, Application.loadedLevelName);
         Host.Run(4f);

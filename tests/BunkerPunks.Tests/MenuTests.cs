@@ -102,7 +102,7 @@ public class MenuTests : TestBase
         Assert.Equal(start, title.color);
 
         RectTransform credits = On<ScrollingText>("CreditsPanel").textRect;
-        Click("CreditsButton");
+        MouseClick(GameObject.Find("CreditsButton").transform);
         float y = credits.anchoredPosition.y;
         Host.Run(0.5f);
         Assert.True(credits.anchoredPosition.y > y);
