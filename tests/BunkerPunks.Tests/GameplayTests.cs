@@ -62,7 +62,7 @@ public class GameplayTests : TestBase
         Host.Frame();
         Assert.NotNull(GameObject.Find("RedKeycard(Clone)"));
 
-        // on floor 7 each room's enemies add up to 8 (the curve) give or take 2
+        // at difficulty 7 each room's enemies add up to 8 (the curve) give or take 2
         StartFloor(99, difficulty: 7);
         foreach (Rect r in Object.FindObjectsOfType(typeof(Room_Attributes)).Cast<Room_Attributes>().Select(a => a.rectangle))
             Assert.InRange(GameObject.FindGameObjectsWithTag("Enemy").Select(e => e.GetComponent<AI_PlacementVars>())

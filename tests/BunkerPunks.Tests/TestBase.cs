@@ -41,10 +41,10 @@ public abstract class TestBase : IDisposable
     protected static void Enter(Component c) { ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler); Host.Frame(); }
     protected static void Leave(Component c) { ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerExitHandler); Host.Frame(); }
 
-    /// <summary>A mouse click: pressed on the button's pixel (the overlay canvas's centre is the screen's), then released on it.</summary>
+    /// <summary>A mouse click: pressed on the button's pixel (the overlay canvas's units are pixels), then released on it.</summary>
     protected static void MouseClick(Component c)
     {
-        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f) + c.transform.position - GameObject.Find("Canvas").transform.position;
+        Input.mousePosition = c.transform.position;
         Input.SetMouseButton(0, true);
         Host.Frame();
         Input.SetMouseButton(0, false);
