@@ -66,12 +66,14 @@ public class CombatTests : TestBase
         {
             weapons.SetCurrWeapon(weapon);
             Health target = Spawn("Guard", weapon == "Crowbar" ? 1.5f : 4);
+            if (weapon == "RocketLauncher") // in the air, beyond the blast's reach from where the rocket starts
+                target.transform.position = (Player.transform.position += Vector3.up * 100) + new Vector3(0, 0, 10);
             Fire();
             Host.Run(1.5f);
             Assert.Equal(left, target.currentHealth);
             Object.Destroy(target.gameObject);
         }
-        Player.transform.position = Spot + Vector3.up * 100; // a rocket at open sky
+        Host.Frame(); // the Guard gone, a rocket at open sky
         Input.Set("Fire1", true);
         Host.Frame();
         Input.Set("Fire1", false);

@@ -326,13 +326,13 @@ class WeaponManager : MonoBehaviour {
 				break;
 			case "Projectile":
 				Vector3 spawnPoint = mainCam.ViewportToWorldPoint(new Vector3(currWeaponAtt.shotSpawnPoint.x, currWeaponAtt.shotSpawnPoint.y, (mainCam.nearClipPlane + currWeaponAtt.shotSpawnPoint.z)));
-				
+				bool aimed = Physics.Raycast (mainCam.transform.position, fwd, out hit);
 				{
 					Transform clone = Instantiate(currWeaponAtt.projectilePrefab, spawnPoint, mainCam.transform.rotation) as Transform;
 					Projectile myClone = clone.GetComponent<Projectile>();
 					clone.SendMessage("SetDamage", currWeaponAtt.damage * (explosiveDamageModifier*0.01f), SendMessageOptions.DontRequireReceiver);
 					//at open sky the projectile flies on where the camera looks
-					if(Physics.Raycast (mainCam.transform.position, fwd, out hit))
+					if(aimed)
 						clone.transform.LookAt(hit.point);
 					myClone.SetDamageType(currWeaponAtt.GetDamageType());
 					myClone.LaunchProjectile();
