@@ -42,7 +42,7 @@ public class ScrollingText : MonoBehaviour {
 		isScrolling = true;
 		tParam = 0;
 
-		Canvas c = GameObject.FindObjectOfType<Canvas>().GetComponent<Canvas>();
+		Canvas c = GameObject.FindObjectOfType<Canvas>();
 		RectTransform canvasRT = c.GetComponent<RectTransform>();
 
 		startYPos = -(canvasRT.rect.height / 2f) - (textRect.rect.height / 2f);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TurnManager : MonoBehaviour {
 
-	private RecruitmentManager recruitementManager;
+	private RecruitmentManager recruitmentManager;
 	private CharacterManager characterManager;
 	[System.NonSerialized]
 	public int currentDay = 1; // day 1
@@ -10,7 +10,7 @@ public class TurnManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		recruitementManager = gameObject.GetComponent ("RecruitmentManager") as RecruitmentManager;
+		recruitmentManager = gameObject.GetComponent ("RecruitmentManager") as RecruitmentManager;
 		characterManager = gameObject.GetComponent ("CharacterManager") as CharacterManager;
 	}
 
@@ -25,7 +25,7 @@ public class TurnManager : MonoBehaviour {
 
 	public void ProcessTurn() {
 		Debug.Log("Process Turn");
-		recruitementManager.OnTurnComplete ();
+		recruitmentManager.OnTurnComplete ();
 		characterManager.OnBuildingComplete ();
 	}
 }

@@ -188,8 +188,7 @@ class WeaponManager : MonoBehaviour {
 				if(!isSprinting) {
 					Vector3 dir = mainCam.transform.forward;
 					
-					float acc = 0;
-					acc = playerAccuracy + currWeaponAtt.spread;
+					float acc = playerAccuracy + currWeaponAtt.spread;
 					
 					if(currWeaponAtt.shotAction.ToString() == "Automatic") {						
 						float modifier = 8;
@@ -327,16 +326,14 @@ class WeaponManager : MonoBehaviour {
 			case "Projectile":
 				Vector3 spawnPoint = mainCam.ViewportToWorldPoint(new Vector3(currWeaponAtt.shotSpawnPoint.x, currWeaponAtt.shotSpawnPoint.y, (mainCam.nearClipPlane + currWeaponAtt.shotSpawnPoint.z)));
 				bool aimed = Physics.Raycast (mainCam.transform.position, fwd, out hit);
-				{
-					Transform clone = Instantiate(currWeaponAtt.projectilePrefab, spawnPoint, mainCam.transform.rotation) as Transform;
-					Projectile myClone = clone.GetComponent<Projectile>();
-					clone.SendMessage("SetDamage", currWeaponAtt.damage * (explosiveDamageModifier*0.01f), SendMessageOptions.DontRequireReceiver);
-					//at open sky the projectile flies on where the camera looks
-					if(aimed)
-						clone.transform.LookAt(hit.point);
-					myClone.SetDamageType(currWeaponAtt.GetDamageType());
-					myClone.LaunchProjectile();
-				}
+				Transform clone = Instantiate(currWeaponAtt.projectilePrefab, spawnPoint, mainCam.transform.rotation) as Transform;
+				Projectile myClone = clone.GetComponent<Projectile>();
+				clone.SendMessage("SetDamage", currWeaponAtt.damage * (explosiveDamageModifier*0.01f), SendMessageOptions.DontRequireReceiver);
+				//at open sky the projectile flies on where the camera looks
+				if(aimed)
+					clone.transform.LookAt(hit.point);
+				myClone.SetDamageType(currWeaponAtt.GetDamageType());
+				myClone.LaunchProjectile();
 				cameraEffects.Kickback(currWeaponAtt.camShakeX, currWeaponAtt.camShakeY, currWeaponAtt.camShakeLength);
 
 				CheckAmmo();
@@ -422,7 +419,8 @@ class WeaponManager : MonoBehaviour {
 					if(rend == null)
 						rend = col.GetComponentInChildren<MeshRenderer>();
 					if(rend.isVisible && CanSeeTarget(col.transform)) {
-						Hit_Manager hitManager = col.GetComponent<Hit_Manager>(); hitManager.SendHit(damage, currWeaponAtt.damageType.ToString(), col.transform.position, this.transform.position, currWeaponAtt.knockBack);
+						Hit_Manager hitManager = col.GetComponent<Hit_Manager>();
+						hitManager.SendHit(damage, currWeaponAtt.damageType.ToString(), col.transform.position, this.transform.position, currWeaponAtt.knockBack);
 						hitEnemies.Add(col.transform);
 					}
 				}
@@ -450,7 +448,8 @@ class WeaponManager : MonoBehaviour {
 			// send Hit_Manager a hit, spawn the impact FX, and play impact
 			hitSomething = true;
 			cameraEffects.Kickback(currWeaponAtt.camShakeX, currWeaponAtt.camShakeY, currWeaponAtt.camShakeLength);
-			Hit_Manager hitManager = hit.transform.GetComponent<Hit_Manager>(); if(hitManager != null) hitManager.SendHit(damage, currWeaponAtt.damageType.ToString(), hit.transform.position, this.transform.position, currWeaponAtt.knockBack);
+			Hit_Manager hitManager = hit.transform.GetComponent<Hit_Manager>();
+			if(hitManager != null) hitManager.SendHit(damage, currWeaponAtt.damageType.ToString(), hit.transform.position, this.transform.position, currWeaponAtt.knockBack);
 			Quaternion rot = Quaternion.LookRotation(-hit.normal);
 			Vector3 offset = hit.normal * 0.1f;
 			Instantiate(currWeaponAtt.shotImpactFX, hit.point + offset, rot);
@@ -484,7 +483,8 @@ class WeaponManager : MonoBehaviour {
 		yield return _sync();
 		yield return new WaitForSeconds(0f);
 		yield return _sync();
-			Hit_Manager hitManager = t.GetComponent<Hit_Manager>(); hitManager.SendHit(dam, currWeaponAtt.damageType.ToString(), t.position, this.transform.position, currWeaponAtt.knockBack);
+		Hit_Manager hitManager = t.GetComponent<Hit_Manager>();
+		hitManager.SendHit(dam, currWeaponAtt.damageType.ToString(), t.position, this.transform.position, currWeaponAtt.knockBack);
 	}
 	
 	private void CheckAmmo() {
@@ -495,7 +495,7 @@ class WeaponManager : MonoBehaviour {
 	
 	private float RoundUpDamage(float d) {
 		int dInt = (int)d;
-		float dam = (float)dInt;
+		float dam = dInt;
 		
 		return dam;
 	}
@@ -644,11 +644,9 @@ class WeaponManager : MonoBehaviour {
 		string curMax = string.Empty;
 		string curAnim = string.Empty;
 		
-		{
-			if(currWeaponAtt.shotType.ToString() != "Melee") {
-				curAmmo = currWeaponAtt.currAmmo.ToString()+"/";
-				curMax = currWeaponAtt.maxAmmo.ToString();
-			}
+		if(currWeaponAtt.shotType.ToString() != "Melee") {
+			curAmmo = currWeaponAtt.currAmmo.ToString()+"/";
+			curMax = currWeaponAtt.maxAmmo.ToString();
 		}
 		curAnim = currWeaponAtt.animationName;
 		GUIControl.SendMessage("UpdateCurAmmoAnim", curAnim, SendMessageOptions.DontRequireReceiver);

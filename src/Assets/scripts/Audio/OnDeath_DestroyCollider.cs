@@ -12,7 +12,7 @@ public class OnDeath_DestroyCollider : MonoBehaviour {
 
 	void OnDeath(){
 		Destroy(gameObject.rigidbody);
-		Collider gfx = gameObject.collider;
-		gfx.enabled = false;
+		Collider col = gameObject.collider;
+		col.enabled = false;
 	}
 }

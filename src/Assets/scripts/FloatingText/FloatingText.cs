@@ -73,8 +73,8 @@ public class FloatingText : MonoBehaviour {
 		callOnDeath = false;
 		targetPos = new Vector3(transform.position.x, transform.position.y + Random.Range(0.6f, 0.9f), transform.position.z);
 		GameObject target = GameObject.FindGameObjectWithTag("Player");
-		Transform cameraTransform = target.GetComponent<Transform>();
-		transform.LookAt(cameraTransform.position);
+		Transform playerTransform = target.transform;
+		transform.LookAt(playerTransform.position);
 		transform.Rotate(new Vector3(0,180,0));
 		isActive = true;
 	}

@@ -89,8 +89,8 @@ void Update () {
 		}
 
 		if(GetComponent<OnHit_PlayAnim>()){
-			OnHit_PlayAnim destroyCon = GetComponent<OnHit_PlayAnim>();
-			destroyCon.PlayHitAnim();
+			OnHit_PlayAnim hitAnimCon = GetComponent<OnHit_PlayAnim>();
+			hitAnimCon.PlayHitAnim();
 		}
 }
 }

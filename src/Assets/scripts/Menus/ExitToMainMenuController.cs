@@ -20,7 +20,7 @@ public class ExitToMainMenuController : MonoBehaviour {
 
     IEnumerator StartExitToMainMenu()
     {
-        GUIFadeToBlack guiFade = gameObject.GetComponent<GUIFadeToBlack>() as GUIFadeToBlack;
+        GUIFadeToBlack guiFade = gameObject.GetComponent<GUIFadeToBlack>();
         guiFade.FadeToBlack();
         yield return new WaitForSeconds(0.8f);
         Application.LoadLevel("MainMenu");

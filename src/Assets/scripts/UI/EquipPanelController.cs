@@ -513,8 +513,8 @@ public class EquipPanelController : MonoBehaviour
 
 			btnSpawnY = btnSpawnY - (int)(this.gapBetweenButtons + this.equipmenButtonPrefab.sizeDelta.y);
 			
-			Text nameText = newBtn.FindChild("NameText").GetComponent<Text>() as Text;
-			Image iconImage = newBtn.FindChild("IconImage").GetComponent<Image>() as Image;
+			Text nameText = newBtn.FindChild("NameText").GetComponent<Text>();
+			Image iconImage = newBtn.FindChild("IconImage").GetComponent<Image>();
 			
 			EquipPanelButtonAttributes buttonAttr = newBtn.GetComponent<EquipPanelButtonAttributes>();
 			buttonAttr.itemPrefab = items[i];
@@ -950,7 +950,7 @@ public class EquipPanelController : MonoBehaviour
 			Transform itemPrefab = this.equipmentManager.GetCurrentHeadArmor();
 			UpdateValueModifiers(itemPrefab);
 			
-			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
+			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>();
 			this.headSlot.sprite = armorAttr.GetHUDIcon();
 			this.headSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
@@ -960,7 +960,7 @@ public class EquipPanelController : MonoBehaviour
 			Transform itemPrefab = this.equipmentManager.GetCurrentHandArmor();
 			UpdateValueModifiers(itemPrefab);
 			
-			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
+			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>();
 			this.handSlot.sprite = armorAttr.GetHUDIcon();
 			this.handSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
@@ -970,7 +970,7 @@ public class EquipPanelController : MonoBehaviour
 			Transform itemPrefab = this.equipmentManager.GetCurrentTorsoArmor();
 			UpdateValueModifiers(itemPrefab);
 			
-			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
+			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>();
 			this.torsoSlot.sprite = armorAttr.GetHUDIcon();
 			this.torsoSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
@@ -980,7 +980,7 @@ public class EquipPanelController : MonoBehaviour
 			Transform itemPrefab = this.equipmentManager.GetCurrentFootArmor();
 			UpdateValueModifiers(itemPrefab);
 			
-			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>() as ArmorAttributes;
+			ArmorAttributes armorAttr = itemPrefab.GetComponent<ArmorAttributes>();
 			this.footSlot.sprite = armorAttr.GetHUDIcon();
 			this.footSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
@@ -989,7 +989,7 @@ public class EquipPanelController : MonoBehaviour
 		{
 			Transform itemPrefab= this.equipmentManager.GetCurrentWeaponA();
 			
-			WeaponAttributes weaponAttr = itemPrefab.GetComponent<WeaponAttributes>() as WeaponAttributes;
+			WeaponAttributes weaponAttr = itemPrefab.GetComponent<WeaponAttributes>();
 			this.weaponASlot.sprite = weaponAttr.GetEquipIconImage();
 			this.weaponASlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}
@@ -998,7 +998,7 @@ public class EquipPanelController : MonoBehaviour
 		{
 			Transform itemPrefab= this.equipmentManager.GetCurrentWeaponB();
 			
-			WeaponAttributes weaponAttr = itemPrefab.GetComponent<WeaponAttributes>() as WeaponAttributes;
+			WeaponAttributes weaponAttr = itemPrefab.GetComponent<WeaponAttributes>();
 			this.weaponBSlot.sprite = weaponAttr.GetEquipIconImage();
 			this.weaponBSlot.GetComponent<EquipSlotAttributes>().SetItemPrefab(itemPrefab);
 		}

@@ -124,14 +124,14 @@ public class MapGenerator : MonoBehaviour {
 
 		for (int i = 0; i < prefabCba.potentialLevelTypes.Length; i++){
 
-			types[prefabCba.potentialLevelTypes[i].name.ToString()] = 0;
+			types[prefabCba.potentialLevelTypes[i].name] = 0;
 		}
 
 
 		for (int i = 0; i < cba.floors.Length; i++){
 
 			if (cba.floors[i] != null){
-				types[cba.floors[i].name.ToString()] += 1;
+				types[cba.floors[i].name] += 1;
 			}
 		}
 

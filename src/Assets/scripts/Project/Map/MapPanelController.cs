@@ -233,8 +233,8 @@ public class MapPanelController : MonoBehaviour {
 				SetMapInfoPanelText(i+1, string.Empty);
 			}else{
 
-				SetMapInfoBunkerImage(i+1, cba.floors[i].name.ToString());
-				SetMapInfoPanelText(i+1, cba.floors[i].name.ToString());
+				SetMapInfoBunkerImage(i+1, cba.floors[i].name);
+				SetMapInfoPanelText(i+1, cba.floors[i].name);
 			}
 		}
 

@@ -11,7 +11,7 @@ public class MapScreenGUIController : MonoBehaviour {
 	public string onMouseOverSoundID;
 	public string cannotClickSoundID;
 
-	private Vector3 homePositition;
+	private Vector3 homePosition;
 	private Camera cam;
 	private AudioController audioCon;
 	private bool isZooming;
@@ -24,7 +24,7 @@ public class MapScreenGUIController : MonoBehaviour {
 		
 	void Start () {
 
-		homePositition = buildingInfoPanel.transform.position;
+		homePosition = buildingInfoPanel.transform.position;
 		GameObject go = GameObject.Find("Main Camera");
 		cam = go.GetComponent<Camera>();
 	}
@@ -73,7 +73,7 @@ public class MapScreenGUIController : MonoBehaviour {
 
 	public void DeactivateBuildingInfoPanel(){
 
-		buildingInfoPanel.transform.position = homePositition;
+		buildingInfoPanel.transform.position = homePosition;
 	}
 
 	public void SelectBuildingToAttack(){
