@@ -161,8 +161,8 @@ public class EquipPanelController : MonoBehaviour
 		this.equipIcons.Add(equipWeaponAIconBG);
 		this.equipIcons.Add(equipWeaponBIconBG);
 
-		GameObject texts = GameObject.Find("Canvas");
-		this.canvasTransform = texts.transform;
+		GameObject canvas = GameObject.Find("Canvas");
+		this.canvasTransform = canvas.transform;
 
 		this.btnContainerSize = new Vector2(buttonContainer.sizeDelta.x,buttonContainer.sizeDelta.y);
 	}

@@ -321,7 +321,7 @@ public class MapGeneration : MonoBehaviour {
 			//======================================
 			//ROOM OBJECT INSTANTIATION
 			//======================================
-			roomObjects[i] = (GameObject)Instantiate(roomPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			roomObjects[i] = (GameObject)Instantiate(roomPrefab, Vector3.zero, Quaternion.identity);
 		}
 
 		int roomInterior = maxRoomSize * maxRoomSize;
