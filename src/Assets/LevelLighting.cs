@@ -30,8 +30,8 @@ public class LevelLighting : MonoBehaviour {
 
 	public void SetLevelType(string s) {
 		this.levelTypeName = s;
-		GameObject lvlAttrhib = Resources.Load("LevelTypes/" + levelTypeName) as GameObject;
-		levelAttrib = lvlAttrhib.GetComponent<LevelAttributes>();
+		GameObject levelType = Resources.Load("LevelTypes/" + levelTypeName) as GameObject;
+		levelAttrib = levelType.GetComponent<LevelAttributes>();
 	}
 ///////////////////////////////////////////////////////////
 	public void LightLevel() {
@@ -41,9 +41,7 @@ public class LevelLighting : MonoBehaviour {
 	}
 
 	void AssignAmbientLightColor() {
-		Color backupColor = Color.blue;
-		backupColor = GetColorFromArray(levelAttrib.GetAmbientLightColors());
-		RenderSettings.ambientLight = backupColor;
+		RenderSettings.ambientLight = GetColorFromArray(levelAttrib.GetAmbientLightColors());
 	}
 
 	void AssignRoomColors() {
@@ -89,7 +87,7 @@ public class LevelLighting : MonoBehaviour {
 			int numRows = height / minRows;
 			int rowDist = height/numRows;
 
-			const int CHUMP1 = 1;
+			const int ROOM_POINTS_CHECKED = 1;
 
 			//Lights are placed at a fixed height and use a med point light for the lighting.
 			Quaternion rotation = Quaternion.Euler(0,0, 0);
@@ -100,7 +98,7 @@ public class LevelLighting : MonoBehaviour {
 
 				while(r < (int)roomRect.w) {
 
-					for(int u = 0; u < CHUMP1; u++) {
+					for(int u = 0; u < ROOM_POINTS_CHECKED; u++) {
 						//placemnt for specific room points stored here.
 						if(roomContainer[i,u]!= new Vector3(0,0,0)) {
 							Transform roomLight = Instantiate (medPointLight, new Vector3(c, lightHeight, r), rotation) as Transform;

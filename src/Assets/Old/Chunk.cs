@@ -80,8 +80,7 @@ public class Chunk : MonoBehaviour
         newVertices.Add(new Vector3(x + 1, y, z));
         newVertices.Add(new Vector3(x, y, z));
 
-        Vector2 texturePos = new Vector2(0, 0);
-        texturePos = mapGen.GetTopFace(x + chunkX, y + chunkY, z + chunkZ);
+        Vector2 texturePos = mapGen.GetTopFace(x + chunkX, y + chunkY, z + chunkZ);
 
         Cube(texturePos);
 

@@ -46,8 +46,8 @@ public class DoorPlacement : MonoBehaviour {
 
     void SetDoorType()
     {
-        GameObject GC = GameObject.Find("GameControl") as GameObject;
-        SaveGameManager SGM = GC.GetComponent<SaveGameManager>() as SaveGameManager;
+        GameObject GC = GameObject.Find("GameControl");
+        SaveGameManager SGM = GC.GetComponent<SaveGameManager>();
         string floorType = SGM.GetCurrentBuildingCurrentFloorType();
 
         switch (floorType)
@@ -60,18 +60,10 @@ public class DoorPlacement : MonoBehaviour {
                 doorPrefab2Width = securityWidth2Door;
                 doorPrefab3Width = securityWidth3Door;
                 break;
-        }
-
-        switch (floorType)
-        {
             case "Level_Offices":
                 doorPrefab2Width = officesWidth2Door;
                 doorPrefab3Width = officesWidth3Door;
                 break;
-        }
-
-        switch (floorType)
-        {
             case "Level_Research":
                 doorPrefab2Width = researchWidth2Door;
                 doorPrefab3Width = researchWidth3Door;
@@ -129,8 +121,8 @@ public class DoorPlacement : MonoBehaviour {
     void PlaceDoor(int x, int y)
     {
         Vector3 doorPosition = new Vector3(x, floorHeight + 0.5f, y);
-        float yPos = (float)y;
-        float xPos = (float)x;
+        float yPos = y;
+        float xPos = x;
 
         if (CheckXWidth(x, y) >= 2 && CheckXWidth(x, y) <= maxDoorWidth)
         {
@@ -144,7 +136,7 @@ public class DoorPlacement : MonoBehaviour {
 
                 if(!Physics.CheckSphere(doorPosition, 0.45f))
                 {    
-                    Vector3 originalPosition = (Vector2)new Vector2(x, y);
+                    Vector3 originalPosition = new Vector2(x, y);
 
                     if (CheckNeighbouringSpace(originalPosition, 2, "x"))
                     {
@@ -168,7 +160,7 @@ public class DoorPlacement : MonoBehaviour {
 
                 if(!Physics.CheckSphere(doorPosition, 0.45f))
                 {  
-                    Vector3 originalPosition = (Vector2)new Vector2(x, y);
+                    Vector3 originalPosition = new Vector2(x, y);
                 
                     if (CheckNeighbouringSpace(originalPosition, 2, "x"))
                     {
@@ -193,7 +185,7 @@ public class DoorPlacement : MonoBehaviour {
                 
                 if(!Physics.CheckSphere(doorPosition, 0.25f))
                 {
-                    Vector3 originalPosition = (Vector2)new Vector2(x, y);
+                    Vector3 originalPosition = new Vector2(x, y);
  
                     if (CheckNeighbouringSpace(originalPosition, 2, "y"))
                     {
@@ -219,7 +211,7 @@ public class DoorPlacement : MonoBehaviour {
 
                 if(!Physics.CheckSphere(doorPosition, 0.25f))
                 {
-                    Vector3 originalPosition = (Vector2)new Vector2(x, y);
+                    Vector3 originalPosition = new Vector2(x, y);
 
                     if (CheckNeighbouringSpace(originalPosition, 2, "y"))
                     {

@@ -60,8 +60,8 @@ public class EndPoint : MonoBehaviour {
 			changeLevel.SetSceneName(nextScreenString);	
 
 			//Stuff for post game popup
-			audioGo = GameObject.Find("GUIControl");
-			GUIController guiCon = audioGo.GetComponent<GUIController>();
+			GameObject guiControl = GameObject.Find("GUIControl");
+			GUIController guiCon = guiControl.GetComponent<GUIController>();
 			guiCon.OnPostGamePopup();
 		}
 	}

@@ -67,7 +67,7 @@ public class RoomManager : MonoBehaviour {
 				//set the next tile to place the room into
 				roomSelector = UnityEngine.Random.Range (0, roomNumList.Count);
 				//set the room from the loaded array folder, by name
-				string roomName = roomsList [whichRoom].name.ToString ();
+				string roomName = roomsList [whichRoom].name;
 				quarters = (GameObject)Resources.Load ("Sim/RoomTypes/" + roomName);
 				quartersAttribs = rooms [roomNumList [roomSelector]].GetComponent<RoomAttributes> ();
 				quartersAttribs.SetCurrentRoom (quarters.transform);

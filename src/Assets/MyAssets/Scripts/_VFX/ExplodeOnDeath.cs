@@ -54,7 +54,7 @@ public class ExplodeOnDeath : MonoBehaviour
 				
 				if(hitColliders[i].transform.GetComponent<Hit_Manager>() && hitColliders[i].transform != transform)
 				{
-					if(CheckLineOfSite(hitColliders[i]) || Vector3.Distance(transform.position, hitColliders[i].transform.position) < 0.5f)
+					if(CheckLineOfSight(hitColliders[i]) || Vector3.Distance(transform.position, hitColliders[i].transform.position) < 0.5f)
 					{
 						Vector3 point = hitColliders[i].transform.position;
 						Vector3 origin = transform.position;
@@ -93,7 +93,7 @@ public class ExplodeOnDeath : MonoBehaviour
 	
 	//ENEMY
 	//Used in explosion check to simulate of ray casts knockback through obstacles
-	private bool CheckLineOfSite(Collider col) {
+	private bool CheckLineOfSight(Collider col) {
 		
 		RaycastHit hit;
 		Vector3 heading = col.transform.position - transform.position;
