@@ -206,41 +206,40 @@ public class EntityPlacement : MonoBehaviour
                     tempTransforms = tempList.ToArray();
                 }
 
-                Transform[] choosenArray = new Transform[total];
-                for (int ch =0; ch < choosenArray.Length; ch++)
+                Transform[] chosenArray = new Transform[total];
+                for (int ch =0; ch < chosenArray.Length; ch++)
                 {
                     int tempRand = Random.Range(0, tempTransforms.Length);
-                    choosenArray[ch] = tempTransforms[tempRand];
+                    chosenArray[ch] = tempTransforms[tempRand];
                 }
 
                 int loops = 0;
                 int diffLower = difficultyCurve[currentDifficultyLevel] - difficultyVariancePerRoom;
                 int diffUpper = difficultyCurve[currentDifficultyLevel] + difficultyVariancePerRoom;
-                int diffTotal = DifficultyRank(choosenArray);
+                int diffTotal = DifficultyRank(chosenArray);
                 while (diffTotal < diffLower || diffTotal > diffUpper)
                 {
                     if (diffTotal < diffLower)
                     {
                         //determine the lowest difficulty rank in current array
                         int lowestRank = 1000;
-                        for (int l = 0; l < choosenArray.Length; l++)
+                        for (int l = 0; l < chosenArray.Length; l++)
                         {
-                            var avpv = choosenArray[l].GetComponent<AI_PlacementVars>();
+                            var avpv = chosenArray[l].GetComponent<AI_PlacementVars>();
                             if (avpv.difRanking < lowestRank)
                             {
                                 lowestRank = avpv.difRanking;
                             }
                         }
                         //loop through and change the lowest difficulty rank to a rando
-                        for (int l = 0; l < choosenArray.Length; l++)
+                        for (int l = 0; l < chosenArray.Length; l++)
                         {
-                            var avpv = choosenArray[l].GetComponent<AI_PlacementVars>();
+                            var avpv = chosenArray[l].GetComponent<AI_PlacementVars>();
                             if (avpv.difRanking == lowestRank)
                             {
                                 int tempRand = Random.Range(0, tempTransforms.Length);
-                                Transform chosenTemp = tempTransforms[tempRand];
-                                choosenArray[l] = chosenTemp;
-                                l = choosenArray.Length;
+                                chosenArray[l] = tempTransforms[tempRand];
+                                l = chosenArray.Length;
                             }
                         }
                     }
@@ -248,29 +247,28 @@ public class EntityPlacement : MonoBehaviour
                     {
                         //determine the highest difficulty rank in current array
                         int highRank = 0;
-                        for (int l = 0; l < choosenArray.Length; l++)
+                        for (int l = 0; l < chosenArray.Length; l++)
                         {
-                            var avpv = choosenArray[l].GetComponent<AI_PlacementVars>();
+                            var avpv = chosenArray[l].GetComponent<AI_PlacementVars>();
                             if (avpv.difRanking > highRank)
                             {
                                 highRank = avpv.difRanking;
                             }
                         }
                         //loop through and change the highest difficulty rank to a rando
-                        for (int l = 0; l < choosenArray.Length; l++)
+                        for (int l = 0; l < chosenArray.Length; l++)
                         {
-                            var avpv = choosenArray[l].GetComponent<AI_PlacementVars>();
+                            var avpv = chosenArray[l].GetComponent<AI_PlacementVars>();
                             if (avpv.difRanking == highRank)
                             {
                                 int tempRand = Random.Range(0, tempTransforms.Length);
-                                Transform chosenTemp = tempTransforms[tempRand];
-                                choosenArray[l] = chosenTemp;
-                                l = choosenArray.Length;
+                                chosenArray[l] = tempTransforms[tempRand];
+                                l = chosenArray.Length;
                             }
                         }
                     }
 
-                    diffTotal = DifficultyRank(choosenArray);
+                    diffTotal = DifficultyRank(chosenArray);
                     loops++;
                     if(loops >= 1000)
                     {
@@ -278,7 +276,7 @@ public class EntityPlacement : MonoBehaviour
                         break;
                     }
                 } //end of while
-                objectsToSpawn = choosenArray;
+                objectsToSpawn = chosenArray;
             }
 
             int tries = 0;
@@ -286,7 +284,7 @@ public class EntityPlacement : MonoBehaviour
             {
                 //spawn each at a random x and random z for this room by using room container
                 int randomTransform = (isEnemy && !isBoss) ? j : Random.Range(0, objectsToSpawn.Length);
-                Transform sple = objectsToSpawn[randomTransform];
+                Transform spawnPrefab = objectsToSpawn[randomTransform];
 
                 int containerSpot = Random.Range(1, containerTotal);
                 Vector3 vec = roomContainer[i, containerSpot];
@@ -326,8 +324,7 @@ public class EntityPlacement : MonoBehaviour
                     if(wallMemory.Count > 0)
                     {
                         int randomWall = Random.Range(0, wallMemory.Count);
-                        Vector3 vecTemp = new Vector3(wallMemory[randomWall].x, 0, wallMemory[randomWall].y);
-                        vec = vecTemp;
+                        vec = new Vector3(wallMemory[randomWall].x, 0, wallMemory[randomWall].y);
                     }
                 }
 
@@ -345,13 +342,13 @@ public class EntityPlacement : MonoBehaviour
                 float wid = 0.5f;
                 float len = 0.5f;
                 float colliderWidth = 0;
-                if (sple.GetComponent<CharacterController>())
+                if (spawnPrefab.GetComponent<CharacterController>())
                 {
-                    CharacterController c = sple.GetComponent<CharacterController>();
+                    CharacterController c = spawnPrefab.GetComponent<CharacterController>();
                     colliderWidth = c.radius * 2;
-                }else if (sple.GetComponent<BoxCollider>())
+                }else if (spawnPrefab.GetComponent<BoxCollider>())
                 {
-                    BoxCollider c = sple.GetComponent<BoxCollider>();
+                    BoxCollider c = spawnPrefab.GetComponent<BoxCollider>();
                     colliderWidth = c.size.x;
                 }
                 //class the spot as a 1x1, 2x2 or 3x3 space depending on the collider width
@@ -370,14 +367,20 @@ public class EntityPlacement : MonoBehaviour
                 }
                 else if (colliderWidth > 2 && colliderWidth <= 3)
                 {
-                    countSpots.Add(vec); countSpots.Add(new Vector3(vec.x - 1, vec.y, vec.z - 1)); countSpots.Add(new Vector3(vec.x - 1, vec.y, vec.z)); countSpots.Add(new Vector3(vec.x - 1, vec.y, vec.z + 1));
-                    countSpots.Add(new Vector3(vec.x, vec.y, vec.z - 1)); countSpots.Add(new Vector3(vec.x, vec.y, vec.z + 1)); countSpots.Add(new Vector3(vec.x + 1, vec.y, vec.z - 1));
-                    countSpots.Add(new Vector3(vec.x + 1, vec.y, vec.z)); countSpots.Add(new Vector3(vec.x + 1, vec.y, vec.z + 1));
+                    countSpots.Add(vec);
+                    countSpots.Add(new Vector3(vec.x - 1, vec.y, vec.z - 1));
+                    countSpots.Add(new Vector3(vec.x - 1, vec.y, vec.z));
+                    countSpots.Add(new Vector3(vec.x - 1, vec.y, vec.z + 1));
+                    countSpots.Add(new Vector3(vec.x, vec.y, vec.z - 1));
+                    countSpots.Add(new Vector3(vec.x, vec.y, vec.z + 1));
+                    countSpots.Add(new Vector3(vec.x + 1, vec.y, vec.z - 1));
+                    countSpots.Add(new Vector3(vec.x + 1, vec.y, vec.z));
+                    countSpots.Add(new Vector3(vec.x + 1, vec.y, vec.z + 1));
 
                 }
                 else
                 {
-                    Debug.Log("Spawn " + sple.name + " has invalid width of " + colliderWidth);
+                    Debug.Log("Spawn " + spawnPrefab.name + " has invalid width of " + colliderWidth);
                 }
 
                 //test to see if spot has already been taken
@@ -415,19 +418,19 @@ public class EntityPlacement : MonoBehaviour
 
                     //shift y use for floor pos at the end
                     float vecYOffset = 0;
-                    if (sple.GetComponent<CharacterController>())
+                    if (spawnPrefab.GetComponent<CharacterController>())
                     {
-                        CharacterController c = sple.GetComponent<CharacterController>();
+                        CharacterController c = spawnPrefab.GetComponent<CharacterController>();
                         vecYOffset = c.height;
                     }
-                    else if (sple.GetComponent<BoxCollider>())
+                    else if (spawnPrefab.GetComponent<BoxCollider>())
                     {
-                        BoxCollider c = sple.GetComponent<BoxCollider>();
+                        BoxCollider c = spawnPrefab.GetComponent<BoxCollider>();
                         vecYOffset = c.size.y;
                     }
                     float offset = floorPos - 1 + (vecYOffset / 2) + 0.1f;
                     vec = new Vector3(vec.x + wid, offset, vec.z + len);
-                    Transform newEnemy = Instantiate(sple, vec, Quaternion.identity) as Transform;
+                    Transform newEnemy = Instantiate(spawnPrefab, vec, Quaternion.identity) as Transform;
                     if( (isEnemy && i == numberOfRooms) || isBoss == true)
                     {
                         var apv = newEnemy.GetComponent<AI_PlacementVars>();

@@ -57,10 +57,10 @@ public class CheatMenuController : MonoBehaviour {
 
 	public void CheatEndLevel(){
 
-		GameObject _playerGO = GameObject.Find("EndPoint(Clone)");
+		GameObject _endPointGO = GameObject.Find("EndPoint(Clone)");
 
-		if(_playerGO != null){
-			EndPoint _endPoint = _playerGO.GetComponent<EndPoint>();
+		if(_endPointGO != null){
+			EndPoint _endPoint = _endPointGO.GetComponent<EndPoint>();
 			_endPoint.EndLevel();
 		}
 		else{

@@ -100,14 +100,14 @@ public class BuildingManager : MonoBehaviour {
 
         if (r == 2)
         {
-            SpawnBuiling(rowNumber, 1, buildingsToSpawn[0], "new", offset, buildingStatus); //	status = new
-            SpawnBuiling(rowNumber, 3, buildingsToSpawn[1], "new", offset, buildingStatus);
+            SpawnBuilding(rowNumber, 1, buildingsToSpawn[0], "new", offset, buildingStatus); //	status = new
+            SpawnBuilding(rowNumber, 3, buildingsToSpawn[1], "new", offset, buildingStatus);
         }
         else if (r == 3)
         {
-            SpawnBuiling(rowNumber, 0, buildingsToSpawn[0], "new", offset, buildingStatus);
-            SpawnBuiling(rowNumber, 2, buildingsToSpawn[1], "new", offset, buildingStatus);
-            SpawnBuiling(rowNumber, 4, buildingsToSpawn[2], "new", offset, buildingStatus);
+            SpawnBuilding(rowNumber, 0, buildingsToSpawn[0], "new", offset, buildingStatus);
+            SpawnBuilding(rowNumber, 2, buildingsToSpawn[1], "new", offset, buildingStatus);
+            SpawnBuilding(rowNumber, 4, buildingsToSpawn[2], "new", offset, buildingStatus);
         }
     }
 
@@ -176,10 +176,10 @@ public class BuildingManager : MonoBehaviour {
         GameObject bObj = Resources.Load("Buildings/" + buildingName) as GameObject;
         Transform b = bObj.transform;
 
-        SpawnBuiling(row + 1, index, b, string.Empty, offset, buildingStatus);
+        SpawnBuilding(row + 1, index, b, string.Empty, offset, buildingStatus);
     }
 
-    private void SpawnBuiling(int rowNumber, int index, Transform b, string status, Vector2 offset, int buildingStatus )
+    private void SpawnBuilding(int rowNumber, int index, Transform b, string status, Vector2 offset, int buildingStatus )
     {
         Transform[] spawnPoints = new Transform[5]; //	5 spawn points is the max
 

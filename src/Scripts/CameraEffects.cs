@@ -52,7 +52,6 @@ public class CameraEffects : MonoBehaviour
 
         eventFX = GameObject.Find("EventOverlay");
         eventOverlay = eventFX.GetComponent<Image>();
-        eventOverlay.color = Color.clear;
         eventOverlay.color = new Color(1f, 1f, 1f, .1f);
         curFadeRate = maxFadeRate;
 

@@ -111,8 +111,8 @@ public class CharacterVoiceController : MonoBehaviour {
             playerID = "molly_pop";
         }
 
-        GameObject audioCon_ = GameObject.Find("AudioControl");
-        audioCon = audioCon_.GetComponent<AudioController>();
+        GameObject audioControl = GameObject.Find("AudioControl");
+        audioCon = audioControl.GetComponent<AudioController>();
 
         Health playerHealth = GetComponent<Health>();
         if (playerHealth.GetCurrentHealth() > playerHealth.maxHealth / 5f)

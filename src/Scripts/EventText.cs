@@ -104,8 +104,7 @@ public class EventText : MonoBehaviour {
 
 			//float upwards over time if it is set to.
 			if(floatsUpwardAutomatically){
-				Vector2 _floatInCode = iTween.Vector2Update(rectTrans.anchoredPosition, targetPos, totalLifespan);
-				rectTrans.anchoredPosition = _floatInCode;
+				rectTrans.anchoredPosition = iTween.Vector2Update(rectTrans.anchoredPosition, targetPos, totalLifespan);
 
 			}
 

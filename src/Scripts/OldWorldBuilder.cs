@@ -77,7 +77,7 @@ public class OldWorldBuilder : MonoBehaviour {
 
         newUV = new Vector2[newVertices.Length];
 
-        float tRez = ((float)tileRez);
+        float tRez = tileRez;
 
         i = 0;
         float totalTiles = tRez * tRez;
@@ -88,7 +88,7 @@ public class OldWorldBuilder : MonoBehaviour {
         {
             for (int x = 0; x < tRez; x++)
             {
-                tileUV[i] = new Vector2((float)x / tRez, ((float)(z - 1) / tRez));
+                tileUV[i] = new Vector2(x / tRez, (z - 1) / tRez);
                 i++;
             }
         }

@@ -43,9 +43,9 @@ public class OldLevelGeneration : MonoBehaviour {
 
         totalRooms = new List<GameObject>();
 
-        foreach (GameObject gameObject in Resources.LoadAll("Rooms", typeof(GameObject)))
+        foreach (GameObject room in Resources.LoadAll("Rooms", typeof(GameObject)))
         {
-            totalRooms.Add(gameObject);
+            totalRooms.Add(room);
         }
         
         PlaceRooms();

@@ -236,14 +236,14 @@ public class Projectile : MonoBehaviour {
 			
 			for (int i = 0; i < hitCols.Length; i++) {
 				if(hitCols[i] != other && hitCols[i].transform.GetComponent<Health>()!=null && hitCols[i].transform.tag != "Pickup") {
-					if(CheckLineOfSite(hitCols[i]) || (Vector3.Distance(transform.position, hitCols[i].transform.position)<0.5f)) {
+					if(CheckLineOfSight(hitCols[i]) || (Vector3.Distance(transform.position, hitCols[i].transform.position)<0.5f)) {
 						Hit(hitCols[i], hitCols[i].transform.position, transform.position, damageType);
 					}
 				}
 			}
 	}
 	
-	bool CheckLineOfSite(Collider col) {
+	bool CheckLineOfSight(Collider col) {
 		RaycastHit m_Hit;
 		Vector3 difference = col.transform.position-transform.position;
 		Vector3 direction = difference.normalized;

@@ -39,7 +39,7 @@ public class Drop : MonoBehaviour
 
 	private Collider player;
 
-	private GameObject guiCon;
+	private GameObject guiControl;
 	private GUIController guiController;
 
 	private bool isActive = false;
@@ -50,8 +50,8 @@ public class Drop : MonoBehaviour
 	void Awake()
 	{
 		// get referencs to gui elements
-		guiCon = GameObject.Find("GUIControl");
-		guiController = guiCon.GetComponent<GUIController>();
+		guiControl = GameObject.Find("GUIControl");
+		guiController = guiControl.GetComponent<GUIController>();
 
 		// if it's a weapon... create a weapon to get weapon attributes (since prefab's attributes can't be trusted)
 		if (pType == Drop.PType.Weapon)
@@ -127,7 +127,7 @@ public class Drop : MonoBehaviour
 	private void SetPickup(Collider other)
 	{
 		string s = string.Empty;
-		string pickupt = pickupValue.ToString();
+		string pickupAmount = pickupValue.ToString();
 		bool isGettingUpgrade = false;
 
 		WeaponManager wm = other.GetComponent<WeaponManager>();
@@ -143,15 +143,15 @@ public class Drop : MonoBehaviour
 					break;
 				}
 
-				float healthtoadd = pickupValue;
+				float healthToAdd = pickupValue;
 				if (h.pickupHealthModifier > 1)
 				{
-					healthtoadd = pickupValue + pickupValue * (h.pickupHealthModifier * 0.01f);
+					healthToAdd = pickupValue + pickupValue * (h.pickupHealthModifier * 0.01f);
 				}
 
-				pickupt = ((int)healthtoadd).ToString();
-				other.SendMessage("ChangeCurHealth", healthtoadd);
-				other.SendMessage("PickUp", healthtoadd);
+				pickupAmount = ((int)healthToAdd).ToString();
+				other.SendMessage("ChangeCurHealth", healthToAdd);
+				other.SendMessage("PickUp", healthToAdd);
 				s = "health";
 				isGettingUpgrade = true;
 				break;
@@ -164,7 +164,7 @@ public class Drop : MonoBehaviour
                 {
                     canPickupAmmo = true;
                     int t = (int)(wm.currWeaponAtt.pickupAmmo * pickupValue * ((wm.ammoPickupModifier + 100) * 0.01f));
-                    pickupt = t.ToString();
+                    pickupAmount = t.ToString();
                     s = wm.currWeaponAtt.wName + " ammo";
                     other.SendMessage("ChangeCurrentAmmo", t);
                     other.SendMessage("PickUp", pickupValue);
@@ -175,7 +175,7 @@ public class Drop : MonoBehaviour
                 if (!canPickupAmmo && wm.altWeaponAtt.currAmmo < wm.altWeaponAtt.maxAmmo)
 				{
                     int t = (int)(wm.altWeaponAtt.pickupAmmo * pickupValue * ((wm.ammoPickupModifier + 100) * 0.01f));
-                    pickupt = t.ToString();
+                    pickupAmount = t.ToString();
 					s = wm.altWeaponAtt.wName + " ammo";
 					other.SendMessage("ChangeAltAmmo", t);
                     other.SendMessage("PickUp", pickupValue);
@@ -199,7 +199,7 @@ public class Drop : MonoBehaviour
 				else
 				{
 					canPickupArmor = true;
-					guiCon.SendMessage("SetPickupName", at.armorName);
+					guiControl.SendMessage("SetPickupName", at.armorName);
 					ActivateInfoPopup(other);
 				}
 				break;
@@ -224,7 +224,7 @@ public class Drop : MonoBehaviour
 					}
 					canPickupWeapon = true;
 					player = other;
-					guiCon.SendMessage("SetPickupName", weaponAttributes.wName);
+					guiControl.SendMessage("SetPickupName", weaponAttributes.wName);
 					guiController.SetPickupDescription(weaponAttributes.GetWeaponDescription());
 					ActivateInfoPopup(other);
 				}
@@ -248,7 +248,7 @@ public class Drop : MonoBehaviour
 		}
 		if (isGettingUpgrade)
 		{
-			guiCon.SendMessage("PickupDisplay", "+ " + pickupt + " " + s);
+			guiControl.SendMessage("PickupDisplay", "+ " + pickupAmount + " " + s);
 			PlayPickupSound();
 			SendMessage("OnDeath", SendMessageOptions.DontRequireReceiver);
 		}
@@ -274,7 +274,7 @@ public class Drop : MonoBehaviour
 				pi.ChangeTechInventory((int)pickupValue);
 				break;
 		}
-		guiCon.SendMessage("PickupDisplay", "+ " + pickupValue.ToString() + " " + pickupName);
+		guiControl.SendMessage("PickupDisplay", "+ " + pickupValue.ToString() + " " + pickupName);
 		PlayPickupSound();
 		SendMessage("OnDeath", SendMessageOptions.DontRequireReceiver);
 	}
@@ -317,7 +317,7 @@ public class Drop : MonoBehaviour
 	{
 		GUIController gc = GameObject.Find("GUIControl").GetComponent<GUIController>();
 		string s = string.Empty;
-		string pickupt = ammo.ToString();
+		string pickupAmount = ammo.ToString();
 		int ammoToPickup = 0;
 		bool canPickupAmmo = false;
 
@@ -335,7 +335,7 @@ public class Drop : MonoBehaviour
 				ammoToPickup = currentAmmo;
 			}
 
-			pickupt = ammoToPickup.ToString();
+			pickupAmount = ammoToPickup.ToString();
 			other.SendMessage("ChangeCurrentAmmo", ammo);
 		}
 		if (wm.GetHasAltWeapon() && !canPickupAmmo && wm.altWeaponAtt.damageType.ToString() == weaponAtt.damageType.ToString() && 
@@ -349,14 +349,14 @@ public class Drop : MonoBehaviour
 				ammoToPickup = currentAmmo;
 			}
 
-			pickupt = ammoToPickup.ToString();
+			pickupAmount = ammoToPickup.ToString();
 			other.SendMessage("ChangeAltAmmo", ammo);
 		}
 
 		if (canPickupAmmo)
 		{
 			currentAmmo -= ammoToPickup;
-			gc.SendMessage("PickupDisplay", "+ " + pickupt + " " + s);
+			gc.SendMessage("PickupDisplay", "+ " + pickupAmount + " " + s);
 			other.SendMessage("PickUp", ammoToPickup);
 			PlayPickupSound();
 			DeactivateInfoPopup();
@@ -384,7 +384,7 @@ public class Drop : MonoBehaviour
 		wm.currWeaponAtt.currAmmo = currentAmmo;
 		pickupName = itemPrefab.name;
 		player.SendMessage("PickUp", pickupValue);
-		guiCon.SendMessage("PickupDisplay", "Picked up " + pickupName);
+		guiControl.SendMessage("PickupDisplay", "Picked up " + pickupName);
 		guiController.PickupSubDisplay(weaponAttributes.GetWeaponDescription());
 		Destroy(tempWeapon.gameObject);
 		DeactivateInfoPopup();
@@ -396,7 +396,7 @@ public class Drop : MonoBehaviour
 		WeaponManager wm = player.GetComponent<WeaponManager>();
 		wm.PickupAlternateWeapon(itemPrefab.GetComponent<WeaponAttributes>(), itemPrefab);
 		pickupName = itemPrefab.name;
-		guiCon.SendMessage("PickupDisplay", "Picked up " + pickupName);
+		guiControl.SendMessage("PickupDisplay", "Picked up " + pickupName);
 		guiController.PickupSubDisplay(weaponAttributes.GetWeaponDescription());
 		player.SendMessage("PickUp", pickupValue);
 		Destroy(tempWeapon.gameObject);
@@ -410,7 +410,7 @@ public class Drop : MonoBehaviour
 		player.SendMessage("PickUp", pickupValue);
 		ArmorManager am = player.GetComponent<ArmorManager>();
 		am.PickupArmor(itemPrefab, transform.position);
-		guiCon.SendMessage("PickupDisplay", "Picked up " + att.armorName);
+		guiControl.SendMessage("PickupDisplay", "Picked up " + att.armorName);
 		guiController.PickupSubDisplay(att.GetDescription());
 		DeactivateInfoPopup();
 		PlayPickupSound();

@@ -8,8 +8,6 @@ public class RecruitPunkButton : MonoBehaviour
 
 	public bool isRecruited{ get; set;}
 	private void Awake ()
-	
-
 	{
 		isRecruited = false;
 	}

@@ -38,9 +38,9 @@ public class RecruitmentManager : MonoBehaviour
 
         if (currentCount < maxMembers)
         {
-            float generatedInt = Random.Range(0, 100);
+            float generatedNumber = Random.Range(0, 100);
 
-            if (generatedInt < recruitmentOdds && characterManager.GetCurrentCharacterCount() < bunkerAttribs.maxPopulation)
+            if (generatedNumber < recruitmentOdds && characterManager.GetCurrentCharacterCount() < bunkerAttribs.maxPopulation)
             {
                 RecruitPunk();
             }
